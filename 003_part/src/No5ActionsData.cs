@@ -1,0 +1,35 @@
+using UnityEngine;
+
+[System.Serializable]
+public class No5ActionsData : MonoBehaviour 
+{
+	/// <summary>
+	/// Each move row is name, animation, two timing values, a third timing, damage, then one
+	/// body-part flag per hit. An empty animation string is kept as given, and damage here is 30.
+	/// </summary>
+	public static AttackActionData p1 = new AttackActionData("P1", string.Empty, 0f, -1f, 0.3f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
+	public static AttackActionData p2 = new AttackActionData("P2", string.Empty, 0f, -1f, 0.4f, 45f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand, ADZoneName.ADZ_RForeArm, ADZoneName.ADZ_RUpperArm) }, true);
+	public static AttackActionData p3 = new AttackActionData("P3", "Attack_1", 0f, -1f, 0.3f, 35f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
+	public static AttackActionData p4 = new AttackActionData("P4", "Attack_2", 0f, -1f, 0.6f, 45f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RForeArm, ADZoneName.ADZ_RUpperArm) }, true);
+	public static AttackActionData k1 = new AttackActionData("K1", "Attack_3", 0f, -1f, 0.3f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot) }, true);
+	public static AttackActionData k2 = new AttackActionData("K2", string.Empty, 0f, -1f, 0.4f, 40f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot) }, true);
+	public static AttackActionData k3 = new AttackActionData("K3", string.Empty, 0f, -1f, 0.3f, 40f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot) }, true);
+	public static AttackActionData k4 = new AttackActionData("K4", "Attack_4", 0f, -1f, 0.6f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot) }, true);
+	public static AttackActionData k5 = new AttackActionData("K5", "Attack_5", 0f, -1f, 0.6f, 40f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot) }, true);
+	/// <summary>
+	/// Array timings give one entry per hit, so index 0 pairs with the first flag and index 1 with
+	/// the second. Keep all three arrays the same length.
+	/// </summary>
+	public static AttackActionData sk = new AttackActionData("SK", "Attack_5", new float[] { 0.1f, 0.35f }, new float[] { 0.25f, 0.55f }, 0.6f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot), ADZone.GetADFlag(ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot) }, true);
+	/// <summary>
+	/// SSK hits with the feet only, one foot per hit. It deals 75, the highest damage in this
+	/// table.
+	/// </summary>
+	public static AttackActionData ssk = new AttackActionData ("SSK", "SSK", new float[] { 0.8f, 1.4f }, new float[] { 1.3f, 1.9f }, 0.6f, 75f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RFoot), ADZone.GetADFlag(ADZoneName.ADZ_LFoot) }, true);
+	
+	/// <summary>
+	/// The slot order matters because the index is looked up through the attack enum. Slot 10 is
+	/// null, so a lookup for that move gets no data and the caller has to handle null.
+	/// </summary>
+	public static CharacterAttackData actionData = new CharacterAttackData (new AttackActionData[] { p1, p2, p3, p4, k1, k2, k3, k4, k5, sk, null, ssk });
+}

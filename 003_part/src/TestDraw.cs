@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty test component.
+/// </summary>
+public class TestDraw : MonoBehaviour
+{
+}
