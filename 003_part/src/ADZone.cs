@@ -283,7 +283,7 @@ using UnityEngine;
 		/// Combines zone names into a bitmask. The ADZ_Count sentinel is skipped, and duplicates
 		/// just set the same bit again.
 		/// </summary>
-		public static int GetADFlag( ADZoneName[] zones )
+		public static int GetADFlag( params ADZoneName[] zones )
 		{
 			int flag = 0;
 			foreach ( ADZoneName zone in zones )

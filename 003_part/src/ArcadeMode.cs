@@ -53,7 +53,7 @@ public class ArcadeMode : GameModeLogic
 		maxRoundCount = defaultRoundCount;
 		opponentsList = new UnityScript.Lang.Array();
 		
-		if (Profile.Instance().GetLastGameMode() == GameModeType.GM_Quick && Global.instance.needResume == true) {
+		if (Profile.Instance().GetLastGameMode() == (int)GameMode.GM_Arcade && Global.instance.needResume == true) {
 			UnityEngine.Debug.Log("continue previous fight");
 			var previousOpList = Profile.Instance().GetArcadeOpList();
 			// The saved list is terminated by CharacterID.Count; entries after the first
@@ -151,7 +151,7 @@ public class ArcadeMode : GameModeLogic
 	/// </summary>
 	public override void StartNextBattle()
 	{
-		if	(Profile.Instance().GetLastGameMode() == GameModeType.GM_Quick && true == Global.instance.needResume)
+		if	(Profile.Instance().GetLastGameMode() == (int)GameMode.GM_Arcade && true == Global.instance.needResume)
 		{
 			UnityEngine.Debug.Log("Resume Last Fight!");
 			Global.instance.SetStageID((StageID)Profile.Instance().GetLastStageID());
@@ -159,7 +159,7 @@ public class ArcadeMode : GameModeLogic
 			Profile.Instance().ClearGameProgress();
 		}
 		else {
-			Global.instance.SetStageID((StageID)UnityEngine.Random.Range((int)StageID.S_America, (int)StageID.S_Count));			
+			Global.instance.SetStageID((StageID)UnityEngine.Random.Range((int)StageID.S1, (int)StageID.Count));			
 		}
 		
 		// Cleared here so later battles in this run no longer take the resume path.
@@ -214,7 +214,7 @@ public class ArcadeMode : GameModeLogic
 			p2WinRoundCount = p2WinRoundCount + 1;
 		}
 		else {
-			TimerManager.Instance().InvokeFunction(GameManager.instance.gameObject, "StartNextRound", (float)(1.5));
+			TimerManager.Instance().InvokeFunction(GameManager.instance.gameObject, "StartRound", (float)(1.5));
 		}
 		
 		// maxRoundCount is the wins needed, 2 by default, which makes a best of three.

@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour {
 	public virtual void Update () {
 		// Input is not read while paused, during the knockout show, on the result or unlock
 		// screens, or while loading, so presses there cannot move the fighters.
-		if(state>GameMainState.Init){
+		if(state>GameMainState.ModeInit){
 			if(state!=GameMainState.Pause 
 			  && state!=GameMainState.DeadShow
 			  && state!=GameMainState.FightResult
@@ -824,7 +824,7 @@ public class GameManager : MonoBehaviour {
 	public virtual void ShowRoundResult(PlayerID winner){
 		SetState(GameMainState.FightResult);
 		if(Global.instance.GetCurMode()!=GameMode.GM_Survival)
-			ShowMark(winner==PlayerID.PID_P1?FightMark.RoundResult_Win:FightMark.RoundResult_Lose);
+			ShowMark(winner==PlayerID.PID_P1?FightMark.Win:FightMark.Lose);
 		else
 			HideAllMark();
 		// Arcade can always resume; other modes only after a P1 win.
@@ -884,15 +884,15 @@ public class GameManager : MonoBehaviour {
 			if(Global.instance.GetCurMode()!=GameMode.GM_Survival)
 				bgmAudio.Stop();
 			CharacterID id=Global.instance.GetP1ID();
-			// Character ids above Warrior are undead variants that share the base character's
+			// Character ids above Count are undead variants that share the base character's
 			// scene, 9 ids lower.
-			if(id>CharacterID.Warrior)
+			if(id>CharacterID.Count)
 				id-=9;
 			Application.LoadLevelAdditive(id+"_1");
 			curLoadStep++;
 		}else if(curLoadStep==1){
 			CharacterID id=Global.instance.GetP2ID();
-			if(id>CharacterID.Warrior)
+			if(id>CharacterID.Count)
 				id-=9;
 			Application.LoadLevelAdditive(id+"_2");
 			// Any Characters root left from an earlier battle is destroyed and a new one is made
@@ -971,11 +971,11 @@ public class GameManager : MonoBehaviour {
 		                    (Global.instance.IsP2Zombie()?"_Zombie":""));
 		}else{
 			CharacterID id=Global.instance.GetP1ID();
-			if(id>CharacterID.Warrior)
+			if(id>CharacterID.Count)
 				id-=9;
 			loadingP1Tex=(Texture)Loader.Load(""+id+"_Left");
 			id=Global.instance.GetP2ID();
-			if(id>CharacterID.Warrior)
+			if(id>CharacterID.Count)
 				id-=9;
 			loadingP2Tex=(Texture)Loader.Load(""+id+ "_Right");
 		}

@@ -55,6 +55,45 @@ public class GameModeLogic : MonoBehaviour
 	{
 		return false;
 	}
+	public virtual void  GMNext ()
+	{
+	}
+	public virtual void  CheckUnlock ()
+	{
+	}
+	public virtual void  ContinueAfterUnlock ()
+	{
+	}
+	public virtual CharacterID  UpdateUnlock ()
+	{
+		return CharacterID.Count;
+	}
+	public virtual System.Collections.IEnumerator  EnterMainMenu ()
+	{
+		yield break;
+	}
+	public virtual System.Collections.IEnumerator  EnterChSelect ()
+	{
+		yield break;
+	}
+	public virtual void  UnlockCharacter ()
+	{
+	}
+	public virtual CharacterID  GetNeedUnlockCharacter ()
+	{
+		return CharacterID.Count;
+	}
+	public virtual System.Collections.IEnumerator  EnterSurvivalCP ()
+	{
+		yield break;
+	}
+	public virtual void  DisplayWinCount (int win, int all, bool atleft)
+	{
+	}
+	public virtual bool  IsFinishOneOp ()
+	{
+		return false;
+	}
 	void Main ()
 	{
 	}

@@ -28,8 +28,8 @@ public class MyGUI : MonoBehaviour
     {
         // The Yes flag is centred 100px left of screen centre and the No flag 100px right, both at
         // row y.
-        GUI.Label(new Rect(Screen.width / 2 - this.flags[(int)MyGUIFlagType.ConfirmQuit_YesFlag].width / 2 - 100, y, this.flags[(int)MyGUIFlagType.ConfirmQuit_YesFlag].width, this.flags[(int)MyGUIFlagType.ConfirmQuit_YesFlag].height), this.flags[(int)MyGUIFlagType.ConfirmQuit_YesFlag], this.customStyle);
-        GUI.Label(new Rect(Screen.width / 2 - this.flags[(int)MyGUIFlagType.ConfirmQuit_NoFlag].width / 2 + 100, y, this.flags[(int)MyGUIFlagType.ConfirmQuit_NoFlag].width, this.flags[(int)MyGUIFlagType.ConfirmQuit_NoFlag].height), this.flags[(int)MyGUIFlagType.ConfirmQuit_NoFlag], this.customStyle);
+        GUI.Label(new Rect(Screen.width / 2 - this.flags[(int)MyGUIFlagType.eYes].width / 2 - 100, y, this.flags[(int)MyGUIFlagType.eYes].width, this.flags[(int)MyGUIFlagType.eYes].height), this.flags[(int)MyGUIFlagType.eYes], this.customStyle);
+        GUI.Label(new Rect(Screen.width / 2 - this.flags[(int)MyGUIFlagType.eNo].width / 2 + 100, y, this.flags[(int)MyGUIFlagType.eNo].width, this.flags[(int)MyGUIFlagType.eNo].height), this.flags[(int)MyGUIFlagType.eNo], this.customStyle);
     }
 
     public virtual void ClearElements()
@@ -100,13 +100,13 @@ public class MyGUI : MonoBehaviour
             this.flags = new Texture2D[4];
         }
 
-        this.flags[(int)MyGUIFlagType.Back] = ResMgr.LoadRes("Back_XperiaPlay");
-        this.flags[(int)MyGUIFlagType.Confirm_X] = ResMgr.LoadRes("MainMenu_XperiaPlay_X-Confirm");
-        this.flags[(int)MyGUIFlagType.ConfirmQuit_YesFlag] = ResMgr.LoadRes("ConfirmQuit_Yes_XperiaPlay");
-        this.flags[(int)MyGUIFlagType.ConfirmQuit_NoFlag] = ResMgr.LoadRes("ConfirmQuit_No_XperiaPlay");
+        this.flags[(int)MyGUIFlagType.eBack] = ResMgr.LoadRes("Back_XperiaPlay");
+        this.flags[(int)MyGUIFlagType.eConfirm] = ResMgr.LoadRes("MainMenu_XperiaPlay_X-Confirm");
+        this.flags[(int)MyGUIFlagType.eYes] = ResMgr.LoadRes("ConfirmQuit_Yes_XperiaPlay");
+        this.flags[(int)MyGUIFlagType.eNo] = ResMgr.LoadRes("ConfirmQuit_No_XperiaPlay");
         // Counts as loaded only when every flag resolved, so one missing texture keeps the retries
         // going.
-        this.isResLoaded = this.flags[(int)MyGUIFlagType.Back] != null && this.flags[(int)MyGUIFlagType.Confirm_X] != null && this.flags[(int)MyGUIFlagType.ConfirmQuit_YesFlag] != null && this.flags[(int)MyGUIFlagType.ConfirmQuit_NoFlag] != null;
+        this.isResLoaded = this.flags[(int)MyGUIFlagType.eBack] != null && this.flags[(int)MyGUIFlagType.eConfirm] != null && this.flags[(int)MyGUIFlagType.eYes] != null && this.flags[(int)MyGUIFlagType.eNo] != null;
     }
 
     public virtual void Main()

@@ -711,10 +711,10 @@ public class PauseMenu:MonoBehaviour{
 		if(KeyPadManager.IsKeyPadReady() && isShowConfirm){
 			confirmSelector.UpdateInput();
 			int confirmResult=confirmSelector.confirmResult;
-			if(confirmResult==(int)ConfirmResult.Yes)
+			if(confirmResult==(int)ConfirmResult.eYes)
 			{
 				StartCoroutine_Auto(ConfirmQuit());
-			}else if(confirmResult==(int)ConfirmResult.No){
+			}else if(confirmResult==(int)ConfirmResult.eNo){
 				isShowConfirm=false;
 			}
 			

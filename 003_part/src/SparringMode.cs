@@ -84,7 +84,7 @@ public class SparringMode : GameModeLogic
         this.curInstructionStep = ((InstructionStep)((int)this.curInstructionStep + 1));
         
         // Past the last step the training instructions end and key flashing stops.
-        if (this.curInstructionStep >= InstructionStep.TR_Count)
+        if (this.curInstructionStep >= InstructionStep.InstructionCount)
         {
             this.isInsructionOn = false;
             InputManager.Instance().StopFlash();

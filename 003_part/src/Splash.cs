@@ -25,7 +25,7 @@ public class Splash : MonoBehaviour
 	/// </summary>
 	public virtual void IntroFinished()
 	{
-		splash.texture = ResMgr.LoadInnerRes("Tex/SplashPage");
+		splash.texture = ResMgr.LoadInnerRes("Tex/SplashPage") as Texture2D;
 		splash.pixelInset = new Rect(-splash.texture.width / 2, -splash.texture.height / 2, splash.texture.width, splash.texture.height);
 		introFinished = true;
 		// Update only calls UpdateTouchTexAlpha after introFinished is set above, so touchTex

@@ -110,6 +110,16 @@ public class Timer : MonoBehaviour
 		return;
 	}
 	
+	public virtual float GetDeltaTime()
+	{
+		return 0;
+	}
+	
+	public virtual float GetIntervalTime()
+	{
+		return this.interval;
+	}
+	
 	public virtual void TimerLogic()
 	{
 		// Base logic does nothing; RealTimer supplies the per-tick behaviour.

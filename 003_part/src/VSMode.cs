@@ -47,7 +47,7 @@ public class VSMode : GameModeLogic
             if (winner == PlayerID.PID_P2)
                 ++this.p2WinRoundCount;
             else
-                TimerManager.Instance().InvokeFunction(GameManager.instance.gameObject, "StartNextRound", 1.5f);
+                TimerManager.Instance().InvokeFunction(GameManager.instance.gameObject, "StartRound", 1.5f);
         }
         // Checked for every outcome, but a draw can never reach the limit because it increments
         // neither tally.
