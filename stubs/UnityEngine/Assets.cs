@@ -218,29 +218,27 @@ namespace UnityEngine
 
     public sealed class AssetBundle : Object
     {
-        readonly Dictionary<string, Func<Object>> assets;
+        readonly Host.AssetList assets;
         readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-        readonly string first;
 
         internal AssetBundle(string file)
         {
-            assets = Host.ReadAssetList(file);
-            foreach (string asset in assets.Keys)
-            {
-                first = asset;
-                break;
-            }
+            assets = new Host.AssetList(file);
         }
 
         public Object Load(string name)
         {
             Object asset;
-            if (!loaded.TryGetValue(name, out asset) && assets.ContainsKey(name))
-                loaded[name] = asset = assets[name]();
+            if (!loaded.TryGetValue(name, out asset))
+            {
+                asset = assets.Make(name);
+                if (asset)
+                    loaded[name] = asset;
+            }
             return asset;
         }
 
-        public Object mainAsset { get { return first == null ? null : Load(first); } }
+        public Object mainAsset { get { return assets.First() == null ? null : Load(assets.First()); } }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -248,22 +246,25 @@ namespace UnityEngine
                 foreach (Object asset in loaded.Values)
                     asset.destroyed = true;
             loaded.Clear();
-            assets.Clear();
         }
     }
 
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        internal static Dictionary<string, Func<Object>> assets;
+        internal static Host.AssetList assets;
 
         public static Object Load(string path)
         {
             if (assets == null)
-                assets = File.Exists(Host.resourcesFile) ? Host.ReadAssetList(Host.resourcesFile) : new Dictionary<string, Func<Object>>();
+                assets = new Host.AssetList(Host.resourcesFile);
             Object asset;
-            if (!cache.TryGetValue(path, out asset) && assets.ContainsKey(path))
-                cache[path] = asset = assets[path]();
+            if (!cache.TryGetValue(path, out asset))
+            {
+                asset = assets.Make(path);
+                if (asset)
+                    cache[path] = asset;
+            }
             return asset;
         }
 

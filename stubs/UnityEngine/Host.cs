@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -60,6 +61,7 @@ namespace UnityEngine
             pendingLevels.Clear();
             Input.Reset();
             Resources.cache.Clear();
+            Resources.assets = null;
             Screen.width = width;
             Screen.height = height;
             time = realTime = 0;
@@ -100,26 +102,50 @@ namespace UnityEngine
             return asset;
         }
 
-        /// <summary>Reads a placeholder list: one asset a line, "Type name" or "Type WIDTHxHEIGHT name".</summary>
-        internal static Dictionary<string, Func<Object>> ReadAssetList(string file)
+        /// <summary>A placeholder list, read from a file with one asset a line: "Type name" or "Type WIDTHxHEIGHT name";
+        /// a * in a name stands for any text within one folder.</summary>
+        internal sealed class AssetList
         {
-            Dictionary<string, Func<Object>> assets = new Dictionary<string, Func<Object>>();
-            foreach (string line in File.ReadAllLines(file))
+            readonly List<KeyValuePair<Regex, string>> entries = new List<KeyValuePair<Regex, string>>();
+
+            internal AssetList(string file)
             {
-                string[] parts = line.Trim().Split(new char[] { ' ' }, 2);
-                if (parts.Length < 2 || parts[0].StartsWith("#"))
-                    continue;
-                Type type = typeof(Object).Assembly.GetType("UnityEngine." + parts[0]);
-                string name = parts[1];
-                int width = 128, height = 48;
-                string[] size = name.Split(new char[] { ' ' }, 2);
-                string[] numbers = size[0].Split('x');
-                if (size.Length == 2 && numbers.Length == 2 && int.TryParse(numbers[0], out width) && int.TryParse(numbers[1], out height))
-                    name = size[1];
-                int w = width, h = height;
-                assets[name] = () => Placeholder(type, name, w, h);
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    string[] parts = line.Trim().Split(new char[] { ' ' }, 2);
+                    if (parts.Length < 2 || parts[0].StartsWith("#"))
+                        continue;
+                    string name = parts[1];
+                    string size = "128x48";
+                    string[] sized = name.Split(new char[] { ' ' }, 2);
+                    if (sized.Length == 2 && Regex.IsMatch(sized[0], "^[0-9]+x[0-9]+$"))
+                    {
+                        size = sized[0];
+                        name = sized[1];
+                    }
+                    Regex pattern = new Regex("^" + Regex.Escape(name).Replace("\\*", "[^/]*") + "$");
+                    entries.Add(new KeyValuePair<Regex, string>(pattern, parts[0] + " " + size));
+                }
             }
-            return assets;
+
+            internal string First()
+            {
+                return entries.Count > 0 ? entries[0].Key.ToString().Trim('^', '$').Replace("\\", "") : null;
+            }
+
+            /// <summary>A new placeholder for the name, or null when the list lacks it.</summary>
+            internal Object Make(string name)
+            {
+                foreach (KeyValuePair<Regex, string> entry in entries)
+                {
+                    if (!entry.Key.IsMatch(name))
+                        continue;
+                    string[] kind = entry.Value.Split(' ');
+                    string[] size = kind[1].Split('x');
+                    return Placeholder(typeof(Object).Assembly.GetType("UnityEngine." + kind[0]), name, int.Parse(size[0]), int.Parse(size[1]));
+                }
+                return null;
+            }
         }
 
         internal static GameObject Clone(GameObject original)

@@ -51,5 +51,107 @@ namespace com.scoreloop
 {
     public class SLManager
     {
+        // Request states as HighScore reads them (PIStatus): ready, busy, finished, error. There is no
+        // network, so every request runs to finished or error before the call returns.
+        const int Ready = 0, Busy = 1, Finished = 2, Failed = 3;
+        const int PageSize = 8;
+
+        class Entry
+        {
+            public string name;
+            public int score;
+            public int role;
+        }
+
+        // Sorted by score, highest first; rank = index + 1. The local user joins on the first submit.
+        readonly System.Collections.Generic.List<Entry> board = new System.Collections.Generic.List<Entry>();
+        readonly Entry user = new Entry { name = "Player" };
+        int state = Ready;
+        string error = "";
+        int pageStart;   // board index of the loaded page's first row
+        int pageCount;   // rows in the loaded page
+
+        public int getState() { return state; }
+        public string getError() { return error; }
+        public string getPlayerName() { return user.name; }
+
+        public void submitScore(int score, int role)
+        {
+            state = Busy;
+            error = "";
+            if (!board.Contains(user))
+                board.Add(user);
+            else if (score <= user.score)
+            {
+                state = Finished;
+                return;
+            }
+            user.score = score;
+            user.role = role;
+            board.Remove(user);
+            int index = 0;
+            while (index < board.Count && board[index].score >= score)
+                index++;
+            board.Insert(index, user);
+            state = Finished;
+        }
+
+        public bool canLoadNextRange() { return pageStart + PageSize < board.Count; }
+        public bool canLoadPreviousRange() { return pageStart > 0; }
+        public void loadTopRange() { LoadPage(0); }
+        public void loadRangeForRank(int rank) { LoadPage(System.Math.Max(rank, 1) - 1); }
+        public void loadRangeForUser() { LoadPage(System.Math.Max(board.IndexOf(user), 0) / PageSize * PageSize); }
+
+        public void loadNextRange()
+        {
+            if (canLoadNextRange()) LoadPage(pageStart + PageSize);
+            else Fail("There is no next range.");
+        }
+
+        public void loadPreviousRange()
+        {
+            if (canLoadPreviousRange()) LoadPage(System.Math.Max(pageStart - PageSize, 0));
+            else Fail("There is no previous range.");
+        }
+
+        public int getCountOfScores() { return pageCount; }
+        public int getRank(int index) { return Row(index) == null ? -1 : pageStart + index + 1; }
+        public string getDisplayName(int index) { return Row(index) == null ? "" : Row(index).name; }
+        public int getScore(int index) { return Row(index) == null ? 0 : Row(index).score; }
+        public int getRole(int index) { return Row(index) == null ? 0 : Row(index).role; }
+        public int getUserRank() { return board.IndexOf(user) + 1; }
+
+        public void setDisplayName(string name)
+        {
+            state = Busy;
+            error = "";
+            if (board.Exists(e => e != user && e.name == name))
+                Fail("The name " + name + " is already taken.");
+            else
+            {
+                user.name = name;
+                state = Finished;
+            }
+        }
+
+        void LoadPage(int start)
+        {
+            state = Busy;
+            error = "";
+            pageStart = start;
+            pageCount = System.Math.Max(0, System.Math.Min(PageSize, board.Count - start));
+            state = Finished;
+        }
+
+        void Fail(string text)
+        {
+            error = text;
+            state = Failed;
+        }
+
+        Entry Row(int index)
+        {
+            return index >= 0 && index < pageCount ? board[pageStart + index] : null;
+        }
     }
 }

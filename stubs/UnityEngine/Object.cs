@@ -132,7 +132,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            Component component = (Component)Activator.CreateInstance(componentType);
+            Component component = (Component)Activator.CreateInstance(componentType, true);
             component.owner = this;
             components.Add(component);
             if (live && !Host.building && activeSelf)

@@ -1,0 +1,110 @@
+// The game's start, doing the host's part on the engine stand-in: it builds the first scene ("Logo"),
+// runs frames and feeds the input read from a script file or standard input, one command a line:
+//   wait SECONDS | key NAME | hold NAME | release NAME | tap X Y | tap NAME | type TEXT | screen | quit
+// KEY names are UnityEngine.KeyCode names; X Y are GUI pixels from the top left; tap NAME taps the
+// centre of the button, label or texture the last frame drew with that asset name.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        int width = 1024, height = 600;
+        string data = "data";
+        TextReader input = Console.In;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--screen" && i + 1 < args.Length)
+            {
+                string[] size = args[++i].Split('x');
+                width = int.Parse(size[0]);
+                height = int.Parse(size[1]);
+            }
+            else if (args[i] == "--data" && i + 1 < args.Length)
+                data = args[++i];
+            else
+                input = File.OpenText(args[i]);
+        }
+        Scenes.Register();
+        Host.prefsFile = Path.Combine(data, "PlayerPrefs.txt");
+        Host.Start("Logo", width, height);
+        string line;
+        while (Host.running && (line = input.ReadLine()) != null)
+            Run(line.Trim());
+        Host.Quit();
+        return 0;
+    }
+
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+            Host.Frame();
+    }
+
+    static void Run(string line)
+    {
+        string[] words = line.Split(new char[] { ' ' }, 2);
+        string rest = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "":
+            case "#":
+                break;
+            case "wait":
+                Host.Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                break;
+            case "key":
+                Host.PressKey(Key(rest));
+                Frames(1);
+                Host.ReleaseKey(Key(rest));
+                Frames(1);
+                break;
+            case "hold":
+                Host.PressKey(Key(rest));
+                Frames(1);
+                break;
+            case "release":
+                Host.ReleaseKey(Key(rest));
+                Frames(1);
+                break;
+            case "tap":
+                string[] xy = rest.Split(' ');
+                float x, y;
+                if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                    Host.Touch(x, y);
+                else if (Host.Locate(rest).HasValue)
+                    Host.Touch(Host.Locate(rest).Value.x, Host.Locate(rest).Value.y);
+                else
+                {
+                    Console.WriteLine("nothing named " + rest + " on the screen");
+                    break;
+                }
+                Frames(3);
+                break;
+            case "type":
+                Host.Type(rest);
+                Frames(1);
+                break;
+            case "screen":
+                Console.WriteLine("screen of scene " + Host.scene + ", " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s:");
+                foreach (string shown in Host.Shown())
+                    Console.WriteLine("  " + shown);
+                break;
+            case "quit":
+                Host.Quit();
+                break;
+            default:
+                if (!words[0].StartsWith("#"))
+                    Console.WriteLine("unknown command: " + line);
+                break;
+        }
+    }
+
+    static KeyCode Key(string name)
+    {
+        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+    }
+}
