@@ -8,9 +8,9 @@ using System.Globalization;
 using System.IO;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
-    static int Main(string[] args)
+    public static int Main(string[] args)
     {
         int width = 1024, height = 600;
         string data = "data";
@@ -28,14 +28,20 @@ static class Program
             else
                 input = File.OpenText(args[i]);
         }
-        Scenes.Register();
-        Host.prefsFile = Path.Combine(data, "PlayerPrefs.txt");
-        Host.Start("Logo", width, height);
+        Start(width, height, data);
         string line;
         while (Host.running && (line = input.ReadLine()) != null)
             Run(line.Trim());
         Host.Quit();
         return 0;
+    }
+
+    /// <summary>Starts the game on the saved profile in the data folder.</summary>
+    public static void Start(int width, int height, string data)
+    {
+        Scenes.Register();
+        Host.prefsFile = Path.Combine(data, "PlayerPrefs.txt");
+        Host.Start("Logo", width, height);
     }
 
     static void Frames(int count)
@@ -44,7 +50,8 @@ static class Program
             Host.Frame();
     }
 
-    static void Run(string line)
+    /// <summary>Runs one command of a script.</summary>
+    public static void Run(string line)
     {
         string[] words = line.Split(new char[] { ' ' }, 2);
         string rest = words.Length > 1 ? words[1].Trim() : "";
@@ -79,7 +86,7 @@ static class Program
                     Host.Touch(Host.Locate(rest).Value.x, Host.Locate(rest).Value.y);
                 else
                 {
-                    Console.WriteLine("nothing named " + rest + " on the screen");
+                    Host.output("nothing named " + rest + " on the screen");
                     break;
                 }
                 Frames(3);
@@ -89,16 +96,16 @@ static class Program
                 Frames(1);
                 break;
             case "screen":
-                Console.WriteLine("screen of scene " + Host.scene + ", " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s:");
+                Host.output("screen of scene " + Host.scene + ", " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s:");
                 foreach (string shown in Host.Shown())
-                    Console.WriteLine("  " + shown);
+                    Host.output("  " + shown);
                 break;
             case "quit":
                 Host.Quit();
                 break;
             default:
                 if (!words[0].StartsWith("#"))
-                    Console.WriteLine("unknown command: " + line);
+                    Host.output("unknown command: " + line);
                 break;
         }
     }

@@ -51,7 +51,8 @@ namespace UnityEngine
         /// <summary>Resets the engine, loads PlayerPrefs from prefsFile and builds the first scene.</summary>
         public static void Start(string firstScene, int width, int height)
         {
-            objects.Clear();
+            foreach (GameObject go in objects.ToArray())
+                DestroyNow(go);
             destroyQueue.Clear();
             awoken.Clear();
             started.Clear();
