@@ -158,8 +158,7 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Default,
-        Loop
+        Loop = 2
     }
 
     public sealed class AnimationState : TrackedReference

@@ -23,8 +23,6 @@ namespace UnityEngine
 
         /// <summary>Scene builders by scene name; a builder creates the scene's objects and sets their inspector fields.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        /// <summary>Prefab builders by Resources path; a builder returns the prefab's root object, made with Host.Template.</summary>
-        public static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         /// <summary>Where each line the engine prints goes (Debug.Log, scene loads, URLs, movies, quit).</summary>
         public static Action<string> output = Console.WriteLine;
         /// <summary>Seconds of game time each frame advances.</summary>
@@ -81,12 +79,6 @@ namespace UnityEngine
             go.live = true;
         }
 
-        /// <summary>Makes an object outside the scene, such as a prefab or a bundle asset: no callbacks run on it until it is instantiated.</summary>
-        public static GameObject Template(string name)
-        {
-            return new GameObject(name, true);
-        }
-
         /// <summary>Makes a blank placeholder asset of the given type, named after it.</summary>
         public static Object Placeholder(Type type, string name, int width, int height)
         {
@@ -96,7 +88,7 @@ namespace UnityEngine
             else if (type == typeof(Font))
                 asset = new Font();
             else if (type == typeof(GameObject))
-                asset = prefabs.ContainsKey(name) ? prefabs[name]() : Template(name);
+                asset = new GameObject(name, true);
             else
                 asset = new Texture2D(width, height);
             asset.name = name.Substring(name.LastIndexOf('/') + 1);
@@ -496,16 +488,6 @@ namespace UnityEngine
         public static List<string> Shown()
         {
             return GUI.records.ConvertAll(drawn => drawn.ToString());
-        }
-
-        /// <summary>The first live object of a type, as a test or the start looks it up.</summary>
-        public static T Find<T>() where T : Component
-        {
-            foreach (GameObject go in objects)
-                foreach (Component component in go.components)
-                    if (component is T && !component.destroyed)
-                        return (T)component;
-            return null;
         }
 
         public static void PressKey(KeyCode key) { Input.Press(key); }

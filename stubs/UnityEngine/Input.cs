@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
         Alpha1, Alpha2, Alpha3,
         B, I, J, K, L, M, N, P, Q, S, U, V, W, X,
         DownArrow, UpArrow, LeftArrow, RightArrow,
@@ -18,7 +17,6 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended,
         Canceled
     }
@@ -98,23 +96,21 @@ namespace UnityEngine
             }
         }
 
-        static KeyCode Named(string name)
+        /// <summary>Whether a key in the set goes by this name, as Unity names keys for the string overloads ("q", "return").</summary>
+        static bool Named(HashSet<KeyCode> keys, string name)
         {
-            foreach (KeyCode key in held)
+            foreach (KeyCode key in keys)
                 if (key.ToString().ToLowerInvariant() == name)
-                    return key;
-            foreach (KeyCode key in up)
-                if (key.ToString().ToLowerInvariant() == name)
-                    return key;
-            return KeyCode.None;
+                    return true;
+            return false;
         }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(Named(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(Named(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Named(name)); }
+        public static bool GetKey(string name) { return Named(held, name); }
+        public static bool GetKeyDown(string name) { return Named(down, name); }
+        public static bool GetKeyUp(string name) { return Named(up, name); }
         public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }

@@ -165,7 +165,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+            SendMessage(methodName, null, (SendMessageOptions)0);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
@@ -183,7 +183,7 @@ namespace UnityEngine
                 if (Host.Send(component, methodName, value))
                     received = true;
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received && options != SendMessageOptions.DontRequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
@@ -403,8 +403,7 @@ namespace UnityEngine
 
     public enum SendMessageOptions
     {
-        RequireReceiver,
-        DontRequireReceiver
+        DontRequireReceiver = 1
     }
 
     public enum PrimitiveType
