@@ -218,7 +218,6 @@ namespace UnityEngine
     public sealed class AssetBundle : Object
     {
         readonly Host.AssetList assets;
-        readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         internal AssetBundle(string file)
         {
@@ -227,44 +226,26 @@ namespace UnityEngine
 
         public Object Load(string name)
         {
-            Object asset;
-            if (!loaded.TryGetValue(name, out asset))
-            {
-                asset = assets.Make(name);
-                if (asset)
-                    loaded[name] = asset;
-            }
-            return asset;
+            return assets.Load(name);
         }
 
         public Object mainAsset { get { return assets.First() == null ? null : Load(assets.First()); } }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (unloadAllLoadedObjects)
-                foreach (Object asset in loaded.Values)
-                    asset.destroyed = true;
-            loaded.Clear();
+            assets.Unload(unloadAllLoadedObjects);
         }
     }
 
     public static class Resources
     {
-        internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         internal static Host.AssetList assets;
 
         public static Object Load(string path)
         {
             if (assets == null)
                 assets = new Host.AssetList(Host.resourcesFile);
-            Object asset;
-            if (!cache.TryGetValue(path, out asset))
-            {
-                asset = assets.Make(path);
-                if (asset)
-                    cache[path] = asset;
-            }
-            return asset;
+            return assets.Load(path);
         }
 
         public static AsyncOperation UnloadUnusedAssets()

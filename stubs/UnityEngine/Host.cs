@@ -59,7 +59,6 @@ namespace UnityEngine
             GUI.records.Clear();
             pendingLevels.Clear();
             Input.Reset();
-            Resources.cache.Clear();
             Resources.assets = null;
             Screen.width = width;
             Screen.height = height;
@@ -100,6 +99,7 @@ namespace UnityEngine
         internal sealed class AssetList
         {
             readonly List<KeyValuePair<Regex, string>> entries = new List<KeyValuePair<Regex, string>>();
+            readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
             internal AssetList(string file)
             {
@@ -126,18 +126,31 @@ namespace UnityEngine
                 return entries.Count > 0 ? entries[0].Key.ToString().Trim('^', '$').Replace("\\", "") : null;
             }
 
-            /// <summary>A new placeholder for the name, or null when the list lacks it.</summary>
-            internal Object Make(string name)
+            /// <summary>The placeholder for the name, made on its first load, or null when the list lacks it.</summary>
+            internal Object Load(string name)
             {
+                Object asset;
+                if (loaded.TryGetValue(name, out asset))
+                    return asset;
                 foreach (KeyValuePair<Regex, string> entry in entries)
                 {
                     if (!entry.Key.IsMatch(name))
                         continue;
                     string[] kind = entry.Value.Split(' ');
                     string[] size = kind[1].Split('x');
-                    return Placeholder(typeof(Object).Assembly.GetType("UnityEngine." + kind[0]), name, int.Parse(size[0]), int.Parse(size[1]));
+                    asset = Placeholder(typeof(Object).Assembly.GetType("UnityEngine." + kind[0]), name, int.Parse(size[0]), int.Parse(size[1]));
+                    loaded[name] = asset;
+                    return asset;
                 }
                 return null;
+            }
+
+            internal void Unload(bool unloadAllLoadedObjects)
+            {
+                if (unloadAllLoadedObjects)
+                    foreach (Object asset in loaded.Values)
+                        asset.destroyed = true;
+                loaded.Clear();
             }
         }
 
@@ -170,8 +183,9 @@ namespace UnityEngine
                     }
                 }
             }
-            if (copy.activeSelf)
-                Activate(copy);
+            foreach (Object clone in map.Values)
+                if (clone is GameObject && ((GameObject)clone).activeSelf)
+                    Activate((GameObject)clone);
             return copy;
         }
 
@@ -228,9 +242,9 @@ namespace UnityEngine
                 if (result is IEnumerator && target is MonoBehaviour)
                     StartCoroutine((MonoBehaviour)target, (IEnumerator)result);
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Report(e.InnerException);
+                Report(e is TargetInvocationException ? e.InnerException : e);
             }
             return true;
         }
@@ -443,7 +457,7 @@ namespace UnityEngine
             if (!additive)
             {
                 foreach (GameObject go in objects.ToArray())
-                    if (!go.persistent)
+                    if (!go.transform.Root().gameObject.persistent)
                         DestroyNow(go);
                 coroutines.RemoveAll(c => c.owner.destroyed);
                 invokes.RemoveAll(i => i.target.destroyed);

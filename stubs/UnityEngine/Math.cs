@@ -401,51 +401,28 @@ namespace UnityEngine
 
     public struct Rect
     {
-        private float m_X;
-        private float m_Y;
-        private float m_Width;
-        private float m_Height;
-
         public Rect(float left, float top, float width, float height)
+            : this()
         {
-            m_X = left;
-            m_Y = top;
-            m_Width = width;
-            m_Height = height;
+            x = left;
+            y = top;
+            this.width = width;
+            this.height = height;
         }
 
-        public float x
-        {
-            get { return m_X; }
-            set { m_X = value; }
-        }
-
-        public float y
-        {
-            get { return m_Y; }
-            set { m_Y = value; }
-        }
-
-        public float width
-        {
-            get { return m_Width; }
-            set { m_Width = value; }
-        }
-
-        public float height
-        {
-            get { return m_Height; }
-            set { m_Height = value; }
-        }
+        public float x { get; set; }
+        public float y { get; set; }
+        public float width { get; set; }
+        public float height { get; set; }
 
         internal bool Contains(Vector2 point)
         {
-            return point.x >= m_X && point.x < m_X + m_Width && point.y >= m_Y && point.y < m_Y + m_Height;
+            return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
         }
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_X, m_Y, m_Width, m_Height);
+            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
         }
     }
 
