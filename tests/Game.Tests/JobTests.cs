@@ -9,10 +9,19 @@ using Xunit;
 /// <summary>The jobs from the logo to the main menu, run through the start's own commands on the
 /// engine stand-in and stubs/Scenes, one game a test in this process.</summary>
 [Collection("Host")]
-public class JobTests
+public class JobTests : IDisposable
 {
+    static readonly string assets = Host.dataPath, resources = Host.resourcesFile;
     readonly List<string> printed = new List<string>();
     readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+    /// <summary>No game ends with an exception printed, as Unity's console would show it.</summary>
+    public void Dispose()
+    {
+        Host.dataPath = assets;
+        Host.resourcesFile = resources;
+        Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
+    }
 
     void Start(params string[] savedInts)
     {
@@ -69,9 +78,9 @@ public class JobTests
     public void AFirstStartChoosesALanguageByTheKeypad()
     {
         Start();
-        Run("wait 0.5", "key Q", "key DownArrow", "key DownArrow", "key UpArrow");
-        Assert.Contains("ButtonLine\" (0, 238,", string.Join("\n", Host.Shown()));
-        Run("key K", "wait 0.5", "quit");
+        Run("wait 0.5", "key Q", "key UpArrow");
+        Assert.Contains("ButtonLine\" (0, 433,", string.Join("\n", Host.Shown()));
+        Run("key DownArrow", "key DownArrow", "key K", "wait 0.5", "quit");
         Assert.Equal("scene Loader", Scenes().Last());
         Assert.Equal("1", Saved("curML"));
     }
@@ -102,22 +111,14 @@ public class JobTests
     public void AMissingBundleGivesTheNoConnectionScreenAndYesTriesAgain()
     {
         Start();
-        string assets = Path.Combine(data, "Assets");
-        Host.dataPath = assets;
-        try
-        {
-            Run("wait 0.5", "tap ChooseLanguage_English", "wait 0.5", "tap Downloader_Yes", "wait 0.5");
-            Assert.True(Shows("Label", "Downloader_connection"));
-            Directory.CreateDirectory(Path.Combine(data, "AssetBundles"));
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "AssetBundles", "AssetBundle_Big_120628.unity3d"),
-                Path.Combine(data, "AssetBundles", "AssetBundle_Big_120628.unity3d"));
-            Run("tap Downloader_Yes", "wait 2.5");
-            Assert.True(Shows("Label", "Downloader_Successful"));
-        }
-        finally
-        {
-            Host.dataPath = Path.Combine(AppContext.BaseDirectory, "Assets");
-        }
+        Host.dataPath = Path.Combine(data, "Assets");
+        Run("wait 0.5", "tap ChooseLanguage_English", "wait 0.5", "tap Downloader_Yes", "wait 0.5");
+        Assert.True(Shows("Label", "Downloader_connection"));
+        Directory.CreateDirectory(Path.Combine(data, "AssetBundles"));
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "AssetBundles", "AssetBundle_Big_120628.unity3d"),
+            Path.Combine(data, "AssetBundles", "AssetBundle_Big_120628.unity3d"));
+        Run("tap Downloader_Yes", "wait 2.5");
+        Assert.True(Shows("Label", "Downloader_Successful"));
     }
 
     [Fact]
@@ -143,6 +144,32 @@ public class JobTests
         Run("tap QuitButton", "tap ConfirmQuit_Yes");
         Assert.False(Host.running);
         Assert.Equal("quit", printed.Last());
+    }
+
+    [Fact]
+    public void AnUnfinishedArcadeRunIsOfferedAndNoClearsItBeforeTheMenu()
+    {
+        Start("curML=0", "isDownloadOK=1", "lastGameMode=0", "lastGameProgress=1");
+        Run("wait 3", "tap 500 300", "wait 1.2");
+        Assert.True(Shows("Label", "Details: Arcade - Round 3"));
+        Run("tap ConfirmQuit_No", "wait 3");
+        Assert.True(Shows("Label", "MainMenu_ArcadeButton"));
+        Run("quit");
+        Assert.Equal("4", Saved("lastGameMode"));
+    }
+
+    [Fact]
+    public void InnerResourcesArePickedByScreenThenLanguageBeforeTheBareName()
+    {
+        Directory.CreateDirectory(data);
+        Host.resourcesFile = Path.Combine(data, "Resources.txt");
+        File.WriteAllLines(Host.resourcesFile, new[] { "Texture2D Tex/A_1024x600_FR", "Texture2D Tex/A_FR", "Texture2D Tex/A",
+            "Texture2D Tex/B_FR", "Texture2D Tex/B_1024x600", "Texture2D Tex/C_1024x600", "Texture2D Tex/C" });
+        Start("curML=1", "isDownloadOK=1");
+        Assert.Equal("A_1024x600_FR", ResMgr.LoadInnerRes("Tex/A").name);
+        Assert.Equal("B_FR", ResMgr.LoadInnerRes("Tex/B").name);
+        Assert.Equal("C_1024x600", ResMgr.LoadInnerRes("Tex/C").name);
+        Assert.Null(ResMgr.LoadInnerRes("Tex/D"));
     }
 
     [Theory]
