@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public class Invocation
+        internal sealed class Invocation
         {
             internal MonoBehaviour target;
             internal string method;
