@@ -1,6 +1,6 @@
 // The game's start, doing the host's part on the engine stand-in: it builds the first scene ("Logo"),
 // runs frames and feeds the input read from a script file or standard input, one command a line:
-//   wait SECONDS | key NAME | hold NAME | release NAME | tap X Y | tap NAME | type TEXT | screen | quit
+//   wait SECONDS | key NAME | hold NAME | release NAME | tap X Y | tap NAME | drag X1 Y1 X2 Y2 | type TEXT | screen | quit
 // KEY names are UnityEngine.KeyCode names; X Y are GUI pixels from the top left; tap NAME taps the
 // centre of the button, label or texture the last frame drew with that asset name.
 using System;
@@ -90,6 +90,22 @@ public static class Program
                     break;
                 }
                 Frames(3);
+                break;
+            case "drag":
+                string[] ends = rest.Split(' ');
+                if (ends.Length != 4)
+                {
+                    Host.output("unknown command: " + line);
+                    break;
+                }
+                float[] at = Array.ConvertAll(ends, word => float.Parse(word, CultureInfo.InvariantCulture));
+                for (int step = 0; step <= 10; step++)
+                {
+                    Host.Drag(at[0] + (at[2] - at[0]) * step / 10, at[1] + (at[3] - at[1]) * step / 10);
+                    Frames(1);
+                }
+                Host.Lift();
+                Frames(2);
                 break;
             case "type":
                 Host.Type(rest);

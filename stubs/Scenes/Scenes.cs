@@ -3,7 +3,7 @@
 // with blank placeholder art, and nothing else.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>Hands every scene builder to the engine stand-in.</summary>
     public static void Register()
@@ -12,6 +12,7 @@ public static class Scenes
         Host.scenes["LanguageSelect"] = LanguageSelect;
         Host.scenes["Loader"] = Loader;
         Host.scenes["MainMenu"] = MainMenu;
+        RegisterMenus();
     }
 
     static Texture2D Art(string name, int width, int height)

@@ -171,7 +171,7 @@ namespace UnityEngine
 
         public static bool Button(Rect position, Texture image, GUIStyle style)
         {
-            Record("Button", NameOf(image), position, color.a);
+            Record("Button", NameOf(image ? image : style.normal.background), position, color.a);
             return Clicked(position);
         }
 

@@ -507,6 +507,8 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.Press(key); }
         public static void ReleaseKey(KeyCode key) { Input.Release(key); }
         public static void Touch(float x, float y) { Input.Touch(x, y); }
+        public static void Drag(float x, float y) { Input.Drag(x, y); }
+        public static void Lift() { Input.Lift(); }
         public static void Type(string text) { GUI.typed = text; }
 
         /// <summary>The centre of the last frame's button, label or texture drawn with this asset name (buttons first), or null.</summary>

@@ -41,7 +41,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static readonly List<Touch> current = new List<Touch>();
         static Vector3 mouse;
-        static bool mouseHeld, mouseDown, mouseUp;
+        static bool mouseHeld, mouseDown, mouseUp, dragging;
 
         public static bool multiTouchEnabled { get; set; }
 
@@ -51,7 +51,7 @@ namespace UnityEngine
             down.Clear();
             up.Clear();
             current.Clear();
-            mouseHeld = mouseDown = mouseUp = false;
+            mouseHeld = mouseDown = mouseUp = dragging = false;
         }
 
         internal static void Press(KeyCode key)
@@ -76,6 +76,26 @@ namespace UnityEngine
             GUI.Press(new Vector2(x, y));
         }
 
+        /// <summary>Puts a finger and the mouse down at a GUI point, or moves them there if a drag is on; they stay down until Lift.</summary>
+        internal static void Drag(float x, float y)
+        {
+            if (!dragging)
+            {
+                Touch(x, y);
+                dragging = true;
+                return;
+            }
+            Vector2 from = mouse;
+            mouse = new Vector3(x, Screen.height - y, 0);
+            current[0] = new Touch { finger = 0, where = mouse, delta = (Vector2)mouse - from, state = TouchPhase.Moved };
+        }
+
+        /// <summary>Ends a drag: the finger and the mouse lift at the end of the next frame.</summary>
+        internal static void Lift()
+        {
+            dragging = false;
+        }
+
         internal static void EndFrame()
         {
             down.Clear();
@@ -87,7 +107,7 @@ namespace UnityEngine
                 current.Clear();
                 GUI.EndRelease();
             }
-            if (mouseHeld)
+            if (mouseHeld && !dragging)
             {
                 mouseHeld = false;
                 mouseUp = true;
