@@ -115,6 +115,7 @@ public static class Program
                 Host.output("screen of scene " + Host.scene + ", " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s:");
                 foreach (string shown in Host.Shown())
                     Host.output("  " + shown);
+                Fighters();
                 break;
             case "quit":
                 Host.Quit();
@@ -123,6 +124,20 @@ public static class Program
                 if (!words[0].StartsWith("#"))
                     Host.output("unknown command: " + line);
                 break;
+        }
+    }
+
+    /// <summary>In a fight, a line a fighter: where it stands on the ground, its life and its state.</summary>
+    static void Fighters()
+    {
+        if (!GameManager.Instance() || GameManager.Instance().GetState() <= GameMainState.Loading)
+            return;
+        foreach (PlayerID id in new[] { PlayerID.PID_P1, PlayerID.PID_P2 })
+        {
+            Character fighter = GameManager.Instance().GetPlayer(id);
+            Vector3 at = fighter.forcusPoint.position;
+            Host.output(string.Format(CultureInfo.InvariantCulture, "  fighter {0} {1} at ({2:0.0}, {3:0.0}) life {4}/{5} {6}",
+                id, fighter.GetCharacterID(), at.x, at.z, fighter.GetHP(), fighter.GetMaxHP(), fighter.GetState()));
         }
     }
 

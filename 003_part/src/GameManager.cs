@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour {
 	public virtual void Update () {
 		// Input is not read while paused, during the knockout show, on the result or unlock
 		// screens, or while loading, so presses there cannot move the fighters.
-		if(state>GameMainState.ModeInit){
+		if(state>GameMainState.Loading){
 			if(state!=GameMainState.Pause 
 			  && state!=GameMainState.DeadShow
 			  && state!=GameMainState.FightResult

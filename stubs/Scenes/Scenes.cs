@@ -13,6 +13,7 @@ public static partial class Scenes
         Host.scenes["Loader"] = Loader;
         Host.scenes["MainMenu"] = MainMenu;
         RegisterMenus();
+        RegisterFight();
     }
 
     static Texture2D Art(string name, int width, int height)

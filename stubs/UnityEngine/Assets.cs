@@ -89,8 +89,10 @@ namespace UnityEngine
         public float intensity { get; set; }
     }
 
+    /// <summary>A trigger sphere of the given radius round its object's position; the host tests overlaps each frame.</summary>
     public class Collider : Component
     {
+        internal float radius;
     }
 
     public sealed class Rigidbody : Component
@@ -158,12 +160,15 @@ namespace UnityEngine
 
     public enum WrapMode
     {
+        Once = 1,
         Loop = 2
     }
 
     public sealed class AnimationState : TrackedReference
     {
         internal float clipLength;
+        internal Vector3 motion;
+        internal bool playing, fresh;
 
         public WrapMode wrapMode { get; set; }
         public float length { get { return clipLength; } }
@@ -171,10 +176,14 @@ namespace UnityEngine
         public float time { get; set; }
     }
 
+    /// <summary>Plays clips by time, wrap mode, length and speed. A clip that has a motion moves the animated
+    /// bone from its bind pose by that much (in the object's space) over the clip, as root motion does; every
+    /// other clip holds the bone at its bind pose.</summary>
     public sealed class Animation : Behaviour, IEnumerable
     {
         internal readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        internal string playing;
+        internal Transform bone;
+        internal Vector3 bindPose;
 
         public AnimationState this[string name]
         {
@@ -192,18 +201,24 @@ namespace UnityEngine
 
         public bool Play()
         {
-            return playing != null && Play(playing);
+            return false;
         }
 
+        /// <summary>Stops the other clips; a clip that is playing already goes on without rewinding.</summary>
         public bool Play(string animation)
         {
-            if (!states.ContainsKey(animation))
+            AnimationState state = this[animation];
+            if (state == null)
                 return false;
-            playing = animation;
-            states[animation].time = 0;
+            foreach (AnimationState other in states.Values)
+                if (other != state)
+                    Rewind(other);
+            if (!state.playing)
+                state.playing = state.fresh = true;
             return true;
         }
 
+        /// <summary>Nothing is blended: the clip takes over at once.</summary>
         public void CrossFade(string animation)
         {
             Play(animation);
@@ -211,7 +226,39 @@ namespace UnityEngine
 
         public void Stop()
         {
-            playing = null;
+            foreach (AnimationState state in states.Values)
+                Rewind(state);
+        }
+
+        static void Rewind(AnimationState state)
+        {
+            state.playing = false;
+            state.time = 0;
+        }
+
+        /// <summary>Moves the playing clips on (not in the frame they started) and poses the bone.</summary>
+        internal void Advance(float seconds)
+        {
+            Vector3 pose = bindPose;
+            foreach (AnimationState state in states.Values)
+            {
+                if (!state.playing)
+                    continue;
+                if (!state.fresh)
+                    state.time += seconds * state.speed;
+                state.fresh = false;
+                if (state.time >= state.clipLength)
+                {
+                    if (state.wrapMode == WrapMode.Loop)
+                        state.time %= state.clipLength;
+                    else
+                        Rewind(state);
+                }
+                if (state.playing)
+                    pose += state.motion * (state.time / state.clipLength);
+            }
+            if (bone)
+                bone.localPosition = pose;
         }
     }
 

@@ -23,6 +23,8 @@ namespace UnityEngine
 
         /// <summary>Scene builders by scene name; a builder creates the scene's objects and sets their inspector fields.</summary>
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        /// <summary>Prefab builders by Resources path; Resources.Load builds each once, as a template that Instantiate copies.</summary>
+        public static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         /// <summary>Where each line the engine prints goes (Debug.Log, scene loads, URLs, movies, quit).</summary>
         public static Action<string> output = Console.WriteLine;
         /// <summary>Seconds of game time each frame advances.</summary>
@@ -38,7 +40,8 @@ namespace UnityEngine
         internal static readonly HashSet<Component> started = new HashSet<Component>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static bool building;
+        internal static bool building, templating;
+        static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
         internal static string loadedLevel = "";
         internal static readonly List<KeyValuePair<string, bool>> pendingLevels = new List<KeyValuePair<string, bool>>();
         internal static bool quitRequested;
@@ -56,6 +59,7 @@ namespace UnityEngine
             started.Clear();
             coroutines.Clear();
             invokes.Clear();
+            touching.Clear();
             GUI.records.Clear();
             pendingLevels.Clear();
             Input.Reset();
@@ -74,6 +78,8 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
+            if (templating)
+                return;
             objects.Add(go);
             go.live = true;
         }
@@ -87,11 +93,74 @@ namespace UnityEngine
             else if (type == typeof(Font))
                 asset = new Font();
             else if (type == typeof(GameObject))
-                asset = new GameObject(name, true);
+                asset = Template(name);
             else
                 asset = new Texture2D(width, height);
             asset.name = name.Substring(name.LastIndexOf('/') + 1);
             return asset;
+        }
+
+        static GameObject Template(string path)
+        {
+            Func<GameObject> builder;
+            if (!prefabs.TryGetValue(path, out builder))
+                return new GameObject(path, true);
+            templating = true;
+            try
+            {
+                return builder();
+            }
+            finally
+            {
+                templating = false;
+            }
+        }
+
+        /// <summary>Gives an Animation a clip; one with a motion moves the bone (see Animation) over its length.</summary>
+        public static AnimationState AddClip(Animation animation, string name, float length, Transform bone, Vector3 motion)
+        {
+            AnimationState state = new AnimationState { clipLength = length, motion = motion, speed = 1, wrapMode = WrapMode.Once };
+            animation.states[name] = state;
+            if (bone)
+            {
+                animation.bone = bone;
+                animation.bindPose = bone.localPosition;
+            }
+            return state;
+        }
+
+        /// <summary>Adds a trigger sphere to the object.</summary>
+        public static Collider AddTrigger(GameObject go, float radius)
+        {
+            Collider trigger = (Collider)go.AddComponent(typeof(Collider));
+            trigger.radius = radius;
+            return trigger;
+        }
+
+        /// <summary>Sends OnTriggerEnter, then OnTriggerStay each frame, to both sides of every pair of triggers that overlap.</summary>
+        static void Triggers()
+        {
+            List<Collider> live = new List<Collider>();
+            foreach (GameObject go in objects)
+                foreach (Component component in go.components)
+                    if (component is Collider && Runs(component))
+                        live.Add((Collider)component);
+            HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+            for (int i = 0; i < live.Count; i++)
+                for (int j = i + 1; j < live.Count; j++)
+                {
+                    if (Vector3.Distance(live[i].transform.position, live[j].transform.position) >= live[i].radius + live[j].radius)
+                        continue;
+                    KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(live[i], live[j]);
+                    now.Add(pair);
+                    string message = touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter";
+                    foreach (Collider[] sides in new[] { new[] { live[i], live[j] }, new[] { live[j], live[i] } })
+                        foreach (Component component in sides[0].owner.components.ToArray())
+                            if (component is MonoBehaviour && Runs(component) && Runs(sides[1]))
+                                Send(component, message, sides[1]);
+                }
+            touching.Clear();
+            touching.UnionWith(now);
         }
 
         /// <summary>A placeholder list, read from a file with one asset a line: "Type name" or "Type WIDTHxHEIGHT name";
@@ -372,6 +441,7 @@ namespace UnityEngine
                     started.Add(component);
                     Send(component, "Start", null);
                 }
+            Triggers();
             Each("Update");
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
@@ -394,6 +464,10 @@ namespace UnityEngine
                 }
             }
             AudioSource.Advance(frameTime);
+            foreach (GameObject go in objects.ToArray())
+                foreach (Component component in go.components)
+                    if (component is Animation && Runs(component))
+                        ((Animation)component).Advance(deltaTime);
             Each("LateUpdate");
             GUI.BeginFrame();
             foreach (GameObject go in objects.ToArray())
