@@ -160,6 +160,7 @@ public static partial class Scenes
         StageSelect select = Add<StageSelect>(new GameObject("StageSelect"));
         select.sceneBGObj = Sized("StageBack", Screen.width, Screen.height, true);
         select.headerGUITex = Overlay("StageHeader", null, true);
+        select.headerGUITex.transform.position = new Vector3(0.5f, 0, 0);
         select.preButtonTex = Art("PreviousButton", 60, 60);
         select.preButtonTexActive = Art("PreviousButton_Highlighted", 60, 60);
         select.nextButtonTex = Art("NextButton", 60, 60);
@@ -175,12 +176,14 @@ public static partial class Scenes
         select.customStyle = new GUIStyle();
     }
 
-    /// <summary>As StageSelect, with the stage name lower on the taller screen.</summary>
+    /// <summary>As StageSelect, with the stage name lower on the taller screen and a background wider than it, pinned at the left.</summary>
     static void StageSelect_Big()
     {
         StageSelect_Big select = Add<StageSelect_Big>(new GameObject("StageSelect"));
-        select.sceneBGObj = Sized("StageBack", Screen.width, Screen.height, true);
+        select.sceneBGObj = Overlay("StageBack", null, true);
+        select.sceneBGObj.transform.position = new Vector3(0, 0.5f, 0);
         select.headerGUITex = Overlay("StageHeader", null, true);
+        select.headerGUITex.transform.position = new Vector3(0.5f, 0.95f, 0);
         select.preButtonTex = Art("PreviousButton", 60, 60);
         select.preButtonTexActive = Art("PreviousButton_Highlighted", 60, 60);
         select.nextButtonTex = Art("NextButton", 60, 60);
