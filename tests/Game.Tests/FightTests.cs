@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The fight in scene "test": a test sets the mode and the fighters as the menus do and loads
+/// the scene, then plays it through the start's commands.</summary>
+[Collection("Host")]
+public class FightTests : IDisposable
+{
+    readonly List<string> printed = new List<string>();
+    readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+    /// <summary>No fight ends with an exception printed, as Unity's console would show it.</summary>
+    public void Dispose()
+    {
+        Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
+    }
+
+    /// <summary>Starts the game on a saved profile, waits for the main menu and loads the fight No1 against No2.</summary>
+    void Fight(GameMode mode, params string[] savedInts)
+    {
+        Directory.CreateDirectory(data);
+        File.WriteAllLines(Path.Combine(data, "PlayerPrefs.txt"), new[] { "version=120715", "checkSaveData=1", "curML=0", "isDownloadOK=1", "lastGameMode=4" }
+            .Concat(savedInts).Select(pair => pair.Replace("=", "\tint\t")));
+        Host.output = printed.Add;
+        ResMgr.pre1 = string.Empty;
+        Program.Start(1024, 600, data);
+        Run("wait 3");
+        Global.instance.SetGameMode((int)mode);
+        Global.instance.SetP1ID(CharacterID.No1, false);
+        Global.instance.SetP2ID(CharacterID.No2, false);
+        Global.instance.SetStageID(StageID.S1);
+        Application.LoadLevel("test");
+    }
+
+    /// <summary>Fights from the round's start: the intros are skipped with a key and Fight has shown.</summary>
+    void FightFromTheStart(GameMode mode, params string[] savedInts)
+    {
+        Fight(mode, savedInts);
+        Run("wait 1.5", "key P", "wait 2");
+    }
+
+    void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+            Program.Run(command);
+    }
+
+    static bool Shows(string kind, string name)
+    {
+        return Host.Shown().Any(line => line.StartsWith(kind + " \"" + name + "\""));
+    }
+
+    static Character Fighter(PlayerID id)
+    {
+        return GameManager.Instance().GetPlayer(id);
+    }
+
+    static float X(PlayerID id)
+    {
+        return Fighter(id).forcusPoint.position.x;
+    }
+
+    [Fact]
+    public void AFightLoadsBehindItsScreenPlaysTheIntrosThenReadyFightAndTheClockRuns()
+    {
+        Fight(GameMode.GM_VS);
+        Run("wait 0.1");
+        Assert.Contains(Host.Shown(), line => line.StartsWith("Label \"Load...") && line.Contains("%"));
+        Run("wait 0.5");
+        Assert.Contains("scene No1_1", printed);
+        Assert.Contains("scene No2_2", printed);
+        Assert.Equal(GameMainState.Intro1, GameManager.Instance().GetState());
+        Run("wait 4.5");
+        Assert.Equal(GameMainState.Intro2, GameManager.Instance().GetState());
+        Run("key P");
+        Assert.True(Shows("GUITexture", "Ready_Fight"));
+        Run("wait 1.6");
+        Assert.True(Shows("GUITexture", "Fight"));
+        Run("wait 3");
+        float left = float.Parse(Host.Shown().First(line => line.StartsWith("GUIText")).Split('"')[1], System.Globalization.CultureInfo.InvariantCulture);
+        Assert.InRange(left, 55, 58);
+    }
+
+    [Fact]
+    public void ThePlayersFighterWalksRunsStepsAsideGuardsAndStrikes()
+    {
+        // In Sparring the other fighter stands still, so each move shows on its own.
+        FightFromTheStart(GameMode.GM_Sparring);
+        Run("key Q", "hold RightArrow", "wait 1");
+        Assert.Equal(CharacterState.CS_MoveForward, Fighter(PlayerID.PID_P1).GetState());
+        Run("release RightArrow");
+        Assert.InRange(X(PlayerID.PID_P1), -12, -5);
+        Run("hold LeftArrow", "wait 1", "release LeftArrow");
+        Assert.InRange(X(PlayerID.PID_P1), -22, -15);
+        Run("key RightArrow", "hold RightArrow", "wait 0.3");
+        Assert.Equal(CharacterState.CS_Run, Fighter(PlayerID.PID_P1).GetState());
+        Run("wait 1", "release RightArrow", "hold UpArrow", "wait 1", "release UpArrow");
+        Assert.True(Mathf.Abs(Fighter(PlayerID.PID_P1).forcusPoint.position.z) > 3);
+        Run("hold K", "wait 0.5");
+        Assert.Equal(CharacterState.CS_Defense, Fighter(PlayerID.PID_P1).GetState());
+        Run("release K", "wait 1", "hold RightArrow", "wait 2", "release RightArrow", "wait 0.5");
+        Assert.InRange(Fighter(PlayerID.PID_P1).GetDistanceWithOpponent(), 7, 14);
+        Run("key J", "key J", "key J", "wait 0.3");
+        Assert.Equal(CharacterState.CS_Attack, Fighter(PlayerID.PID_P1).GetState());
+        Assert.Equal(CharacterState.CS_Hurt, Fighter(PlayerID.PID_P2).GetState());
+        Assert.True(Fighter(PlayerID.PID_P2).GetHP() < 600);
+        Assert.True(Shows("Label", "HitCount"));
+        Run("wait 2", "key I", "key I", "wait 1.5", "key L", "wait 0.1");
+        Assert.Equal(AttackActions.AA_SK, Fighter(PlayerID.PID_P1).GetCurAttackType());
+        Run("wait 3", "key RightShift", "wait 0.1");
+        Assert.Contains("Do Smash", printed);
+    }
+
+    [Fact]
+    public void TheCpuClosesInAndLandsItsStrikes()
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        float start = X(PlayerID.PID_P2);
+        Run("wait 1");
+        Assert.True(X(PlayerID.PID_P2) < start - 5);
+        Run("wait 6");
+        Assert.True(Fighter(PlayerID.PID_P1).GetHP() < 600);
+    }
+
+    [Fact]
+    public void ACpuThatLosesLifeSwitchesToCounterAttacks()
+    {
+        FightFromTheStart(GameMode.GM_VS, "difficulty=1");
+        AISystem ai = (AISystem)Fighter(PlayerID.PID_P2).GetController();
+        Assert.Equal(ActionPatternType.APT_PositiveAttack, ai.GetAPType());
+        Fighter(PlayerID.PID_P2).UpdateCharacterHP(250, true);
+        Run("wait 0.2");
+        Assert.Equal(ActionPatternType.APT_CounterAttack, ai.GetAPType());
+    }
+
+    [Fact]
+    public void AGuardTakesOnlyAChipOfEachBlowAndFastGuardTapsDodge()
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        Run("key Q", "hold K", "wait 10");
+        Assert.Equal(CharacterState.CS_Defense, Fighter(PlayerID.PID_P1).GetState());
+        Assert.True(Fighter(PlayerID.PID_P1).GetHP() > 600 - 100);
+        Run("release K");
+        bool dodged = false;
+        for (int tap = 0; tap < 60 && !dodged; tap++)
+        {
+            Run("key K", "wait 0.1");
+            dodged = Fighter(PlayerID.PID_P1).GetState() == CharacterState.CS_Avoid;
+        }
+        Assert.True(dodged);
+    }
+
+    [Fact]
+    public void AKnockOutEndsTheRoundAndTheNextStartsAfterTheShow()
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        Fighter(PlayerID.PID_P1).UpdateCharacterHP(590, true);
+        Fighter(PlayerID.PID_P2).UpdateCharacterHP(10, true);
+        for (int wait = 0; wait < 100 && GameManager.Instance().GetState() == GameMainState.Fighting; wait++)
+            Run("wait 0.1");
+        Assert.True(Shows("GUITexture", "KO"));
+        Assert.Equal(GameMainState.DeadShow, GameManager.Instance().GetState());
+        Run("wait 7.5");
+        Assert.True(Shows("GUITexture", "Ready_Fight"));
+        Assert.True(Shows("DrawTexture", "BestOf3_LightOn_Right"));
+        Assert.Equal(600, Fighter(PlayerID.PID_P1).GetHP());
+    }
+
+    [Fact]
+    public void TheClockRunningOutEndsTheRoundWithoutAKnockOut()
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        Run("key Q", "hold K", "wait 60");
+        Assert.True(Shows("GUITexture", "TimeOut"));
+        Assert.Equal(GameMainState.DeadShow, GameManager.Instance().GetState());
+    }
+
+    [Fact]
+    public void ADrawnRoundGoesOnToTheNextRoundWithNoWinCounted()
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        Run("key Alpha3", "wait 8");
+        Assert.Equal(GameMainState.Fighting, GameManager.Instance().GetState());
+        Assert.False(Shows("DrawTexture", "BestOf3_LightOn_Left"));
+        Assert.False(Shows("DrawTexture", "BestOf3_LightOn_Right"));
+    }
+
+    [Theory]
+    [InlineData("Alpha1", "Win")]
+    [InlineData("Alpha2", "Lose")]
+    public void TheMatchEndsWithItsMarkAndTheEndMenuOfTheMode(string roundWinner, string mark)
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        Run("key " + roundWinner, "wait 8.5", "key " + roundWinner, "wait 3");
+        Assert.True(Shows("GUITexture", mark));
+        Assert.Equal(GameMainState.FightResult, GameManager.Instance().GetState());
+        foreach (string button in new[] { "NewFight", "ReselectCharacter", "Quit" })
+            Assert.True(Shows("Button", "AfterFightMenu_" + button));
+    }
+}
