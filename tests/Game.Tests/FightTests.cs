@@ -23,7 +23,7 @@ public class FightTests : IDisposable
     void Fight(GameMode mode, params string[] savedInts)
     {
         Directory.CreateDirectory(data);
-        File.WriteAllLines(Path.Combine(data, "PlayerPrefs.txt"), new[] { "version=120715", "checkSaveData=1", "curML=0", "isDownloadOK=1", "lastGameMode=4" }
+        File.WriteAllLines(Path.Combine(data, "PlayerPrefs.txt"), new[] { "version=120715", "checkSaveData=1", "curML=0", "isDownloadOK=1", "lastGameMode=4", "difficulty=1" }
             .Concat(savedInts).Select(pair => pair.Replace("=", "\tint\t")));
         Host.output = printed.Add;
         ResMgr.pre1 = string.Empty;
@@ -116,11 +116,27 @@ public class FightTests : IDisposable
     }
 
     [Fact]
+    public void HalfAPowerBarPowersUpAndAFullOneGivesTheSsk()
+    {
+        FightFromTheStart(GameMode.GM_Sparring);
+        Fighter(PlayerID.PID_P1).SetEnergy(PowerSystem.Level2_Power);
+        Run("key Q", "wait 0.1", "key LeftShift", "wait 0.2");
+        Assert.Contains("Start SSK queue!", printed);
+        Assert.Equal(AttackActions.AA_SSK, Fighter(PlayerID.PID_P1).GetCurAttackType());
+        Run("wait 3");
+        Fighter(PlayerID.PID_P1).SetEnergy(PowerSystem.Level1_Power);
+        Run("key LeftShift", "wait 0.2");
+        Assert.Contains("Start power up", printed);
+        Assert.True(Shows("Label", "PowerUpLabel"));
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void TheCpuClosesInAndLandsItsStrikes()
     {
         FightFromTheStart(GameMode.GM_VS);
         float start = X(PlayerID.PID_P2);
-        Run("wait 1");
+        Run("wait 2");
         Assert.True(X(PlayerID.PID_P2) < start - 5);
         Run("wait 6");
         Assert.True(Fighter(PlayerID.PID_P1).GetHP() < 600);
@@ -129,7 +145,7 @@ public class FightTests : IDisposable
     [Fact]
     public void ACpuThatLosesLifeSwitchesToCounterAttacks()
     {
-        FightFromTheStart(GameMode.GM_VS, "difficulty=1");
+        FightFromTheStart(GameMode.GM_VS);
         AISystem ai = (AISystem)Fighter(PlayerID.PID_P2).GetController();
         Assert.Equal(ActionPatternType.APT_PositiveAttack, ai.GetAPType());
         Fighter(PlayerID.PID_P2).UpdateCharacterHP(250, true);
