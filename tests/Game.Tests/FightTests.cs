@@ -142,6 +142,35 @@ public class FightTests : IDisposable
         Assert.True(Fighter(PlayerID.PID_P1).GetHP() < 600);
     }
 
+    /// <summary>Counts the commands the CPU's timer gives its fighter.</summary>
+    public class CommandCounter : MonoBehaviour
+    {
+        public int count;
+
+        void AINextCommand()
+        {
+            count++;
+        }
+    }
+
+    /// <summary>How many commands the CPU takes in 15 s of a fight on the saved difficulty.</summary>
+    int CpuCommands(string difficulty)
+    {
+        FightFromTheStart(GameMode.GM_VS, "difficulty=" + difficulty);
+        CommandCounter counter = (CommandCounter)Fighter(PlayerID.PID_P2).gameObject.AddComponent(typeof(CommandCounter));
+        Fighter(PlayerID.PID_P1).UpdateCharacterHP(-10000, false);
+        Run("wait 15");
+        return counter.count;
+    }
+
+    [Fact]
+    public void TheCpuActsMoreOftenOnHardThanOnEasy()
+    {
+        int easy = CpuCommands("0");
+        int hard = CpuCommands("2");
+        Assert.True(easy > 10 && hard > easy * 3, "easy " + easy + ", hard " + hard);
+    }
+
     [Fact]
     public void ACpuThatLosesLifeSwitchesToCounterAttacks()
     {
