@@ -158,9 +158,9 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Any mode but Loop plays a clip once.</summary>
     public enum WrapMode
     {
-        Once = 1,
         Loop = 2
     }
 

@@ -119,7 +119,7 @@ namespace UnityEngine
         /// <summary>Gives an Animation a clip; one with a motion moves the bone (see Animation) over its length.</summary>
         public static AnimationState AddClip(Animation animation, string name, float length, Transform bone, Vector3 motion)
         {
-            AnimationState state = new AnimationState { clipLength = length, motion = motion, speed = 1, wrapMode = WrapMode.Once };
+            AnimationState state = new AnimationState { clipLength = length, motion = motion, speed = 1 };
             animation.states[name] = state;
             if (bone)
             {
