@@ -107,6 +107,15 @@ public static class Program
                 Host.Lift();
                 Frames(2);
                 break;
+            case "touch":
+                string[] point = rest.Split(' ');
+                Host.Drag(float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture));
+                Frames(1);
+                break;
+            case "lift":
+                Host.Lift();
+                Frames(2);
+                break;
             case "type":
                 Host.Type(rest);
                 Frames(1);
@@ -136,8 +145,9 @@ public static class Program
         {
             Character fighter = GameManager.Instance().GetPlayer(id);
             Vector3 at = fighter.forcusPoint.position;
-            Host.output(string.Format(CultureInfo.InvariantCulture, "  fighter {0} {1} at ({2:0.0}, {3:0.0}) life {4}/{5} {6}",
-                id, fighter.GetCharacterID(), at.x, at.z, fighter.GetHP(), fighter.GetMaxHP(), fighter.GetState()));
+            Host.output(string.Format(CultureInfo.InvariantCulture, "  fighter {0} {1} at ({2:0.0}, {3:0.0}) life {4}/{5} {6}{7}",
+                id, fighter.GetCharacterID(), at.x, at.z, fighter.GetHP(), fighter.GetMaxHP(), fighter.GetState(),
+                fighter.GetState() == CharacterState.CS_Attack ? " " + fighter.GetCurAttackType() : ""));
         }
     }
 

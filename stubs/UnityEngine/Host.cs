@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -361,10 +362,11 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>Sends a message to the behaviours running when the pass begins: one enabled during it waits for the next frame.</summary>
         static void Each(string message)
         {
-            foreach (Component component in Behaviours())
-                if (started.Contains(component) && Runs(component))
+            foreach (Component component in Behaviours().Where(component => started.Contains(component) && Runs(component)).ToList())
+                if (Runs(component))
                 {
                     if (message == "OnGUI")
                         GUI.ResetState();

@@ -246,4 +246,84 @@ public class FightTests : IDisposable
         foreach (string button in new[] { "NewFight", "ReselectCharacter", "Quit" })
             Assert.True(Shows("Button", "AfterFightMenu_" + button));
     }
+
+    /// <summary>The countdown the HUD shows.</summary>
+    static string Clock()
+    {
+        return Host.Shown().First(line => line.StartsWith("GUIText")).Split('"')[1];
+    }
+
+    [Fact]
+    public void TheKeypadsStartPausesTheFightAndItsGroupsSetTheVolumeAskBeforeLeavingAndQuit()
+    {
+        FightFromTheStart(GameMode.GM_Arcade);
+        Run("key Q", "key Return", "wait 0.2");
+        string clock = Clock();
+        float x = X(PlayerID.PID_P2);
+        Run("wait 2");
+        Assert.Equal(GameMainState.Pause, GameManager.Instance().GetState());
+        Assert.Equal(clock, Clock());
+        Assert.Equal(x, X(PlayerID.PID_P2));
+        Assert.True(Shows("Label", "PauseMenu_Resume_Highlighted"));
+        Run("key DownArrow", "key DownArrow", "key K", "wait 0.1", "key DownArrow", "key RightArrow", "key RightArrow");
+        Assert.Equal(0.1f, GameManager.Instance().bgmAudio.volume, 3);
+        Run("key DownArrow", "key DownArrow", "key K", "wait 0.1", "key Return", "wait 0.5");
+        Assert.Equal(GameMainState.Fighting, GameManager.Instance().GetState());
+        Assert.NotEqual(clock, Clock());
+        Run("key Return", "key UpArrow", "key K", "wait 0.1");
+        Assert.True(Shows("Label", "ConfirmQuit_Question"));
+        Run("key L", "key DownArrow", "key DownArrow", "key K", "wait 0.1");
+        Assert.True(Shows("Label", "ConfirmQuit_Yes_XperiaPlay"));
+        Run("key K", "wait 1");
+        Assert.Equal("scene MainMenu", printed.Last(line => line.StartsWith("scene ")));
+    }
+
+    [Fact]
+    public void ThePauseButtonOpensTheMenuWhoseSettingsSwitchToTheDPadAndReselectLeadsToCharacterSelect()
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        Run("tap PauseButton", "tap PauseMenu_Settings", "tap SettingsRumbleChecked_1024x600_EN", "tap Settings_IncreaseDifficulty_1024x600_EN", "tap 675 306");
+        Assert.True(Shows("Label", "SettingsControl_D-Pad_1024x600_EN"));
+        Assert.False(Profile.Instance().GetRumbleSetting());
+        Assert.Equal(0.75f, GameManager.Instance().bgmAudio.volume, 3);
+        Run("tap SettingsBackButton_1024x600_EN", "tap PauseMenu_Resume", "wait 0.1");
+        Assert.True(Shows("GUITexture", "DPadFrame") && !Shows("GUITexture", "JoyStickFrame"));
+        Run("touch 77 492", "touch 177 492", "wait 0.5");
+        Assert.Equal(CharacterState.CS_MoveForward, Fighter(PlayerID.PID_P1).GetState());
+        Run("lift", "tap PauseButton", "tap PauseMenu_ReselectCharacter", "wait 1");
+        Assert.Equal("scene CharacterSelect_Big", printed.Last(line => line.StartsWith("scene ")));
+    }
+
+    [Fact]
+    public void TheTouchStickWalksAndRunsAndTheActionButtonsPunchKickDragGuardAndSsk()
+    {
+        FightFromTheStart(GameMode.GM_Sparring);
+        Run("touch 77 492", "touch 177 492", "wait 1", "lift");
+        Assert.InRange(X(PlayerID.PID_P1), -12, -5);
+        Run("touch 77 492", "touch 177 492", "wait 0.3");
+        Assert.Equal(CharacterState.CS_Run, Fighter(PlayerID.PID_P1).GetState());
+        Run("wait 0.5", "lift", "wait 1", "tap PunchButton", "tap PunchButton", "tap PunchButton", "wait 0.2");
+        Assert.Equal(CharacterState.CS_Hurt, Fighter(PlayerID.PID_P2).GetState());
+        Run("wait 2", "tap KickButton", "wait 1.5", "touch 973 420", "touch 900 420", "touch 860 420", "lift");
+        Assert.Equal(AttackActions.AA_SK, Fighter(PlayerID.PID_P1).GetCurAttackType());
+        Run("wait 2", "touch 911 540", "wait 0.5");
+        Assert.Equal(CharacterState.CS_Defense, Fighter(PlayerID.PID_P1).GetState());
+        Run("lift", "wait 1");
+        Fighter(PlayerID.PID_P1).SetEnergy(PowerSystem.Level2_Power);
+        Run("tap SSKButton", "wait 0.2");
+        Assert.Equal(AttackActions.AA_SSK, Fighter(PlayerID.PID_P1).GetCurAttackType());
+    }
+
+    [Fact]
+    public void FastTapsOnTheGuardButtonDodgeTheCpusStrikes()
+    {
+        FightFromTheStart(GameMode.GM_VS);
+        bool dodged = false;
+        for (int tap = 0; tap < 60 && !dodged; tap++)
+        {
+            Run("tap GuardButton", "wait 0.05");
+            dodged = Fighter(PlayerID.PID_P1).GetState() == CharacterState.CS_Avoid;
+        }
+        Assert.True(dodged);
+    }
 }
