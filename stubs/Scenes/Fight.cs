@@ -86,6 +86,7 @@ public static partial class Scenes
         GameObject highscoreObj = new GameObject("HighScore");
         manager.highscore = Add<HighScore>(highscoreObj);
         manager.highscore.customStyle = new GUIStyle();
+        HighScorePanel(manager.highscore);
         highscoreObj.active = false;
 
         manager.hudObj = HUDObject();
@@ -193,6 +194,26 @@ public static partial class Scenes
         return stageObj;
     }
 
+    /// <summary>The leaderboard panel as laid out for 800x480: the page buttons in a row along the top,
+    /// eight 30-pixel rows below them, Change Name at the bottom right; Awake moves them for 1024x600.</summary>
+    static void HighScorePanel(HighScore panel)
+    {
+        panel.bgTex = Art("HighScores_Background", 1024, 600);
+        panel.preButtonPos = new Rect(250, 30, 0, 0);
+        panel.moreScorePos = new Rect(320, 30, 0, 0);
+        panel.nextButtonPos = new Rect(490, 30, 0, 0);
+        panel.findButtonPos = new Rect(560, 30, 0, 0);
+        panel.topButtonPos = new Rect(630, 30, 0, 0);
+        panel.backButtonPos = new Rect(10, 10, 0, 0);
+        panel.changeButtonPos = new Rect(620, 420, 0, 0);
+        panel.namePos = new Rect(250, 150, 300, 30);
+        panel.submitPos = new Rect(250, 200, 140, 40);
+        panel.canclePos = new Rect(410, 200, 140, 40);
+        panel.scoreStartPos = new Vector2(280, 100);
+        for (int i = 0; i < panel.scoreData.Length; i++)
+            panel.scoreData[i] = new HighScoreData();
+    }
+
     static GameObject HighScorePack()
     {
         GameObject packObj = new GameObject("HighScoreResPack");
@@ -214,7 +235,7 @@ public static partial class Scenes
         pack.findTex = Art("HighScores_FindMe", 60, 40);
         pack.backButtonTex = Art("HighScores_Back", 100, 40);
         pack.backButtonTexActive = Art("HighScores_Back_Highlighted", 100, 40);
-        pack.highlightLineTex = Art("HighScores_HighlightedLine", 600, 40);
+        pack.highlightLineTex = Art("HighScores_HighlightedLine", 500, 44);
         return packObj;
     }
 
