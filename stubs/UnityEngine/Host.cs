@@ -73,6 +73,7 @@ namespace UnityEngine
             quitRequested = false;
             running = true;
             PlayerPrefs.Load(prefsFile);
+            com.unity3d.player.UnityPlayer.currentActivity.getSLManager().Open(Path.Combine(Path.GetDirectoryName(prefsFile) ?? "", "Leaderboard.txt"));
             LoadScene(firstScene, false);
         }
 

@@ -1,6 +1,8 @@
 // Stand-in for the Java side that AndroidJavaObject reaches on the device: the Unity activity, its
 // configuration (the keypad slide stays closed), and the Scoreloop plug-in's manager as an in-memory
-// leaderboard. Names follow the Java classes, methods and fields the game calls by name.
+// leaderboard. Names follow the Java classes, methods and fields the game calls by name. Each start
+// finds the service holding only the other players listed in Leaderboard.txt in the data folder, if
+// there is one; submits and renames are kept in memory.
 namespace com.unity3d.player
 {
     public class UnityPlayer
@@ -65,7 +67,7 @@ namespace com.scoreloop
 
         // Sorted by score, highest first; rank = index + 1. The local user joins on the first submit.
         readonly System.Collections.Generic.List<Entry> board = new System.Collections.Generic.List<Entry>();
-        readonly Entry user = new Entry { name = "Player" };
+        readonly Entry user = new Entry();
         int state = Ready;
         string error = "";
         int pageStart;   // board index of the loaded page's first row
@@ -89,11 +91,36 @@ namespace com.scoreloop
             user.score = score;
             user.role = role;
             board.Remove(user);
-            int index = 0;
-            while (index < board.Count && board[index].score >= score)
-                index++;
-            board.Insert(index, user);
+            Insert(user);
             state = Finished;
+        }
+
+        /// <summary>Starts the service anew: the user without a score, and the players in the file,
+        /// one a line as "SCORE ROLE NAME".</summary>
+        internal void Open(string file)
+        {
+            board.Clear();
+            user.name = "Player";
+            user.score = user.role = 0;
+            state = Ready;
+            pageStart = pageCount = 0;
+            if (!System.IO.File.Exists(file))
+                return;
+            foreach (string line in System.IO.File.ReadAllLines(file))
+            {
+                string[] parts = line.Trim().Split(new[] { ' ' }, 3);
+                if (parts.Length == 3)
+                    Insert(new Entry { score = int.Parse(parts[0]), role = int.Parse(parts[1]), name = parts[2] });
+            }
+        }
+
+        /// <summary>Puts an entry below every one with the same score or more.</summary>
+        void Insert(Entry entry)
+        {
+            int index = 0;
+            while (index < board.Count && board[index].score >= entry.score)
+                index++;
+            board.Insert(index, entry);
         }
 
         public bool canLoadNextRange() { return pageStart + PageSize < board.Count; }
