@@ -296,6 +296,7 @@ public class HighScore : MonoBehaviour
         if (GUI.Button(canclePos, "Cancel"))
         {
             UISoundMgr.Instance().PlayButtonClicked();
+            playerName = oldName;
             state = HighScoreState.Idle;
         }
     }
