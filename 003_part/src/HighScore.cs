@@ -276,8 +276,8 @@ public class HighScore : MonoBehaviour
     public virtual void EditName()
     {
         state = HighScoreState.EditName;
-        // Reopening the editor keeps the last name typed before a cancel; otherwise it starts from
-        // the service's name.
+        // Reopening the editor starts from the name it had when last opened, which Cancel also
+        // restores; after a download clears oldName it starts from the service's name.
         if (oldName != string.Empty) playerName = oldName;
         else playerName = ScoreloopManager.instance.pi_getPlayerName();
         oldName = playerName;
