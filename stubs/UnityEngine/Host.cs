@@ -361,9 +361,11 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>Sends a message to each behaviour running when the pass begins; one enabled during the pass waits
+        /// for the next, as in Unity.</summary>
         static void Each(string message)
         {
-            foreach (Component component in Behaviours())
+            foreach (Component component in Behaviours().FindAll(Runs))
                 if (started.Contains(component) && Runs(component))
                 {
                     if (message == "OnGUI")
