@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -363,11 +362,12 @@ namespace UnityEngine
             return list;
         }
 
-        /// <summary>Sends a message to the behaviours running when the pass begins: one enabled during it waits for the next frame.</summary>
+        /// <summary>Sends a message to each behaviour running when the pass begins; one enabled during the pass waits
+        /// for the next, as in Unity.</summary>
         static void Each(string message)
         {
-            foreach (Component component in Behaviours().Where(component => started.Contains(component) && Runs(component)).ToList())
-                if (Runs(component))
+            foreach (Component component in Behaviours().FindAll(Runs))
+                if (started.Contains(component) && Runs(component))
                 {
                     if (message == "OnGUI")
                         GUI.ResetState();
