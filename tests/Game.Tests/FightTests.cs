@@ -7,18 +7,8 @@ using Xunit;
 
 /// <summary>The fight in scene "test": a test sets the mode and the fighters as the menus do and loads
 /// the scene, then plays it through the start's commands.</summary>
-[Collection("Host")]
-public class FightTests : IDisposable
+public class FightTests : GameTests
 {
-    readonly List<string> printed = new List<string>();
-    readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-    /// <summary>No fight ends with an exception printed, as Unity's console would show it.</summary>
-    public void Dispose()
-    {
-        Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
-    }
-
     /// <summary>Starts the game on a saved profile, waits for the main menu and loads the fight No1 against No2.</summary>
     void Fight(GameMode mode, params string[] savedInts)
     {
@@ -41,22 +31,6 @@ public class FightTests : IDisposable
     {
         Fight(mode, savedInts);
         Run("wait 1.5", "key P", "wait 2");
-    }
-
-    void Run(params string[] commands)
-    {
-        foreach (string command in commands)
-            Program.Run(command);
-    }
-
-    static bool Shows(string kind, string name)
-    {
-        return Host.Shown().Any(line => line.StartsWith(kind + " \"" + name + "\""));
-    }
-
-    static Character Fighter(PlayerID id)
-    {
-        return GameManager.Instance().GetPlayer(id);
     }
 
     static float X(PlayerID id)
@@ -275,7 +249,7 @@ public class FightTests : IDisposable
         Run("key L", "key DownArrow", "key DownArrow", "key K", "wait 0.1");
         Assert.True(Shows("Label", "ConfirmQuit_Yes_XperiaPlay"));
         Run("key K", "wait 1");
-        Assert.Equal("scene MainMenu", printed.Last(line => line.StartsWith("scene ")));
+        Assert.Equal("scene MainMenu", LastScene());
     }
 
     [Fact]
@@ -291,7 +265,7 @@ public class FightTests : IDisposable
         Run("touch 77 492", "touch 177 492", "wait 0.5");
         Assert.Equal(CharacterState.CS_MoveForward, Fighter(PlayerID.PID_P1).GetState());
         Run("lift", "tap PauseButton", "tap PauseMenu_ReselectCharacter", "wait 1");
-        Assert.Equal("scene CharacterSelect_Big", printed.Last(line => line.StartsWith("scene ")));
+        Assert.Equal("scene CharacterSelect_Big", LastScene());
     }
 
     [Fact]

@@ -8,19 +8,16 @@ using Xunit;
 
 /// <summary>The jobs from the logo to the main menu, run through the start's own commands on the
 /// engine stand-in and stubs/Scenes, one game a test in this process.</summary>
-[Collection("Host")]
-public class JobTests : IDisposable
+public class JobTests : GameTests
 {
     static readonly string assets = Host.dataPath, resources = Host.resourcesFile;
-    readonly List<string> printed = new List<string>();
-    readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
-    /// <summary>No game ends with an exception printed, as Unity's console would show it.</summary>
-    public void Dispose()
+    /// <summary>Puts back the bundle and Resources that a test moved.</summary>
+    public override void Dispose()
     {
         Host.dataPath = assets;
         Host.resourcesFile = resources;
-        Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
+        base.Dispose();
     }
 
     void Start(params string[] savedInts)
@@ -33,22 +30,6 @@ public class JobTests : IDisposable
         // A new process would start these anew; here one process runs every game.
         ResMgr.pre1 = string.Empty;
         Program.Start(1024, 600, data);
-    }
-
-    void Run(params string[] commands)
-    {
-        foreach (string command in commands)
-            Program.Run(command);
-    }
-
-    static bool Shows(string kind, string name)
-    {
-        return Host.Shown().Any(line => line.StartsWith(kind + " \"" + name + "\""));
-    }
-
-    string Saved(string key)
-    {
-        return File.ReadAllLines(Path.Combine(data, "PlayerPrefs.txt")).First(line => line.StartsWith(key + "\t")).Split('\t')[2];
     }
 
     List<string> Scenes()

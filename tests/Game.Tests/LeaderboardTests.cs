@@ -7,18 +7,8 @@ using Xunit;
 
 /// <summary>The Survival leaderboard panel: a test lists the other players in the data folder's
 /// Leaderboard.txt, loses a Survival fight and opens the panel with the end menu's Upload Score.</summary>
-[Collection("Host")]
-public class LeaderboardTests : IDisposable
+public class LeaderboardTests : GameTests
 {
-    readonly List<string> printed = new List<string>();
-    readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-    /// <summary>No game ends with an exception printed, as Unity's console would show it.</summary>
-    public void Dispose()
-    {
-        Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
-    }
-
     /// <summary>Starts on a profile with a Survival best of 15 and the given other players ("SCORE ROLE
     /// NAME"), loses the first Survival fight with the fighter and opens the panel from the end menu.</summary>
     void Upload(CharacterID fighter, bool undead, params string[] others)
@@ -42,17 +32,6 @@ public class LeaderboardTests : IDisposable
     static string[] Others(params int[] scores)
     {
         return scores.Select(score => score + " 0 P" + score).ToArray();
-    }
-
-    void Run(params string[] commands)
-    {
-        foreach (string command in commands)
-            Program.Run(command);
-    }
-
-    static bool Shows(string kind, string name)
-    {
-        return Host.Shown().Any(line => line.StartsWith(kind + " \"" + name + "\""));
     }
 
     /// <summary>The rows the panel shows, top to bottom, as "RANK NAME SCORE PORTRAIT".</summary>

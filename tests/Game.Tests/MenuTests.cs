@@ -8,18 +8,8 @@ using Xunit;
 
 /// <summary>The jobs of the menus reached from the main menu, run through the start's own commands on
 /// the engine stand-in and stubs/Scenes, one game a test in this process.</summary>
-[Collection("Host")]
-public class MenuTests : IDisposable
+public class MenuTests : GameTests
 {
-    readonly List<string> printed = new List<string>();
-    readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-    /// <summary>No game ends with an exception printed, as Unity's console would show it.</summary>
-    public void Dispose()
-    {
-        Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
-    }
-
     /// <summary>Starts on a saved profile that has a language, the bundle and the first locks, and
     /// waits for the main menu; the keypad slides open while the menu comes in.</summary>
     void Menu(int width, int height, bool keypad, params string[] savedInts)
@@ -41,17 +31,6 @@ public class MenuTests : IDisposable
         Run("wait 2.7");
     }
 
-    void Run(params string[] commands)
-    {
-        foreach (string command in commands)
-            Program.Run(command);
-    }
-
-    static bool Shows(string kind, string name)
-    {
-        return Host.Shown().Any(line => line.StartsWith(kind + " \"" + name + "\""));
-    }
-
     /// <summary>The rect of the nth drawn line that starts so, as x, y, width, height.</summary>
     static float[] Box(string start, int nth = 0)
     {
@@ -65,16 +44,6 @@ public class MenuTests : IDisposable
     {
         float[] box = Box(start, nth);
         Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", box[0] + box[2] * across, box[1] + box[3] / 2));
-    }
-
-    string Saved(string key)
-    {
-        return File.ReadAllLines(Path.Combine(data, "PlayerPrefs.txt")).First(line => line.StartsWith(key + "\t")).Split('\t')[2];
-    }
-
-    string LastScene()
-    {
-        return printed.Last(line => line.StartsWith("scene "));
     }
 
     [Fact]

@@ -7,18 +7,9 @@ using Xunit;
 
 /// <summary>The four game modes over whole matches, their unlocks and a left run resumed, from the main menu
 /// through the start's own commands; rounds end by the editor keys GameManager reads (1 a P1 win, 2 a P2 win).</summary>
-[Collection("Host")]
-public class ModeTests : IDisposable
+public class ModeTests : GameTests
 {
     const string AllUnlocked = "characterLockState2=0 characterLockState4=0 characterLockState5=0 characterLockState6=0";
-    readonly List<string> printed = new List<string>();
-    readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-    /// <summary>No game ends with an exception printed, as Unity's console would show it.</summary>
-    public void Dispose()
-    {
-        Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
-    }
 
     /// <summary>Starts on a saved profile (written on the first start only) with a language, the bundle and the
     /// first locks, and waits past the splash for the main menu, or for the Continue screen of a left run.</summary>
@@ -45,35 +36,9 @@ public class ModeTests : IDisposable
         ToTheFight();
     }
 
-    void Run(params string[] commands)
-    {
-        foreach (string command in commands)
-            Program.Run(command);
-    }
-
-    static bool Shows(string kind, string name)
-    {
-        return Host.Shown().Any(line => line.StartsWith(kind + " \"" + name + "\""));
-    }
-
-    static Character Fighter(PlayerID id)
-    {
-        return GameManager.Instance().GetPlayer(id);
-    }
-
     static GameDifficulty Cpu()
     {
         return ((AISystem)Fighter(PlayerID.PID_P2).GetController()).GetAILevel();
-    }
-
-    string LastScene()
-    {
-        return printed.Last(line => line.StartsWith("scene "));
-    }
-
-    string Saved(string key)
-    {
-        return File.ReadAllLines(Path.Combine(data, "PlayerPrefs.txt")).First(line => line.StartsWith(key + "\t")).Split('\t')[2];
     }
 
     /// <summary>Runs the commands again and again until the condition holds.</summary>
