@@ -13,9 +13,11 @@ public abstract class GameTests : IDisposable
     protected readonly List<string> printed = new List<string>();
     protected readonly string data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
-    /// <summary>No game ends with an exception printed, as Unity's console would show it.</summary>
+    /// <summary>No game ends with an exception printed, as Unity's console would show it; the data folder goes.</summary>
     public virtual void Dispose()
     {
+        if (Directory.Exists(data))
+            Directory.Delete(data, true);
         Assert.DoesNotContain(printed, line => line.Contains("Exception:"));
     }
 
