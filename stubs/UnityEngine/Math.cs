@@ -282,12 +282,12 @@ namespace UnityEngine
             }
             if (d <= -1f + 1E-06f)
             {
-                Vector3 axis = Cross(Vector3.right, f);
-                if (axis.magnitude < 1E-03f)
-                {
-                    axis = Cross(Vector3.up, f);
-                }
-                return AngleAxis(180f, axis);
+                // Opposite vectors: half a turn about the cross of the unit axis least along from, and from,
+                // as Unity builds it (so right to left turns about up).
+                Vector3 least = Math.Abs(f.x) < Math.Abs(f.y)
+                    ? (Math.Abs(f.x) < Math.Abs(f.z) ? Vector3.right : Vector3.forward)
+                    : (Math.Abs(f.y) < Math.Abs(f.z) ? Vector3.up : Vector3.forward);
+                return AngleAxis(180f, Cross(least, f));
             }
             Vector3 c = Cross(f, t);
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));

@@ -106,13 +106,21 @@ public class FightTests : GameTests
     }
 
     [Fact]
-    public void TheCpuClosesInAndLandsItsStrikes()
+    public void TheCpuFacesThePlayerClosesInAndLandsItsStrikesFromItsOwnSide()
     {
-        FightFromTheStart(GameMode.GM_VS);
+        // No1's moves keep to the line between the fighters, where each turns to face the other by a half turn.
+        Fight(GameMode.GM_VS);
+        Global.instance.SetP2ID(CharacterID.No1, false);
+        Run("wait 1.5", "key P", "wait 2");
         float start = X(PlayerID.PID_P2);
         Run("wait 2");
         Assert.True(X(PlayerID.PID_P2) < start - 5);
-        Run("wait 6");
+        for (int step = 0; step < 60; step++)
+        {
+            Run("wait 0.1");
+            Assert.True(Fighter(PlayerID.PID_P1).transform.forward.x > 0.9f && Fighter(PlayerID.PID_P2).transform.forward.x < -0.9f);
+            Assert.True(X(PlayerID.PID_P2) > X(PlayerID.PID_P1));
+        }
         Assert.True(Fighter(PlayerID.PID_P1).GetHP() < 600);
     }
 
