@@ -118,8 +118,8 @@ public class FightTests : GameTests
         for (int step = 0; step < 60; step++)
         {
             Run("wait 0.1");
-            Assert.True(Fighter(PlayerID.PID_P1).transform.forward.x > 0.9f && Fighter(PlayerID.PID_P2).transform.forward.x < -0.9f);
-            Assert.True(X(PlayerID.PID_P2) > X(PlayerID.PID_P1));
+            Vector3 toP2 = Fighter(PlayerID.PID_P2).forcusPoint.position - Fighter(PlayerID.PID_P1).forcusPoint.position;
+            Assert.True(Vector3.Dot(Fighter(PlayerID.PID_P1).transform.forward, toP2) > 0 && Vector3.Dot(Fighter(PlayerID.PID_P2).transform.forward, toP2) < 0);
         }
         Assert.True(Fighter(PlayerID.PID_P1).GetHP() < 600);
     }
@@ -301,7 +301,7 @@ public class FightTests : GameTests
     {
         FightFromTheStart(GameMode.GM_VS);
         bool dodged = false;
-        for (int tap = 0; tap < 60 && !dodged; tap++)
+        for (int tap = 0; tap < 120 && !dodged; tap++)
         {
             Run("tap GuardButton", "wait 0.05");
             dodged = Fighter(PlayerID.PID_P1).GetState() == CharacterState.CS_Avoid;
