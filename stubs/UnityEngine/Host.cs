@@ -429,6 +429,18 @@ namespace UnityEngine
             coroutines.Remove(coroutine);
         }
 
+        /// <summary>Sends Start to each running behaviour not yet started: at the top of a frame, and again after the
+        /// Update pass for those enabled during it, which get no Update of their own until the next frame.</summary>
+        static void StartEach()
+        {
+            foreach (Component component in Behaviours())
+                if (!started.Contains(component) && awoken.Contains(component) && Runs(component))
+                {
+                    started.Add(component);
+                    Send(component, "Start", null);
+                }
+        }
+
         /// <summary>Runs one frame.</summary>
         public static void Frame()
         {
@@ -438,12 +450,7 @@ namespace UnityEngine
             time += deltaTime;
             realTime += frameTime;
             frameCount++;
-            foreach (Component component in Behaviours())
-                if (!started.Contains(component) && awoken.Contains(component) && Runs(component))
-                {
-                    started.Add(component);
-                    Send(component, "Start", null);
-                }
+            StartEach();
             Triggers();
             Each("Update");
             foreach (Coroutine coroutine in coroutines.ToArray())
@@ -466,6 +473,7 @@ namespace UnityEngine
                     Send(invocation.target, invocation.method, null);
                 }
             }
+            StartEach();
             AudioSource.Advance(frameTime);
             foreach (GameObject go in objects.ToArray())
                 foreach (Component component in go.components)

@@ -10,7 +10,7 @@ using Xunit;
 public class MenuTests : GameTests
 {
     /// <summary>Starts on a saved profile that has a language, the bundle and the first locks, and
-    /// waits for the main menu; the keypad slides open while the menu comes in.</summary>
+    /// waits for the main menu; the keypad slides open once the menu is in.</summary>
     void Menu(int width, int height, bool keypad, params string[] savedInts)
     {
         Directory.CreateDirectory(data);
@@ -24,10 +24,9 @@ public class MenuTests : GameTests
         Program.Start(width, height, data);
         // The fight is another suite's: here each path into it ends with the load of "test".
         Host.scenes["test"] = () => { };
-        Run("wait 3", "tap 500 300", "wait 0.3");
+        Run("wait 3", "tap 500 300", "wait 3");
         if (keypad)
             Run("key Q");
-        Run("wait 2.7");
     }
 
     /// <summary>The rect of the nth drawn line that starts so, as x, y, width, height.</summary>
