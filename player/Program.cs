@@ -64,18 +64,24 @@ public static class Program
                 Host.Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                 break;
             case "key":
-                Host.PressKey(Key(rest));
-                Frames(1);
-                Host.ReleaseKey(Key(rest));
-                Frames(1);
-                break;
             case "hold":
-                Host.PressKey(Key(rest));
-                Frames(1);
-                break;
             case "release":
-                Host.ReleaseKey(Key(rest));
-                Frames(1);
+                KeyCode key;
+                if (!Enum.TryParse(rest, true, out key))
+                {
+                    Host.output("unknown key: " + rest);
+                    break;
+                }
+                if (words[0] != "release")
+                {
+                    Host.PressKey(key);
+                    Frames(1);
+                }
+                if (words[0] != "hold")
+                {
+                    Host.ReleaseKey(key);
+                    Frames(1);
+                }
                 break;
             case "tap":
                 string[] xy = rest.Split(' ');
@@ -149,10 +155,5 @@ public static class Program
                 id, fighter.GetCharacterID(), at.x, at.z, fighter.GetHP(), fighter.GetMaxHP(), fighter.GetState(),
                 fighter.GetState() == CharacterState.CS_Attack ? " " + fighter.GetCurAttackType() : ""));
         }
-    }
-
-    static KeyCode Key(string name)
-    {
-        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
     }
 }

@@ -59,7 +59,8 @@ public class JobTests : GameTests
     public void AFirstStartChoosesALanguageByTheKeypad()
     {
         Start();
-        Run("wait 0.5", "key Q", "key UpArrow");
+        Run("wait 0.5", "key Left Shift", "key Q", "key UpArrow");
+        Assert.Contains("unknown key: Left Shift", printed);
         Assert.Contains("ButtonLine\" (0, 433,", string.Join("\n", Host.Shown()));
         Run("key DownArrow", "key DownArrow", "key K", "wait 0.5", "quit");
         Assert.Equal("scene Loader", Scenes().Last());
