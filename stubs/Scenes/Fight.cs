@@ -1,7 +1,7 @@
 // Stand-in for the fight scene "test", the sixteen character scenes No1_1..No8_2 and the prefabs the fight
-// loads from Resources (see shared/scenes.md): only the objects and inspector references the code reads,
-// with blank placeholder art. Sizes are plain values in the game's units: fighters stand 40 apart, walk
-// 12 a second, step a little forward with each strike and reach about 13 with it.
+// loads from Resources: only the objects and inspector references the code reads, with blank
+// placeholder art. Sizes are plain values in the game's units: fighters stand 40 apart, walk 12 a
+// second, step a little forward with each strike and reach about 13 with it.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,7 +1,7 @@
 // Stand-in for the menu scenes reached from the main menu: What's New, About, Settings, character
 // select, stage select and the survival checkpoints. Each builder makes only the objects and inspector
-// references that the scene's script reads (see shared/scenes.md, section 3.2), with blank placeholder
-// art; the rest comes from Resources.txt and the bundle.
+// references that the scene's script reads, with blank placeholder art; the rest comes from
+// Resources.txt and the bundle.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,6 +1,6 @@
 // Stand-in for the Unity project's scenes, which the repository does not hold: each builder makes the
-// objects and inspector references that the game's code reads in that scene (see shared/scenes.md),
-// with blank placeholder art, and nothing else.
+// objects and inspector references that the game's code reads in that scene, with blank placeholder
+// art, and nothing else.
 using UnityEngine;
 
 public static partial class Scenes
