@@ -277,7 +277,7 @@ public class HighScore : MonoBehaviour
     {
         state = HighScoreState.EditName;
         // Reopening the editor starts from the name it had when last opened, which Cancel also
-        // restores; after a download clears oldName it starts from the service's name.
+        // restores; after an upload or a failed rename clears oldName it starts from the service's name.
         if (oldName != string.Empty) playerName = oldName;
         else playerName = ScoreloopManager.instance.pi_getPlayerName();
         oldName = playerName;
