@@ -15,52 +15,24 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        // UnityScript truthiness: null is false, bools are themselves, numbers are true when
-        // nonzero, strings when non-empty; other objects go through their implicit bool operator
-        // (UnityEngine.Object's "destroyed counts as false") if their type has one, else true.
+        // UnityScript truthiness for what the game tests, a loaded asset or null: null is false; an
+        // object goes through its type's implicit bool operator (UnityEngine.Object's "destroyed
+        // counts as false") if it has one, else it is true.
         public static bool ToBool(object value)
         {
             if (value == null)
             {
                 return false;
             }
-            if (value is bool b)
+            for (Type t = value.GetType(); t != null; t = t.BaseType)
             {
-                return b;
-            }
-            if (value is string s)
-            {
-                return s.Length != 0;
-            }
-            switch (Type.GetTypeCode(value.GetType()))
-            {
-                case TypeCode.Char:
-                    return (char)value != '\0';
-                case TypeCode.SByte:
-                case TypeCode.Byte:
-                case TypeCode.Int16:
-                case TypeCode.UInt16:
-                case TypeCode.Int32:
-                case TypeCode.UInt32:
-                case TypeCode.Int64:
-                case TypeCode.UInt64:
-                case TypeCode.Single:
-                case TypeCode.Double:
-                case TypeCode.Decimal:
-                    if (value is Enum)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == "op_Implicit" && m.ReturnType == typeof(bool))
                     {
-                        break;
+                        return (bool)m.Invoke(null, new object[] { value });
                     }
-                    return Convert.ToDouble(value) != 0.0;
-            }
-            if (value is Enum)
-            {
-                return Convert.ToInt64(value) != 0;
-            }
-            MethodInfo toBool = FindConversion(value.GetType(), value.GetType(), typeof(bool), false);
-            if (toBool != null)
-            {
-                return (bool)toBool.Invoke(null, new object[] { value });
+                }
             }
             return true;
         }
@@ -70,38 +42,15 @@ namespace Boo.Lang.Runtime
             return Convert.ToSingle(value);
         }
 
-        // Converts value to toType: unchanged when it already fits, else through a user-defined
-        // implicit or explicit operator on either type, else through IConvertible.
+        // Converts a loaded asset or null to toType: null and an asset that already fits stay as
+        // they are; any other asset can't be converted.
         public static object Coerce(object value, Type toType)
         {
-            if (value == null)
-            {
-                return null;
-            }
-            Type fromType = value.GetType();
-            if (toType.IsAssignableFrom(fromType))
+            if (value == null || toType.IsAssignableFrom(value.GetType()))
             {
                 return value;
             }
-            MethodInfo op = FindConversion(fromType, fromType, toType, true);
-            if (op == null)
-            {
-                op = FindConversion(toType, fromType, toType, true);
-            }
-            if (op != null)
-            {
-                return op.Invoke(null, new object[] { value });
-            }
-            if (value is IConvertible)
-            {
-                Type target = Nullable.GetUnderlyingType(toType) ?? toType;
-                if (target.IsEnum)
-                {
-                    return Enum.ToObject(target, Convert.ChangeType(value, Enum.GetUnderlyingType(target)));
-                }
-                return Convert.ChangeType(value, target);
-            }
-            throw new InvalidCastException("Cannot coerce " + fromType.FullName + " to " + toType.FullName + ".");
+            throw new InvalidCastException("Cannot coerce " + value.GetType().FullName + " to " + toType.FullName + ".");
         }
 
         public static string op_Addition(string lhs, object rhs)
@@ -114,33 +63,6 @@ namespace Boo.Lang.Runtime
         public static string op_Addition(string lhs, string rhs)
         {
             return lhs + rhs;
-        }
-
-        // Looks through declaringType and its base types for a static op_Implicit (and op_Explicit
-        // when allowExplicit) that accepts a fromType value and returns toType.
-        private static MethodInfo FindConversion(Type declaringType, Type fromType, Type toType, bool allowExplicit)
-        {
-            for (Type t = declaringType; t != null; t = t.BaseType)
-            {
-                MethodInfo[] methods = t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
-                foreach (MethodInfo m in methods)
-                {
-                    if (m.Name != "op_Implicit" && !(allowExplicit && m.Name == "op_Explicit"))
-                    {
-                        continue;
-                    }
-                    if (m.ReturnType != toType)
-                    {
-                        continue;
-                    }
-                    ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 1 && ps[0].ParameterType.IsAssignableFrom(fromType))
-                    {
-                        return m;
-                    }
-                }
-            }
-            return null;
         }
     }
 }
