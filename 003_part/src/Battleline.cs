@@ -87,9 +87,10 @@ using UnityEngine;
 
 			rot.SetFromToRotation(original,dir);
 
-			// This uses exact float equality, so only points whose computed yaw matches exactly
-			// count as on the line.
-			return rot.eulerAngles.y == this.angle;
+			// The yaw may differ from angle by rounding, or by half a turn for a point behind the
+			// start point.
+			float delta = Mathf.Abs(rot.eulerAngles.y - this.angle) % 180;
+			return delta < 0.01f || delta > 179.99f;
 		}
 		
 		public virtual BattleLine Reverse()
@@ -113,12 +114,14 @@ using UnityEngine;
 			Vector3 point3 = new Vector3();
 			point3.y = p.y;
 			
-			if ( point2.x-point.x == 0 )		// x co-line
+			// Rounding in the rotated normal leaves a tiny component where an axis line has none, so
+			// near zero counts as zero.
+			if ( Mathf.Abs(point2.x-point.x) < 0.01f )		// x co-line
 			{
 				point3.x = point.x;
 				point3.z = p.z;
 			}
-			else if ( point2.z-point.z == 0 )	// z co-line
+			else if ( Mathf.Abs(point2.z-point.z) < 0.01f )	// z co-line
 			{
 				point3.x = p.x;
 				point3.z = point.z;

@@ -122,6 +122,19 @@ public class FightTests : GameTests
         Assert.True(Fighter(PlayerID.PID_P1).GetHP() < 600);
     }
 
+    [Fact]
+    public void TheBattleLineProjectsOntoItselfAndKnowsItsPointsAtAnyAngle()
+    {
+        BattleLine line = new BattleLine();
+        line.Init(new Vector2(10, 0), new Vector2(10, 20));
+        Vector3 projected = line.GetProjectPoint(new Vector3(12, 1, 5));
+        Assert.Equal(10, projected.x, 2);
+        Assert.Equal(5, projected.z, 2);
+        line.Init(new Vector2(1, 2), new Vector2(4, 9));
+        Assert.True(line.IsPointOnLine(new Vector2(7, 16)) && line.IsPointOnLine(new Vector2(-2, -5)));
+        Assert.False(line.IsPointOnLine(new Vector2(7, 15)));
+    }
+
     /// <summary>Counts the commands the CPU's timer gives its fighter.</summary>
     public class CommandCounter : MonoBehaviour
     {
