@@ -245,11 +245,12 @@ public class DPad : MonoBehaviour
 			//setting key state
 			inputMgr.ReleaseKey(GameKey.GK_Down);
 			curJoyStickState = GameKey.GK_Up;
+		}else{
+			curJoyStickState = GameKey.GK_None;
 		}
 		
 		// A perpendicular key stays pressed until its axis reads exactly zero. In the dead zone no
-		// branch matches, so curJoyStickState keeps its last direction while all four keys are
-		// released.
+		// branch matches, so the stick reads as centred and all four keys are released.
 		if(normalize.x == 0){
 			inputMgr.ReleaseKey(GameKey.GK_Left);
 			inputMgr.ReleaseKey(GameKey.GK_Right);

@@ -212,8 +212,8 @@ public class JoyStick : MonoBehaviour
 	public virtual void SetKeyBuffer ()
 	{
 		// Inside the dead zone of 10 pixels, whose square is 100, the offset is zeroed. Dividing
-		// zero by a distance of zero gives NaN, every comparison below then fails, and both axes
-		// stay zeroed.
+		// zero by a distance of zero gives NaN. Either way no sector below matches, and the stick
+		// reads as centred.
 		Vector2 offset = fingerTouchPos - stickOrigin;
 		
 		if (offset.sqrMagnitude <= stickActionMinSqrR)
@@ -257,6 +257,10 @@ public class JoyStick : MonoBehaviour
 			inputMgr.ReleaseKey(GameKey.GK_Down);
 			
 			curJoyStickState = GameKey.GK_Up;
+		}
+		else
+		{
+			curJoyStickState = GameKey.GK_None;
 		}
 		
 		// A zero axis releases both keys on that axis. This runs after the sector test, so a

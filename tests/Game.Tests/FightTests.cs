@@ -295,7 +295,11 @@ public class FightTests : GameTests
         Assert.InRange(X(PlayerID.PID_P1), -12, -5);
         Run("touch 77 492", "touch 177 492", "wait 0.3");
         Assert.Equal(CharacterState.CS_Run, Fighter(PlayerID.PID_P1).GetState());
-        Run("wait 0.5", "lift", "wait 1", "tap PunchButton", "tap PunchButton", "tap PunchButton", "wait 0.2");
+        // A finger held back in the stick's centre stops the fighter and its direction's mark.
+        Run("wait 0.5", "touch 80 492", "wait 0.3");
+        Assert.Equal(CharacterState.CS_Idle, Fighter(PlayerID.PID_P1).GetState());
+        Assert.False(Shows("GUITexture", "JoyStick_Right"));
+        Run("lift", "wait 1", "tap PunchButton", "tap PunchButton", "tap PunchButton", "wait 0.2");
         Assert.Equal(CharacterState.CS_Hurt, Fighter(PlayerID.PID_P2).GetState());
         Run("wait 2", "tap KickButton", "wait 1.5", "touch 973 420", "touch 900 420", "touch 860 420", "lift");
         Assert.Equal(AttackActions.AA_SK, Fighter(PlayerID.PID_P1).GetCurAttackType());
