@@ -27,10 +27,10 @@ public class No1ActionsData : MonoBehaviour {
 	public static AttackActionData k3 = new AttackActionData("K3", string.Empty, 0, -1, 0.3f, 40, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot})},true);
 
 	// wo bi tui
-	public static AttackActionData k5 = new AttackActionData("K4", "Attack_5", 0, -1, 0.6f, 30, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot})},true);
+	public static AttackActionData k4 = new AttackActionData("K4", "Attack_5", 0, -1, 0.6f, 30, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot})},true);
 
 	// zhuan shen gao si tui
-	public static AttackActionData k4 = new AttackActionData("K5", "Attack_4", 0, -1, 0.6f, 45, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot})},true);
+	public static AttackActionData k5 = new AttackActionData("K5", "Attack_4", 0, -1, 0.6f, 45, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot})},true);
 
 	/// <summary>
 	/// Two hit windows, 0.3–0.7 and 1.2–1.6 in action time. The first strikes with the right leg
@@ -45,8 +45,7 @@ public class No1ActionsData : MonoBehaviour {
 	public static AttackActionData ssk = new AttackActionData("SSK", "SSK", new float[]{0.5f,0.8f}, new float[]{1.3f,1.8f}, 0.6f, 75, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_RFoot}), ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_LFoot, ADZoneName.ADZ_RFoot})},true);
 
 	/// <summary>
-	/// Order must match AttackActions. Slot 8 holds the field k5, whose clip is "K4", and slot 7
-	/// holds k4, whose clip is "K5". Slot 10 is null for this fighter.
+	/// Order must match AttackActions. Slot 10 is null for this fighter.
 	/// </summary>
 	public static CharacterAttackData actionData = new CharacterAttackData(new AttackActionData[]{
 		p1,

@@ -7,12 +7,8 @@ public class No7ActionsData : MonoBehaviour
 	/// In this table P1 uses the right arm rather than the left.
 	/// </summary>
 	public static AttackActionData p1 = new AttackActionData("P1", string.Empty, 0f, -1f, 0.3f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand, ADZoneName.ADZ_RForeArm, ADZoneName.ADZ_RUpperArm) }, true);
-	/// <summary>
-	/// The field names p2 and p3 are swapped against their move names. The array below lists
-	/// fields, so slot 1 holds the move named "P3" and slot 2 holds "P2".
-	/// </summary>
-	public static AttackActionData p3 = new AttackActionData("P2", string.Empty, 0f, -1f, 0.4f, 45f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand, ADZoneName.ADZ_RForeArm, ADZoneName.ADZ_RUpperArm) }, true);
-	public static AttackActionData p2 = new AttackActionData("P3", "Attack_1", 0f, -1f, 0.3f, 35f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
+	public static AttackActionData p2 = new AttackActionData("P2", string.Empty, 0f, -1f, 0.4f, 45f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand, ADZoneName.ADZ_RForeArm, ADZoneName.ADZ_RUpperArm) }, true);
+	public static AttackActionData p3 = new AttackActionData("P3", "Attack_1", 0f, -1f, 0.3f, 35f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
 	public static AttackActionData p4 = new AttackActionData("P4", "Attack_2", 0f, -1f, 0.6f, 45f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
 	public static AttackActionData k1 = new AttackActionData("K1", "Attack_3", 0f, -1f, 0.3f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot) }, true);
 	public static AttackActionData k2 = new AttackActionData("K2", string.Empty, 0f, -1f, 0.4f, 40f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot) }, true);
@@ -29,9 +25,5 @@ public class No7ActionsData : MonoBehaviour
 	/// </summary>
 	public static AttackActionData ssk = new AttackActionData ("SSK", "SSK", new float[] { 1.1f, 2.0f }, new float[] { 1.4f, 2.5f }, 0.6f, 75f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand), ADZone.GetADFlag(ADZoneName.ADZ_RHand, ADZoneName.ADZ_LHand) }, true);
 	
-	/// <summary>
-	/// This lists fields, not move names, so the swapped p2 and p3 fields decide what sits in slots
-	/// 1 and 2.
-	/// </summary>
 	public static CharacterAttackData actionData = new CharacterAttackData (new AttackActionData[] { p1, p2, p3, p4, k1, k2, k3, k4, k5, sk, null, ssk });
 }

@@ -135,6 +135,14 @@ public class FightTests : GameTests
         Assert.False(line.IsPointOnLine(new Vector2(7, 15)));
     }
 
+    [Fact]
+    public void EachFightersStrikesAreFoundUnderTheirOwnSlots()
+    {
+        foreach (CharacterData fighter in AllChData.alldata)
+            for (AttackActions attack = AttackActions.AA_P1; attack <= AttackActions.AA_K5; attack++)
+                Assert.Equal(attack.ToString().Substring(3), fighter.GetAttackData(attack).animName);
+    }
+
     /// <summary>Counts the commands the CPU's timer gives its fighter.</summary>
     public class CommandCounter : MonoBehaviour
     {
