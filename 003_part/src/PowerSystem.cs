@@ -11,11 +11,11 @@ public class PowerSystem
     protected static Texture2D Power_Bar1;
     protected static Texture2D Power_Bar2;
     /// <summary>
-    /// The drain rate in power per second during PowerUp1. The product is truncated to int, so at
-    /// 60fps one frame gives -1.66, which becomes -1 and drains about 60 per second rather than
-    /// 100.
+    /// The drain rate in power per second during PowerUp1. A frame drains whole points, and the
+    /// fraction left over is carried into the next frame's drain.
     /// </summary>
     protected static float PowerUp1_DecreaseSpeed = -100.0f;
+    protected float powerUp1Drain = 0;
     protected int curPowerValue = 0;
     protected bool showBarOnLeft = true;
     protected bool inPowerUp1 = false;
@@ -75,7 +75,9 @@ public class PowerSystem
     {
         if (this.inPowerUp1)
         {
-            UpdatePowerValue((int)(PowerUp1_DecreaseSpeed * Time.deltaTime));
+            this.powerUp1Drain += PowerUp1_DecreaseSpeed * Time.deltaTime;
+            UpdatePowerValue((int)this.powerUp1Drain);
+            this.powerUp1Drain -= (int)this.powerUp1Drain;
             // The drain ends only once the value reaches exactly 0, which the clamp guarantees.
             if (this.curPowerValue == 0)
             {

@@ -101,6 +101,10 @@ public class FightTests : GameTests
         Assert.Contains("Start power up", printed);
         Assert.True(Shows("Label", "PowerUpLabel"));
         Assert.Equal(1, Time.timeScale);
+        // The power-up drains its half bar at 100 a second.
+        Run("wait 5.1");
+        Assert.Equal(0, Fighter(PlayerID.PID_P1).GetEnergy());
+        Assert.False(Fighter(PlayerID.PID_P1).InPowerUpState());
     }
 
     [Fact]
