@@ -252,11 +252,11 @@ public class Loader : MonoBehaviour
 		if(downloadWWW == null || downloadWWW.error != null || downloadWWW.assetBundle == null)
 		{
 			print("error in downloaded bundle : " + downloadWWW.error);
+			state = DownloadState.NoInternet;
 		}
-		
-		// An unfinished request or progress below 1 is treated as a lost connection, which offers
-		// Yes to retry or Later to quit.
-		if(!downloadWWW.isDone || downloadWWW.progress < 1)
+		// An error, an unfinished request or progress below 1 is treated as a lost connection,
+		// which offers Yes to retry or Later to quit.
+		else if(!downloadWWW.isDone || downloadWWW.progress < 1)
 		{
 			state = DownloadState.NoInternet;
 		}

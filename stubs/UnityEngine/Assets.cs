@@ -302,7 +302,8 @@ namespace UnityEngine
     }
 
     /// <summary>A request that reads a file:// URL from disk over a simulated two-second transfer;
-    /// any other URL fails a frame later, as it does on a machine that is offline.</summary>
+    /// any other URL fails a frame later, as it does on a machine that is offline. An empty file
+    /// holds no asset bundle.</summary>
     public sealed class WWW
     {
         const double transferSeconds = 2;
@@ -337,7 +338,7 @@ namespace UnityEngine
         {
             get
             {
-                if (bundle == null && failure == null && isDone)
+                if (bundle == null && failure == null && isDone && new FileInfo(path).Length > 0)
                     bundle = new AssetBundle(path) { name = Path.GetFileNameWithoutExtension(path) };
                 return bundle;
             }

@@ -96,7 +96,13 @@ public class JobTests : GameTests
         Host.dataPath = Path.Combine(data, "Assets");
         Run("wait 0.5", "tap ChooseLanguage_English", "wait 0.5", "tap Downloader_Yes", "wait 0.5");
         Assert.True(Shows("Label", "Downloader_connection"));
+        // A file that holds no bundle is no download either.
         Directory.CreateDirectory(Path.Combine(data, "AssetBundles"));
+        File.WriteAllText(Path.Combine(data, "AssetBundles", "AssetBundle_Big_120628.unity3d"), "");
+        Run("tap Downloader_Yes", "wait 2.5");
+        Assert.True(Shows("Label", "Downloader_connection"));
+        Assert.Equal(0, Profile.Instance().IsDownloadOK());
+        File.Delete(Path.Combine(data, "AssetBundles", "AssetBundle_Big_120628.unity3d"));
         File.Copy(Path.Combine(AppContext.BaseDirectory, "AssetBundles", "AssetBundle_Big_120628.unity3d"),
             Path.Combine(data, "AssetBundles", "AssetBundle_Big_120628.unity3d"));
         Run("tap Downloader_Yes", "wait 2.5");
