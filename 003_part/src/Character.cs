@@ -848,6 +848,8 @@ public class Character : MonoBehaviour
 		PlayHitSound();
 		
 		UpdatePosAfterAction("DoHurt");
+		// DoIdle sets the idle state, so a guard held when the blow lands is read first.
+		bool wasDefending = state == CharacterState.CS_Defense;
 		DoIdle();
 		
 		// Doing hurt action only recover basic stand position
@@ -895,7 +897,7 @@ public class Character : MonoBehaviour
 					bool resistFinalAttack = false;
 					// Defending while a finisher lands turns the knock-down into an ordinary
 					// flinch.
-					if (state == CharacterState.CS_Defense)
+					if (wasDefending)
 						resistFinalAttack = true;
 						
 					if (!resistFinalAttack)
