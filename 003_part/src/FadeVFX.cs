@@ -13,7 +13,6 @@ public class FadeVFX : UnityEngine.MonoBehaviour
 	
 	public FadeVFX()
 	{
-		tex = new UnityEngine.Texture2D(1, 1);
 		fadeInterval = 1;
 	}
 
@@ -40,6 +39,8 @@ public class FadeVFX : UnityEngine.MonoBehaviour
 
 	public virtual void Awake()
 	{
+		// Engine objects can't be made in a MonoBehaviour's constructor, so the texture is made here.
+		tex = new UnityEngine.Texture2D(1, 1);
 		tex.SetPixel(0, 0, UnityEngine.Color.black);
 		tex.Apply();
 	}
