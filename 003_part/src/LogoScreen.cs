@@ -20,7 +20,7 @@ public class LogoScreen : MonoBehaviour
 		// Without the first logo, the fade is skipped and the intro movie plays first.
 		logoState = hasKoreanLogo ? 0 : 1;
 		
-		showRenvizaTime = Time.realtimeSinceStartup;
+		showRenvizaTime = Time.time;
 		
 		obtadorLogoBG.enabled = false;
 	}
@@ -50,9 +50,7 @@ public class LogoScreen : MonoBehaviour
 			if(Time.time - showRenvizaTime - showRenvizaInterval >= 2)
 			{
 				logoState++;
-				// The start mark uses realtimeSinceStartup while the fades measure with Time.time.
-				// The timings hold only while the two clocks agree.
-				showRenvizaTime = Time.realtimeSinceStartup;
+				showRenvizaTime = Time.time;
 				
 				koreanLogo.enabled = false;
 				obtadorLogoBG.enabled = true;
@@ -75,7 +73,7 @@ public class LogoScreen : MonoBehaviour
 			obtadorLogoBG.enabled = false;
 			
 			logoState++;
-			showRenvizaTime = Time.realtimeSinceStartup;
+			showRenvizaTime = Time.time;
 		}
 		else if(logoState == 2)
 		{
