@@ -60,6 +60,9 @@ public class PhysicalJoyStick {
 						if ((AndroidInput.GetSecondaryTouch(i).phase == TouchPhase.Ended) || (AndroidInput .GetSecondaryTouch(i).phase == TouchPhase.Canceled)) {
 							fingerTouchPos = Vector2.zero;
 							useStickFingerID = -1;
+							// The direction at release, for a quick repeat push to count as a double push.
+							preStick = curJoyStickState;
+							lastReleaseTime = Time.time;
 						} else {
 							if (Vector2.Distance(AndroidInput.GetSecondaryTouch(i).position, stickOrigin) <= touchZoneMaxR) {
 								fingerTouchPos = AndroidInput.GetSecondaryTouch(i).position - stickOrigin;
