@@ -13,7 +13,9 @@ public class UISoundMgr : MonoBehaviour
 	public void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
-		// The last UISoundMgr to wake replaces the static instance.
+		// The last UISoundMgr to wake replaces the static instance, and the one it replaces goes.
+		if(instance && instance != this)
+			Destroy(instance.gameObject);
 		instance = this;
 		
 		if(!uiBGM || !uiClick || !uiBGM.clip || !uiClick.clip)
@@ -22,12 +24,13 @@ public class UISoundMgr : MonoBehaviour
 	
 	static public UISoundMgr Instance()
 	{
-		// Instance() returns the static field after creating objects, so a caller can still get
-		// null if no UISoundMgr component has woken.
+		// With no UISoundMgr woken, one is made with silent sources, so callers always get one.
 		if(!instance)	// occur when a scene is separately run
 		{
 			GameObject os = new GameObject("UISoundMgr");
-			Instantiate(os);
+			instance = (UISoundMgr)os.AddComponent(typeof(UISoundMgr));
+			instance.uiBGM = (AudioSource)os.AddComponent(typeof(AudioSource));
+			instance.uiClick = (AudioSource)os.AddComponent(typeof(AudioSource));
 		}
 		
 		return instance;
