@@ -453,7 +453,7 @@ public class HighScore : MonoBehaviour
     {
         int winCount = 0;
         int roleId = 0;
-        if (GameManager.Instance())
+        if (Global.instance)
         {
             winCount = Profile.Instance().GetLocalBestScore();
             roleId = (int) Global.instance.GetP1ID();
