@@ -88,10 +88,9 @@ public class MyButtonGroup : MyGUIElement
 
             }
 
-            if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Confirm))
+            // After HideSelect, selectedID is -1 and no button is pressed.
+            if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Confirm) && this.selectedID != -1)
             {
-                // Requires a selection. After HideSelect, selectedID is -1 and this index would
-                // fail.
                 this.myBtns[this.selectedID].Press();
             }
 
@@ -136,7 +135,8 @@ public class MyButtonGroup : MyGUIElement
             next = (next + 1) % this.myBtns.Length;
         }
 
-        this.myBtns[this.selectedID].Deselect();
+        if (this.selectedID != -1)
+            this.myBtns[this.selectedID].Deselect();
         this.selectedID = next;
         this.myBtns[this.selectedID].Select();
     }
@@ -151,7 +151,8 @@ public class MyButtonGroup : MyGUIElement
             next = (next - 1 + this.myBtns.Length) % this.myBtns.Length;
         }
 
-        this.myBtns[this.selectedID].Deselect();
+        if (this.selectedID != -1)
+            this.myBtns[this.selectedID].Deselect();
         this.selectedID = next;
         this.myBtns[this.selectedID].Select();
     }
