@@ -25,10 +25,10 @@ public class TestWWW : MonoBehaviour
 
 		// Wait for download to complete
 		yield return reswww;
-		// Set before the bundle is read, so the unload button works even if reading failed.
+		// Set before the bundle is read; a failed read leaves no bundle for the other buttons.
 		loadFinished = true;
 		bundle = reswww.assetBundle;
-		prefab = bundle.Load("No1") as GameObject;
+		if(bundle) prefab = bundle.Load("No1") as GameObject;
 		Debug.Log("Load success!" + bundle);
 	}
 	
@@ -44,7 +44,7 @@ public class TestWWW : MonoBehaviour
 		// Removes the last five characters of the data path before looking for the Documents
 		// folder beside it.
 		string path = Application.dataPath.Substring(0, Application.dataPath.Length - 5); 
-		path = path.Substring(0, path.LastIndexOf("//")); 
+		path = path.Substring(0, path.LastIndexOf("/")); 
 		return path + "/Documents"; 
 	} 
 	
@@ -57,7 +57,7 @@ public class TestWWW : MonoBehaviour
 		
 		if(GUI.Button(new Rect(10, 60, 100, 40), "UnloadBundle"))
 		{
-			if(loadFinished)
+			if(loadFinished && bundle)
 			{
 				// Unload(false) keeps objects already made from the bundle, so a created character
 				// stays in the scene.
@@ -84,7 +84,7 @@ public class TestWWW : MonoBehaviour
 	
 	public void CreateCharacter()
 	{
-		// Calls bundle.mainAsset and needs a loaded bundle, so it must follow LoadBundle.
-		ch = Instantiate(bundle.mainAsset) as GameObject;
+		// Needs a loaded bundle with a main asset, so it does nothing before LoadBundle.
+		if(bundle && bundle.mainAsset) ch = Instantiate(bundle.mainAsset) as GameObject;
 	}
 }
