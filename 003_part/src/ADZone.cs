@@ -138,8 +138,7 @@ using UnityEngine;
 					defender.UpdateCharacterHP( (int)damage, true );
 					attacker.UpdateFinalKickFlag();
 					attacker.ClearAttackZone();
-					// Power gain goes to this zone's fighter even when it lost the exchange.
-					character.UpdatePower( GainPowerType.AttackIsSucceed );
+					attacker.UpdatePower( GainPowerType.AttackIsSucceed );
 					// Vibration fires only when player one is hit and the build is not running in
 					// the editor.
 					if ( Profile.Instance().GetRumbleSetting() && defender.GetPlayerID() == PlayerID.PID_P1 && !Application.isEditor )

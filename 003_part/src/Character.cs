@@ -1056,7 +1056,7 @@ public class Character : MonoBehaviour
 	{
 		characterHP -= damage;
 		
-		HUD.Instance().SetPlayerDamage(playerID, damage, true);
+		HUD.Instance().SetPlayerDamage(playerID, damage, showdamage);
 	}
 
 	public virtual int GetMaxHP()
@@ -2110,7 +2110,7 @@ public class Character : MonoBehaviour
 			skFinish = false;
 			// The SK counts as finished when its last zone opens. DoHurt reads skFinish to decide
 			// whether a fifth-slot SK knocks down.
-			TimerManager.Instance().InvokeFunction(gameObject, "FinishSK", RuntimeServices.UnboxSingle(curAttackAction.azStartTimes[checked(curAttackAction.azCount - 1)]));
+			TimerManager.Instance().InvokeFunction(gameObject, "FinishSK", RuntimeServices.UnboxSingle(curAttackAction.azStartTimes[checked(curAttackAction.azCount - 1)]) * speedScale);
 			
 			if (characterID == CharacterID.No7) flagForNo7SK = true;
 		}

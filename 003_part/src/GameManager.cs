@@ -321,6 +321,7 @@ public class GameManager : MonoBehaviour {
 		case GameMainState.UnlockNew:
 			if(Input.touchCount!=0 || InputManager.Instance().AnyKeyPressed() || Input.anyKey){
 				if(!finishUnlock){
+					finishUnlock=true;
 					UISoundMgr.Instance().PlayButtonClicked();
 					StartCoroutine(FinishUnlockScreen());
 				}

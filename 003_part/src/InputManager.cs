@@ -187,6 +187,10 @@ public class InputManager : MonoBehaviour
 		pausePos.y = -1000000;
 		pauseButton.transform.localPosition = pausePos;
 
+		Vector3 sskPos = sskButton.transform.localPosition;
+		sskPos.y = -1000000;
+		sskButton.transform.localPosition = sskPos;
+
 		_joyStick.UpdateOrigin();
 		_dpad.UpdateOrigin();
 		

@@ -349,7 +349,7 @@ public class Profile : MonoBehaviour {
 			musicVolume = PlayerPrefs.GetFloat("musicVolume");
 			effectVolume = PlayerPrefs.GetFloat("effectVolume");
 			
-			if (curVer >= Ver002) {
+			if (ver >= Ver002) {
 				lastGameMode = PlayerPrefs.GetInt("lastGameMode");
 				if (lastGameMode == 0) {
 					LoadArcadeProgress();

@@ -193,7 +193,7 @@ public class Setting : MonoBehaviour{
     public virtual void DisplaySettingItems()
     {
         // Title
-        GUI.Label(new Rect(titlePos.x, titlePos.y, titleTex.width, titleTex.width), titleTex, customStyle);
+        GUI.Label(new Rect(titlePos.x, titlePos.y, titleTex.width, titleTex.height), titleTex, customStyle);
 
         // Setting items
         Rect pos = new Rect();

@@ -208,8 +208,8 @@ public class StageSelect : MonoBehaviour
 			enterFight = true;
 			Application.LoadLevel("CharacterSelect");
 		}
-		// Unlike the on-screen button, this path does not check enterFight.
-		if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Confirm))
+		// As with the on-screen button, enterFight blocks a second entry.
+		if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Confirm) && !enterFight)
 		{
 			Global.instance.SetStageID(curStageID);
 			UISoundMgr.Instance().PlayButtonClicked();

@@ -257,7 +257,7 @@ public class StageSelect_Big : MonoBehaviour
 			enterFight = true;
 			Application.LoadLevel("CharacterSelect_Big");
 		}
-		if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Confirm))
+		if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Confirm) && !enterFight)
 		{
 			Global.instance.SetStageID((StageID)curStageID);
 			UISoundMgr.Instance().PlayButtonClicked();
