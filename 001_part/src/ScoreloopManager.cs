@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class ScoreloopManager
@@ -14,7 +13,7 @@ public class ScoreloopManager
         var player = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         var activity = player.GetStatic<AndroidJavaObject>("currentActivity");
         slManager = activity.Call<AndroidJavaObject>("getSLManager");
-        Debug.Log(RuntimeServices.op_Addition("The slmanager is ", slManager));
+        Debug.Log("The slmanager is " + slManager);
     }
 
 
@@ -32,7 +31,7 @@ public class ScoreloopManager
     /// Score and role are passed in this order as Java arguments; swapping them changes which Java
     /// overload is matched or what is stored.
     /// </summary>
-    public virtual void pi_submitScore(int score, int role) { slManager.Call("submitScore", new object[] { score, role }); }
+    public virtual void pi_submitScore(int score, int role) { slManager.Call("submitScore", score, role); }
 
     public virtual bool pi_canLoadNextRange() { return slManager.Call<bool>("canLoadNextRange"); }
     public virtual bool pi_canLoadPreviousRange() { return slManager.Call<bool>("canLoadPreviousRange"); }
@@ -40,17 +39,17 @@ public class ScoreloopManager
     public virtual void pi_loadNextRange() { slManager.Call("loadNextRange"); }
     public virtual void pi_loadPreviousRange() { slManager.Call("loadPreviousRange"); }
     public virtual void pi_loadRangeForUser() { slManager.Call("loadRangeForUser"); }
-    public virtual void pi_loadRangeForRank(int rank) { slManager.Call("loadRangeForRank", new object[] { rank }); }
+    public virtual void pi_loadRangeForRank(int rank) { slManager.Call("loadRangeForRank", rank); }
 
     public virtual int pi_getCountOfScores() { return slManager.Call<int>("getCountOfScores"); }
     /// <summary>
     /// Index selects an entry in the currently loaded range, so it should stay below
     /// pi_getCountOfScores after the last load.
     /// </summary>
-    public virtual int pi_getRank(int index) { return slManager.Call<int>("getRank", new object[] { index }); }
-    public virtual String pi_getDisplayName(int index) { return slManager.Call<String>("getDisplayName", new object[] { index }); }
-    public virtual int pi_getScore(int index) { return slManager.Call<int>("getScore", new object[] { index }); }
-    public virtual int pi_getRole(int index) { return slManager.Call<int>("getRole", new object[] { index }); }
+    public virtual int pi_getRank(int index) { return slManager.Call<int>("getRank", index); }
+    public virtual String pi_getDisplayName(int index) { return slManager.Call<String>("getDisplayName", index); }
+    public virtual int pi_getScore(int index) { return slManager.Call<int>("getScore", index); }
+    public virtual int pi_getRole(int index) { return slManager.Call<int>("getRole", index); }
 
     /// <summary>
     /// Empty on this platform, so pi_getUserRank returns whatever the Java side already holds.
@@ -58,7 +57,7 @@ public class ScoreloopManager
     public virtual void pi_startGetUserRank(int score, int role) { }
     public virtual int pi_getUserRank() { return slManager.Call<int>("getUserRank"); }
 
-    public virtual void pi_setDisplayName(String name) { slManager.Call("setDisplayName", new object[] { name }); }
+    public virtual void pi_setDisplayName(String name) { slManager.Call("setDisplayName", name); }
     public virtual String pi_getPlayerName() { return slManager.Call<String>("getPlayerName"); }
 
     public virtual void Main() { }
