@@ -480,7 +480,7 @@ public class Character : MonoBehaviour
 	public virtual void UpdateCharacter()
 	{
 		if (madeSmashAttack > 0)
-			madeSmashAttack = checked(madeSmashAttack - 1);
+			madeSmashAttack = madeSmashAttack - 1;
 
 		Vector3 diff = (opponent.forcusPoint.position - forcusPoint.position);
 		diff.Normalize();
@@ -1106,13 +1106,13 @@ public class Character : MonoBehaviour
 	
 	public virtual void FreezeCharacter()
 	{
-		freezeid = checked(freezeid + 1);
+		freezeid = freezeid + 1;
 		controller.EnableAttack(false);
 	}
 	
 	public virtual void UnfreezeCharacter()
 	{
-		unfreezeid = checked(unfreezeid + 1);
+		unfreezeid = unfreezeid + 1;
 		controller.EnableAttack(true);
 	}
 	
@@ -1166,7 +1166,7 @@ public class Character : MonoBehaviour
 		string path = string.Empty + characterData.name + "_";
 		
 		int index = 0;
-		for (index = 0; index < 3; index = checked(index + 1))
+		for (index = 0; index < 3; index = index + 1)
 		{
 			characterHurtSound[index] = (AudioClip)Loader.Load(path + "GettingHit_" + (index + 1));
 		}
@@ -1862,7 +1862,7 @@ public class Character : MonoBehaviour
 		
 		AttackActions lastAttack = default(AttackActions);
 		if (attackActionQueue.length > 0)
-			lastAttack = (AttackActions)attackActionQueue[checked(attackActionQueue.length - 1)];
+			lastAttack = (AttackActions)attackActionQueue[attackActionQueue.length - 1];
 			
 		if (sskInQueue)
 		{
@@ -1920,9 +1920,9 @@ public class Character : MonoBehaviour
 					break;
 				
 				if (!sskInQueue)
-				    AddAttackAction((AttackActions)(0 + attackActionQueue.length));
+				    AddAttackAction((AttackActions)attackActionQueue.length);
 				else
-					AddAttackAction((AttackActions)(0 + Random.Range(0, 3)));
+					AddAttackAction((AttackActions)Random.Range(0, 3));
 			}
 			else if (attack == AttackType.AT_K)
 			{
@@ -2013,9 +2013,9 @@ public class Character : MonoBehaviour
 				// 0..2, while SequenceAttack uses 0..3.
 				if (attacktype == AttackType.AT_P)
 					if (!sskInQueue)
-				    	action = (AttackActions)(0 + attackActionQueue.length);
+				    	action = (AttackActions)attackActionQueue.length;
 					else
-						action = (AttackActions)(0 + Random.Range(0, 3));
+						action = (AttackActions)Random.Range(0, 3);
 				else if (attacktype == AttackType.AT_K)
 					if (!sskInQueue)
 				    	action = (AttackActions)(4 + attackActionQueue.length);
@@ -2059,7 +2059,7 @@ public class Character : MonoBehaviour
 		
 		curActionADZonePeriod = 0;
 		
-		curAttackID = checked(curAttackID + 1);
+		curAttackID = curAttackID + 1;
 		
 		if (curAttackID >= attackActionQueue.length)
 		{
@@ -2077,7 +2077,7 @@ public class Character : MonoBehaviour
 		// Timers run in real seconds while the clip plays at its own speed, so every delay is
 		// multiplied by 1/speed. A clip at speed 2 with a zone start of 0.4 opens the zone after
 		// 0.2. Speed 0 keeps the scale at 1 to avoid dividing by zero.
-		if (((AnimationState)animation[curAttackAction.animName]).speed != 0) speedScale = 1 / ((AnimationState)animation[curAttackAction.animName]).speed;
+		if (animation[curAttackAction.animName].speed != 0) speedScale = 1 / animation[curAttackAction.animName].speed;
 		
 		// No hit zones are armed while the opponent is knocked down, so the animation still plays
 		// but cannot land.
@@ -2087,7 +2087,7 @@ public class Character : MonoBehaviour
 			
 			int azindex = 0;
 	
-			for ( ; azindex < curAttackAction.azCount; azindex = checked(azindex + 1))
+			for ( ; azindex < curAttackAction.azCount; azindex = azindex + 1)
 			{
 				aztime = RuntimeServices.UnboxSingle(curAttackAction.azStartTimes[azindex]);
 			
@@ -2110,7 +2110,7 @@ public class Character : MonoBehaviour
 			skFinish = false;
 			// The SK counts as finished when its last zone opens. DoHurt reads skFinish to decide
 			// whether a fifth-slot SK knocks down.
-			TimerManager.Instance().InvokeFunction(gameObject, "FinishSK", RuntimeServices.UnboxSingle(curAttackAction.azStartTimes[checked(curAttackAction.azCount - 1)]) * speedScale);
+			TimerManager.Instance().InvokeFunction(gameObject, "FinishSK", RuntimeServices.UnboxSingle(curAttackAction.azStartTimes[curAttackAction.azCount - 1]) * speedScale);
 			
 			if (characterID == CharacterID.No7) flagForNo7SK = true;
 		}
@@ -2155,7 +2155,7 @@ public class Character : MonoBehaviour
 			StartCoroutine_Auto(DoNextAttack());
 			
 			if (sskInQueue && curAttackAction.animName != "SSK")
-				sskComboLimit = checked(sskComboLimit + 1);
+				sskComboLimit = sskComboLimit + 1;
 		}
 		else
 		{
@@ -2175,7 +2175,7 @@ public class Character : MonoBehaviour
 			// wait of 0.2 locks attack input for 0.3. Nothing is frozen if the result is zero or
 			// below.
 			if (!(curAttackAction.freezeTime <= 0) && 
-				!((float)(curAttackAction.freezeTime - waitTime) <= 0))
+				!(curAttackAction.freezeTime - waitTime <= 0))
 			{
 				FreezeCharacter();
 				TimerManager.Instance().InvokeFunction(gameObject, "UnfreezeCharacter", curAttackAction.freezeTime - waitTime);
@@ -2227,7 +2227,7 @@ public class Character : MonoBehaviour
 		    }
 		}
 		
-		curActionADZonePeriod = checked(curActionADZonePeriod + 1);
+		curActionADZonePeriod = curActionADZonePeriod + 1;
 	}
 	
 	public virtual void ClearAttackZone()
@@ -2278,7 +2278,7 @@ public class Character : MonoBehaviour
 		    if (mat)
 		    {
 		    	mat.mainTexture = oriTexForInjured[texindex];
-		    	texindex = checked(texindex + 1);
+		    	texindex = texindex + 1;
 		    }
 		}
 		
@@ -2288,7 +2288,7 @@ public class Character : MonoBehaviour
 		    if (mat)
 		    {
 		    	mat.mainTexture = oriTexForZombie[texindex2];
-		    	texindex2 = checked(texindex2 + 1);
+		    	texindex2 = texindex2 + 1;
 		    }
 		}
 		
@@ -2304,7 +2304,7 @@ public class Character : MonoBehaviour
 		    if (mat)
 		    {
 		    	mat.mainTexture = (Texture)Loader.Load(string.Empty + characterID + "_" + texindex + "_Injured");
-		    	texindex = checked(texindex + 1);
+		    	texindex = texindex + 1;
 		    }
 		}
 		
@@ -2335,7 +2335,7 @@ public class Character : MonoBehaviour
 		    if (mat)
 		    {
 		    	mat.mainTexture = (Texture)ResMgr.LoadRes(string.Empty + characterID + "_" + texindex);
-		    	texindex = checked(texindex + 1);
+		    	texindex = texindex + 1;
 		    }
 		}
 		
@@ -2362,7 +2362,7 @@ public class Character : MonoBehaviour
 		    if (mat)
 		    {
 		    	mat.mainTexture = (Texture)Loader.Load(string.Empty + characterID + "_" + texindex + "_Zombie");
-		    	texindex = checked(texindex + 1);
+		    	texindex = texindex + 1;
 		    }
 		}
 		
@@ -2391,7 +2391,7 @@ public class Character : MonoBehaviour
 		    if (mat)
 		    {
 		    	originalTex[texindex] = mat.mainTexture;
-		    	texindex = checked(texindex + 1);
+		    	texindex = texindex + 1;
 		    }
 		}
 	}
