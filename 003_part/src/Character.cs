@@ -335,7 +335,7 @@ public class Character : MonoBehaviour
 	public virtual void ResetCharacteState()
 	{
         // HP is reset here, so SetHPWithSurvivalCP must come after this call.
-        characterHP = characterHP = characterData.initHP;
+        characterHP = characterData.initHP;
 		state = CharacterState.CS_Idle;
 		curMoveDir = GameKey.GK_None;
 		curFaceDir = GameKey.GK_Right;
@@ -1684,7 +1684,6 @@ public class Character : MonoBehaviour
 		float disToScene = 0;
 		float dis = 0;
 		
-		dis = default(float);
 		BattleLine bl = GameManager.Instance().GetBL();
 		Vector3 selfFoot;
 		Vector3 oppFoot;
@@ -1822,9 +1821,7 @@ public class Character : MonoBehaviour
 
 		// Face angle to turn forward to right
 		
-		Quaternion from;
-		from = default(Quaternion);
-		Quaternion toRight = from;
+		Quaternion toRight = default(Quaternion);
 		// This gives the current yaw measured from +X, so the rotation applied is only the
 		// difference.
 		toRight.SetFromToRotation(new Vector3(1, 0, 0), transform.forward);
