@@ -821,7 +821,7 @@ public class Character : MonoBehaviour
 		// Characters with id 8 and above skip the injured look outside Survival, which applies it
 		// anyway unless undead.
 		if (Global.instance.GetCurMode() != GameMode.GM_Sparring && 
-		    texState == TexState.Original && (int)characterID < 8)
+		    texState == TexState.Original && (int)characterID < (int)CharacterID.Count)
 		    UpdateForInjured();
 		else if (Global.instance.GetCurMode() == GameMode.GM_Survival && 
 		         texState != TexState.Undead)
@@ -1048,7 +1048,7 @@ public class Character : MonoBehaviour
 	public virtual void SetADZone(ADZoneName zonename, ADZone zone)
 	{
 		// Only the first 14 zone names have a slot in adZones.
-		if ((int)zonename < 14)
+		if ((int)zonename < (int)ADZoneName.ADZ_Count)
 			adZones[(int)zonename] = zone;
 	}
 	
@@ -1924,9 +1924,9 @@ public class Character : MonoBehaviour
 			else if (attack == AttackType.AT_K)
 			{
 				if (!sskInQueue)
-			    	AddAttackAction((AttackActions)(4 + attackActionQueue.length));
+			    	AddAttackAction((AttackActions)((int)AttackActions.AA_K1 + attackActionQueue.length));
 				else
-					AddAttackAction((AttackActions)(4 + Random.Range(0, 4)));
+					AddAttackAction((AttackActions)((int)AttackActions.AA_K1 + Random.Range(0, 4)));
 			}
 			else if (attack == AttackType.AT_SSK)
 			{
@@ -2015,9 +2015,9 @@ public class Character : MonoBehaviour
 						action = (AttackActions)Random.Range(0, 3);
 				else if (attacktype == AttackType.AT_K)
 					if (!sskInQueue)
-				    	action = (AttackActions)(4 + attackActionQueue.length);
+				    	action = (AttackActions)((int)AttackActions.AA_K1 + attackActionQueue.length);
 					else
-						action = (AttackActions)(4 + Random.Range(0, 3));
+						action = (AttackActions)((int)AttackActions.AA_K1 + Random.Range(0, 3));
 				else if (attacktype == AttackType.AT_SK)
 					action = AttackActions.AA_SK;
 				else
