@@ -1594,14 +1594,14 @@ public class Character : MonoBehaviour
 		}
 		else
 		{
-			Vector2 forcus1 = frontierCenterOff[(int)Global.instance.GetStageID()];
-			Rect mwhole = new Rect(GameManager.instance.GetBattleFieldCenterPos().x - stageFrontier.x + forcus1.x, GameManager.instance.GetBattleFieldCenterPos().z - stageFrontier.y + forcus1.y, stageFrontier.x * 2, stageFrontier.y * 2);
+			Vector2 centerOff = frontierCenterOff[(int)Global.instance.GetStageID()];
+			Rect frontierRect = new Rect(GameManager.instance.GetBattleFieldCenterPos().x - stageFrontier.x + centerOff.x, GameManager.instance.GetBattleFieldCenterPos().z - stageFrontier.y + centerOff.y, stageFrontier.x * 2, stageFrontier.y * 2);
 			
 			
-			isOutOfBorder = (forcusPoint.position.x > mwhole.x + mwhole.width) ||
-				(forcusPoint.position.x < mwhole.x) ||
-				(forcusPoint.position.z > mwhole.y + mwhole.height) ||
-				(forcusPoint.position.z < mwhole.y);
+			isOutOfBorder = (forcusPoint.position.x > frontierRect.x + frontierRect.width) ||
+				(forcusPoint.position.x < frontierRect.x) ||
+				(forcusPoint.position.z > frontierRect.y + frontierRect.height) ||
+				(forcusPoint.position.z < frontierRect.y);
 		}
 
         return isOutOfBorder;
@@ -1633,21 +1633,21 @@ public class Character : MonoBehaviour
 		{
 			float xdis = 0;
 			float zdis = 0;
-			Vector2 forcus = frontierCenterOff[(int)Global.instance.GetStageID()];
+			Vector2 centerOff = frontierCenterOff[(int)Global.instance.GetStageID()];
 			
-			Rect mwhole = new Rect(GameManager.instance.GetBattleFieldCenterPos().x - stageFrontier.x + forcus.x, GameManager.instance.GetBattleFieldCenterPos().z - stageFrontier.y + forcus.y, stageFrontier.x * 2, stageFrontier.y * 2);
+			Rect frontierRect = new Rect(GameManager.instance.GetBattleFieldCenterPos().x - stageFrontier.x + centerOff.x, GameManager.instance.GetBattleFieldCenterPos().z - stageFrontier.y + centerOff.y, stageFrontier.x * 2, stageFrontier.y * 2);
 
 			BattleLine bl = GameManager.instance.GetBL();
 
-			if (forcusPoint.position.x > mwhole.x + mwhole.width)
-				xdis = mwhole.x + mwhole.width - forcusPoint.position.x;
-			else if (forcusPoint.position.x < mwhole.x)
-				xdis = mwhole.x - forcusPoint.position.x;
+			if (forcusPoint.position.x > frontierRect.x + frontierRect.width)
+				xdis = frontierRect.x + frontierRect.width - forcusPoint.position.x;
+			else if (forcusPoint.position.x < frontierRect.x)
+				xdis = frontierRect.x - forcusPoint.position.x;
 			
-			if (forcusPoint.position.z > mwhole.y + mwhole.height)
-				zdis = mwhole.y + mwhole.height - forcusPoint.position.z;
-			else if (forcusPoint.position.z < mwhole.y)
-				zdis = mwhole.y - forcusPoint.position.z;
+			if (forcusPoint.position.z > frontierRect.y + frontierRect.height)
+				zdis = frontierRect.y + frontierRect.height - forcusPoint.position.z;
+			else if (forcusPoint.position.z < frontierRect.y)
+				zdis = frontierRect.y - forcusPoint.position.z;
 			
 			// xdis and zdis point back inside the rectangle. A fighter 5 past the right edge gets
 			// xdis = -5.
@@ -1681,7 +1681,7 @@ public class Character : MonoBehaviour
 			return;
 		}
 
-		float disToScene = 0;
+		float correctionDis = 0;
 		float dis = 0;
 		
 		BattleLine bl = GameManager.Instance().GetBL();
@@ -1726,11 +1726,11 @@ public class Character : MonoBehaviour
 					{
 						// When too close, the fighter is pushed back by the shortfall. With
 						// oppMinDis 8 and dis 5, it moves 3 units backward.
-						disToScene = oppMinDis - dis;
+						correctionDis = oppMinDis - dis;
 				
 						lastPenetrateMark = penetrateMark;
 						
-						LockMove(forcusPoint.position - disToScene * transform.forward);
+						LockMove(forcusPoint.position - correctionDis * transform.forward);
 					}
 					else
 					{
@@ -1748,9 +1748,9 @@ public class Character : MonoBehaviour
 			{
 				// The result is negative when too far, so subtracting it along forward pulls the
 				// fighter in. With dis 70, it moves 10 units forward.
-				disToScene = maxDis - dis;
+				correctionDis = maxDis - dis;
 				
-				LockMove(forcusPoint.position - disToScene * transform.forward);
+				LockMove(forcusPoint.position - correctionDis * transform.forward);
 			}
 			else
 			{
@@ -2258,9 +2258,9 @@ public class Character : MonoBehaviour
 	
 	public virtual Rect GetBFZone()
 	{
-		Vector2 forcus = frontierCenterOff[(int)Global.instance.GetStageID()];
-		return new Rect(GameManager.instance.GetBattleFieldCenterPos().x - stageFrontier.x + forcus.x, 
-		         GameManager.instance.GetBattleFieldCenterPos().z - stageFrontier.y + forcus.y, 
+		Vector2 centerOff = frontierCenterOff[(int)Global.instance.GetStageID()];
+		return new Rect(GameManager.instance.GetBattleFieldCenterPos().x - stageFrontier.x + centerOff.x, 
+		         GameManager.instance.GetBattleFieldCenterPos().z - stageFrontier.y + centerOff.y, 
 		         stageFrontier.x * 2, stageFrontier.y * 2);
 	}
 	
