@@ -41,17 +41,17 @@ public class CharacterAnim : MonoBehaviour {
 	/// </summary>
 	public virtual  void InitAnim () { 
 
-		animation[basicAnimationName[0]].wrapMode = WrapMode.Loop;
-		animation[basicAnimationName[3]].wrapMode=WrapMode.Loop;
-		animation[basicAnimationName[4]].wrapMode=WrapMode.Loop;
-		animation[basicAnimationName[1]].wrapMode=WrapMode.Loop;
-		animation[basicAnimationName[2]].wrapMode=WrapMode.Loop;	
-		animation[basicAnimationName[5]].wrapMode = WrapMode.Loop;
-		animation[basicAnimationName[23]].wrapMode = WrapMode.Loop;
+		animation[basicAnimationName[(int)BasicAnimation.BA_Idle]].wrapMode = WrapMode.Loop;
+		animation[basicAnimationName[(int)BasicAnimation.BA_MF]].wrapMode=WrapMode.Loop;
+		animation[basicAnimationName[(int)BasicAnimation.BA_MB]].wrapMode=WrapMode.Loop;
+		animation[basicAnimationName[(int)BasicAnimation.BA_ML]].wrapMode=WrapMode.Loop;
+		animation[basicAnimationName[(int)BasicAnimation.BA_MR]].wrapMode=WrapMode.Loop;	
+		animation[basicAnimationName[(int)BasicAnimation.BA_Run]].wrapMode = WrapMode.Loop;
+		animation[basicAnimationName[(int)BasicAnimation.BA_Exhausted]].wrapMode = WrapMode.Loop;
 		// Fighters No4 and No6 play SK at 0.7 speed. This makes GetAnimLength for SK about 1.43
 		// times the clip length.
 		if(character.GetCharacterID()==CharacterID.No4  || character.GetCharacterID()==CharacterID.No6)
-		animation[basicAnimationName[22]].speed = 0.7f;
+		animation[basicAnimationName[(int)BasicAnimation.BA_SK]].speed = 0.7f;
 		
 	}
 	
