@@ -104,12 +104,12 @@ public class CharacterAttackData {
 	/// <summary>
 	/// Twelve slots indexed by the AttackActions value cast to int.
 	/// </summary>
-	public  AttackActionData[] actionsData = new AttackActionData[12];
+	public  AttackActionData[] actionsData = new AttackActionData[(int)AttackActions.AA_Count];
 	
 	public CharacterAttackData ( AttackActionData[] data  ){
 		// Any other length is only logged. The default array of 12 null entries is then kept, and
 		// every lookup returns null.
-		if(data.Length != 12)
+		if(data.Length != (int)AttackActions.AA_Count)
 			Debug.Log("Wrong character actions data! " + data.Length);
 		else
 			actionsData = data;				
