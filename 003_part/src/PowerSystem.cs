@@ -44,9 +44,9 @@ public class PowerSystem
         this.bar2AlphaMask.Apply();
         this.showBarOnLeft = onleft;
         this.inPowerUp1 = false;
-        this.barBGPos = new Rect(((float)(100)), ((float)(50)), ((float)(Power_BG_Tex.width)), ((float)(Power_BG_Tex.height)));
-        this.bar1Pos = new Rect(((float)(107)), ((float)(61)), ((float)(this.bar1AlphaMask.width)), ((float)(this.bar1AlphaMask.height)));
-        this.bar2Pos = new Rect(((float)(215)), ((float)(56)), ((float)(this.bar2AlphaMask.width)), ((float)(this.bar2AlphaMask.height)));
+        this.barBGPos = new Rect(100, 50, Power_BG_Tex.width, Power_BG_Tex.height);
+        this.bar1Pos = new Rect(107, 61, this.bar1AlphaMask.width, this.bar1AlphaMask.height);
+        this.bar2Pos = new Rect(215, 56, this.bar2AlphaMask.width, this.bar2AlphaMask.height);
         this.showBarOnLeft = onleft;
         if (!this.showBarOnLeft)
         {
@@ -56,9 +56,9 @@ public class PowerSystem
             this.barBGPos.x = Screen.width - this.barBGPos.x;
             this.barBGPos.width = -this.barBGPos.width;
             this.bar1Pos.x = Screen.width - this.bar1Pos.x;
-            this.bar1Pos.width = 0 - this.bar1AlphaMask.width;
+            this.bar1Pos.width = -this.bar1AlphaMask.width;
             this.bar2Pos.x = Screen.width - this.bar2Pos.x;
-            this.bar2Pos.width = 0 - this.bar2AlphaMask.width;
+            this.bar2Pos.width = -this.bar2AlphaMask.width;
         }
 
         UpdatePowerBar();
@@ -127,7 +127,7 @@ public class PowerSystem
         // The fill width in pixels. For example, with 250 power and a 100px bar, columns 50 and
         // above become transparent. Values over 500 give a width beyond the bar, so it is fully
         // shown.
-        float valueAlpha = (((float)(this.curPowerValue)) + ((float)(0))) / Level1_Power * this.bar1AlphaMask.width;
+        float valueAlpha = (float)this.curPowerValue / Level1_Power * this.bar1AlphaMask.width;
         Color[] tmpAlphaCols = this.bar1AlphaMask.GetPixels();
         Color[] tmpGrayscaleCols = Power_Bar1.GetPixels();
         for (int y = 0; y < this.bar1AlphaMask.height; y++)
@@ -147,7 +147,7 @@ public class PowerSystem
         tmpGrayscaleCols = Power_Bar2.GetPixels();
         // Values below 500 make this negative, so bar 2 is fully hidden. For example, 750 power
         // fills half of it.
-        valueAlpha = (((((float)(this.curPowerValue)) - Level1_Power) + ((float)(0))) / (Level2_Power - Level1_Power)) * this.bar2AlphaMask.width;
+        valueAlpha = (((float)this.curPowerValue - Level1_Power) / (Level2_Power - Level1_Power)) * this.bar2AlphaMask.width;
         tmpAlphaCols = this.bar2AlphaMask.GetPixels();
         for (int y = 0; y < this.bar2AlphaMask.height; y++)
         {
