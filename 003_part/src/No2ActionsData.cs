@@ -31,7 +31,7 @@ public class No2ActionsData : MonoBehaviour {
 	public static AttackActionData sk = new AttackActionData("SK", "Attack_5", new float[]{0.15f, 0.6f}, new float[]{0.3f, 0.9f}, 0.6f, 50, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot}), ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot})},true);
 
 	/// <summary>
-	/// SK2 is the only filled slot 10 of the four fighters shown. It has one window with end -1,
+	/// SK2 is the only filled slot 10 of the eight fighters. It has one window with end -1,
 	/// like the basic attacks.
 	/// </summary>
 	public static AttackActionData sk2 = new AttackActionData("SK2", "Attack_5", 0, -1, 0.6f, 40, new int[]{ADZone.GetADFlag(new ADZoneName[]{ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot})},true);

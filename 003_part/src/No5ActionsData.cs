@@ -4,8 +4,8 @@ using UnityEngine;
 public class No5ActionsData : MonoBehaviour 
 {
 	/// <summary>
-	/// Each move row is name, animation, two timing values, a third timing, damage, then one
-	/// body-part flag per hit. An empty animation string is kept as given, and damage here is 30.
+	/// Each move row is animation, sound, hit window start and end, freeze time, damage, then one
+	/// body-part flag per hit. An empty sound string plays no sound, and damage here is 30.
 	/// </summary>
 	public static AttackActionData p1 = new AttackActionData("P1", string.Empty, 0f, -1f, 0.3f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
 	public static AttackActionData p2 = new AttackActionData("P2", string.Empty, 0f, -1f, 0.4f, 45f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand, ADZoneName.ADZ_RForeArm, ADZoneName.ADZ_RUpperArm) }, true);

@@ -4,7 +4,7 @@ using UnityEngine;
 public class No6ActionsData : MonoBehaviour 
 {
 	/// <summary>
-	/// The row layout matches the other fighters: name, animation, timings, damage, then part
+	/// The row layout matches the other fighters: animation, sound, timings, damage, then part
 	/// flags. P1 swings the left arm for 30.
 	/// </summary>
 	public static AttackActionData p1 = new AttackActionData("P1", string.Empty, 0f, -1f, 0.3f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
@@ -28,8 +28,8 @@ public class No6ActionsData : MonoBehaviour
 	public static AttackActionData ssk = new AttackActionData ("SSK", "SSK", new float[] { 0.7f, 1.1f }, new float[] { 1.0f, 1.4f }, 0.6f, 75f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RFoot), ADZone.GetADFlag(ADZoneName.ADZ_LHand) }, true);
 	
 	/// <summary>
-	/// Slot 10 is null, as for every fighter. The other slots follow the fixed move order that the
-	/// attack enum indexes.
+	/// Slot 10 is null, as for every fighter but No2. The other slots follow the fixed move
+	/// order that the attack enum indexes.
 	/// </summary>
 	public static CharacterAttackData actionData = new CharacterAttackData (new AttackActionData[] { p1, p2, p3, p4, k1, k2, k3, k4, k5, sk, null, ssk });
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class No8ActionsData : MonoBehaviour 
 {
 	/// <summary>
-	/// This fighter uses shorter third timings, 0.2 to 0.3 against 0.3 to 0.6 for the others.
+	/// This fighter uses shorter freeze times, 0.2 to 0.3 against 0.3 to 0.6 for the others.
 	/// </summary>
 	public static AttackActionData p1 = new AttackActionData("P1", string.Empty, 0f, -1f, 0.2f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LHand, ADZoneName.ADZ_LForeArm, ADZoneName.ADZ_LUpperArm) }, true);
 	public static AttackActionData p2 = new AttackActionData("P2", string.Empty, 0f, -1f, 0.2f, 45f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand, ADZoneName.ADZ_RForeArm, ADZoneName.ADZ_RUpperArm) }, true);
@@ -19,7 +19,7 @@ public class No8ActionsData : MonoBehaviour
 	public static AttackActionData k4 = new AttackActionData("K4", "Attack_4", 0f, -1f, 0.3f, 30f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot) }, true);
 	public static AttackActionData k5 = new AttackActionData("K5", "Attack_5", 0f, -1f, 0.3f, 40f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot) }, true);
 	/// <summary>
-	/// SK's third timing is 0.3 here, where fighters five to seven use 0.6.
+	/// SK's freeze time is 0.3 here, where fighters five to seven use 0.6.
 	/// </summary>
 	public static AttackActionData sk = new AttackActionData("SK", "Attack_5", new float[] { 0.35f, 0.7f }, new float[] { 0.5f, 1.0f }, 0.3f, 30, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_LThigh, ADZoneName.ADZ_LCalf, ADZoneName.ADZ_LFoot), ADZone.GetADFlag(ADZoneName.ADZ_RThigh, ADZoneName.ADZ_RCalf, ADZoneName.ADZ_RFoot) }, true);
 	public static AttackActionData ssk = new AttackActionData ("SSK", "SSK", new float[] { 0.8f, 1.6f }, new float[] { 1.1f, 2.0f }, 0.6f, 75f, new int[] { ADZone.GetADFlag(ADZoneName.ADZ_RHand), ADZone.GetADFlag(ADZoneName.ADZ_LHand) }, true);
