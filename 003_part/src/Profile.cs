@@ -342,8 +342,7 @@ public class Profile : MonoBehaviour {
 				characterLockState[i] = (PlayerPrefs.GetInt("characterLockState" + i) == 1);
 			}
 			
-			// Adding 0 before the cast has no effect.
-			difficulty = (GameDifficulty)(0 + PlayerPrefs.GetInt("difficulty"));
+			difficulty = (GameDifficulty)PlayerPrefs.GetInt("difficulty");
 			isRumbleOn = (PlayerPrefs.GetInt("isRumbleOn") == 1);
 			
 			musicVolume = PlayerPrefs.GetFloat("musicVolume");
