@@ -8,14 +8,14 @@ public class Profile : MonoBehaviour {
 	/// <summary>
 	/// true means locked. Indexed by CharacterID, so IDs must stay below 8.
 	/// </summary>
-	protected bool[] characterLockState = new bool[8];
+	protected bool[] characterLockState = new bool[(int)CharacterID.Count];
 	protected GameDifficulty difficulty = GameDifficulty.Normal;
 	protected bool isRumbleOn = true;
 	protected ControlType curControlType = ControlType.JoyStick;
 	protected float musicVolume = 0.5f;
 	protected float effectVolume = 0.5f;
 	// 0-arcade, 2-survival, 4-none
-	protected int lastGameMode = 4;
+	protected int lastGameMode = (int)GameMode.GM_Count;
 	// arcade: -1-none, 0-first, 6-failed(based on current logic)
 	// survival: 0-level1 state, 1,2,3
 	protected int lastGameProgress = -1;
@@ -27,7 +27,7 @@ public class Profile : MonoBehaviour {
 	protected CharacterID playerID = CharacterID.Count;
 	protected int isPlayerZombie = 0;
 	// list of opponents that the player defeated
-	protected CharacterID[] arcadeOpList = new CharacterID[8];
+	protected CharacterID[] arcadeOpList = new CharacterID[(int)CharacterID.Count];
 	
 	/////////////////////////////////////////////////////////
 	// survival
@@ -38,7 +38,7 @@ public class Profile : MonoBehaviour {
 	// highest score achieved in survival mode
 	protected int localBestScore = 0;
 	
-	protected int curML = 6;
+	protected int curML = (int)MLType.NotSet;
 	
 	protected int zombieIsUnlocked = 0;
 	
@@ -127,7 +127,7 @@ public class Profile : MonoBehaviour {
 		playerID = p;
 		isPlayerZombie = piszombie ? 1 : 0;
 		
-		for (int i = 0; i < 8; ++i) {
+		for (int i = 0; i < (int)CharacterID.Count; ++i) {
 			if (i < l.length) {
 				arcadeOpList[i] = (CharacterID)l[i];
 			} else {
@@ -141,7 +141,7 @@ public class Profile : MonoBehaviour {
 	}
 	
 	public virtual void LoadArcadeProgress() {
-		for (int i = 0; i < 8; ++i) {
+		for (int i = 0; i < (int)CharacterID.Count; ++i) {
 			// A missing key reads as 0, which is a real CharacterID, not Count.
 			arcadeOpList[i] = (CharacterID)PlayerPrefs.GetInt("arcadeOpList" + i);
 		}
@@ -156,7 +156,7 @@ public class Profile : MonoBehaviour {
 	
 	public virtual void SaveArcadeProgress() {
 		Debug.Log("SaveArcadeProgress");
-		for (int i = 0; i < 8; ++i) {
+		for (int i = 0; i < (int)CharacterID.Count; ++i) {
 			PlayerPrefs.SetInt("arcadeOpList" + i, (int)arcadeOpList[i]);
 		}
 		PlayerPrefs.SetInt("playerID", (int)playerID);
@@ -213,7 +213,7 @@ public class Profile : MonoBehaviour {
 	}
 	
 	public virtual void ClearGameProgress() {
-		lastGameMode = 4;
+		lastGameMode = (int)GameMode.GM_Count;
 	}
 	
 	///////////////////////////////////////////////////////////////////////
@@ -242,7 +242,7 @@ public class Profile : MonoBehaviour {
 		PlayerPrefs.SetInt("version", curVer);
 		PlayerPrefs.SetInt("checkSaveData", 1);
 		
-		for (int i = 0; i < 8; ++i) {
+		for (int i = 0; i < (int)CharacterID.Count; ++i) {
 			PlayerPrefs.SetInt("characterLockState" + i, (characterLockState[i] ? 1 : 0));
 		}
 		PlayerPrefs.SetInt("difficulty", (int)difficulty);
@@ -255,26 +255,26 @@ public class Profile : MonoBehaviour {
 		// is set. Arcade needs progress of 0 or more; survival needs 1 or more.
 		if (canResume && (Application.isEditor || Application.loadedLevelName == "test")) {
 			if ((Global.instance.GetCurMode() == GameMode.GM_Arcade) && ((lastGameProgress >= 0) && GameManager.Instance().CanResume())) {
-				lastGameMode = 0;
+				lastGameMode = (int)GameMode.GM_Arcade;
 				SaveArcadeProgress();
 			} else if ((Global.instance.GetCurMode() == GameMode.GM_Survival) && ((lastGameProgress >= 1) && GameManager.Instance().CanResume())) {
-				lastGameMode = 2;
+				lastGameMode = (int)GameMode.GM_Survival;
 				SaveSurvivalProgress();
 			} else {
-				lastGameMode = 4;
+				lastGameMode = (int)GameMode.GM_Count;
 			}
 		} else if ((Application.loadedLevelName == "Logo") || ((Application.loadedLevelName == "MainMenu") && inContinue)) {
-			if (lastGameMode == 0) {
+			if (lastGameMode == (int)GameMode.GM_Arcade) {
 				SaveArcadeProgress();
 				LoadArcadeProgress();
-			} else if (lastGameMode == 2) {
+			} else if (lastGameMode == (int)GameMode.GM_Survival) {
 				SaveSurvivalProgress();
 				LoadSurvivalProgress();
 			} else {
-				lastGameMode = 4;
+				lastGameMode = (int)GameMode.GM_Count;
 			}
 		} else {
-			lastGameMode = 4;
+			lastGameMode = (int)GameMode.GM_Count;
 		}
 		
 		PlayerPrefs.SetInt("lastGameMode", lastGameMode);
@@ -293,7 +293,7 @@ public class Profile : MonoBehaviour {
 		PlayerPrefs.GetInt("version");
 		
 		PlayerPrefs.GetInt("checkSaveData");
-		for (int i = 0; i < 8; ++i) {
+		for (int i = 0; i < (int)CharacterID.Count; ++i) {
 			PlayerPrefs.GetInt("characterLockState" + i);
 			PlayerPrefs.GetInt("arcadeOpList" + i);
 		}
@@ -338,7 +338,7 @@ public class Profile : MonoBehaviour {
 			Reset();
 			Save();
 		} else {
-			for (int i = 0; i < 8; ++i) {
+			for (int i = 0; i < (int)CharacterID.Count; ++i) {
 				characterLockState[i] = (PlayerPrefs.GetInt("characterLockState" + i) == 1);
 			}
 			
@@ -350,9 +350,9 @@ public class Profile : MonoBehaviour {
 			
 			if (ver >= Ver002) {
 				lastGameMode = PlayerPrefs.GetInt("lastGameMode");
-				if (lastGameMode == 0) {
+				if (lastGameMode == (int)GameMode.GM_Arcade) {
 					LoadArcadeProgress();
-				} else if (lastGameMode == 2) {
+				} else if (lastGameMode == (int)GameMode.GM_Survival) {
 					LoadSurvivalProgress();
 				}
 			}
@@ -389,13 +389,13 @@ public class Profile : MonoBehaviour {
 		characterLockState[6] = true;
 		characterLockState[7] = false;
 		
-		curML = 6;
+		curML = (int)MLType.NotSet;
 		MLManager.curML = (MLType)curML;
 		curControlType = ControlType.JoyStick;
 	}
 	
 	public virtual void ClearLastGameProgress() {
-		lastGameMode = 4;
+		lastGameMode = (int)GameMode.GM_Count;
 		lastGameProgress = 0;
 	}
 	
@@ -484,7 +484,7 @@ public class Profile : MonoBehaviour {
 	
 	public virtual bool IsAllCharacterUnlocked() {
 		bool r = false;
-		for (int i = 0; i < 8; ++i) {
+		for (int i = 0; i < (int)CharacterID.Count; ++i) {
 			// True only if no slot is still locked.
 			r |= characterLockState[i];
 		}
