@@ -117,7 +117,7 @@ public class Global : MonoBehaviour
     public virtual void SetGameMode(int type)
     {
         // Accepts only 0 to 3. Anything else is logged, and the current mode is kept.
-        if (type < 0 || type >= 4)
+        if (type < 0 || type >= (int)GameMode.GM_Count)
         {
             Debug.LogError("Invalid game mode " + type);
             return;
@@ -169,7 +169,7 @@ public class Global : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.U))
         {
             int i = 0;
-            while (i < 8)
+            while (i < (int)CharacterID.Count)
             {
                 Profile.Instance().UnlockCharacter((CharacterID)i);
                 ++i;
