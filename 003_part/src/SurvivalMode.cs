@@ -30,7 +30,7 @@ public class SurvivalMode : GameModeLogic
         Profile.Instance().SetCanResume(true);
         this.opponentsList = new UnityScript.Lang.Array();
         CharacterID characterId = CharacterID.No1;
-        while ((int)characterId < 8)
+        while ((int)characterId < (int)CharacterID.Count)
         {
             if (!Profile.Instance().IsCharacterLock(characterId))
                 this.opponentsList.Add(characterId);
@@ -45,9 +45,9 @@ public class SurvivalMode : GameModeLogic
 
         this.customStyle.font = (Font)Resources.Load("Fonts/lcdd");
         this.customStyle.normal.textColor = Color.white;
-        // Mode 2 is the value this class compares against for survival resume. Only then are the
-        // saved win count, player and stage restored instead of a fresh start.
-        if (Profile.Instance().GetLastGameMode() == 2 && Global.instance.needResume)
+        // Only when the saved run is a survival run are the saved win count, player and stage
+        // restored instead of a fresh start.
+        if (Profile.Instance().GetLastGameMode() == (int)GameMode.GM_Survival && Global.instance.needResume)
         {
             this.winCount = Profile.Instance().GetGameProgress();
             Global.instance.SetP1ID(Profile.Instance().GetPlayerID(), Profile.Instance().IsPlayerZombie());
@@ -86,7 +86,7 @@ public class SurvivalMode : GameModeLogic
 
         // The resume path overrides the random pick and the win count with saved values. The saved
         // progress is cleared so it applies only once.
-        if (Profile.Instance().GetLastGameMode() == 2 && Global.instance.needResume)
+        if (Profile.Instance().GetLastGameMode() == (int)GameMode.GM_Survival && Global.instance.needResume)
         {
             Debug.Log("Resume survival!");
             opponent = Profile.Instance().GetCurSurvivalOp();
