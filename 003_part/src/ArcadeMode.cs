@@ -95,7 +95,7 @@ public class ArcadeMode : GameModeLogic
 		// positions fill with a random order.
 		for	(var i = opponentsList.length; i > 0; i = (i + -1))
 		{
-			var index = ((int)(UnityEngine.Random.Range(0, i)));
+			var index = UnityEngine.Random.Range(0, i);
 			opponentsList.Add(opponentsList[index]);
 			opponentsList.RemoveAt(index);
 		}
