@@ -64,9 +64,9 @@ public class ArcadeMode : GameModeLogic
 					break;
 				opponentsList.Add(op);
 			}
-			var isPauseBZombie = Profile.Instance().IsPlayerZombie();
-			Global.instance.SetP1ID(Profile.Instance().GetPlayerID(), isPauseBZombie);
-			Profile.Instance().SetArcadeOpList(Global.instance.GetP1ID(), isPauseBZombie, opponentsList);
+			var isPlayerZombie = Profile.Instance().IsPlayerZombie();
+			Global.instance.SetP1ID(Profile.Instance().GetPlayerID(), isPlayerZombie);
+			Profile.Instance().SetArcadeOpList(Global.instance.GetP1ID(), isPlayerZombie, opponentsList);
 		}
 		else {
 			// Only unlocked characters from No1 through No7 inclusive become opponents.
