@@ -406,20 +406,20 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns the fighter with more HP, or PID_Count when both are at 0 or HP is equal. The local
-	/// is named loser but holds that fighter. Example: P1 at 40 and P2 at 70 gives PID_P2.
+	/// Returns the fighter with more HP, or PID_Count when both are at 0 or HP is equal. Example:
+	/// P1 at 40 and P2 at 70 gives PID_P2.
 	/// </summary>
 	public virtual PlayerID JudgeWinner(){
-		PlayerID loser=PlayerID.PID_Count;
+		PlayerID winner=PlayerID.PID_Count;
 		float p1HP=players[0].GetHP();
 		float p2HP=players[1].GetHP();
 		if((p1HP<=0 && p2HP<=0) || (p1HP==p2HP) ) 
-			loser=PlayerID.PID_Count;
+			winner=PlayerID.PID_Count;
 		else if(p1HP<p2HP)
-			loser=PlayerID.PID_P2;
+			winner=PlayerID.PID_P2;
 		 else if( p2HP<p1HP)
-			loser=PlayerID.PID_P1;
-		return loser;
+			winner=PlayerID.PID_P1;
+		return winner;
 	}
 
 	public virtual void GameOver (PlayerID id)
