@@ -1556,12 +1556,12 @@ public class GameManager : MonoBehaviour {
 		float maxTime=1f;
 		// Uses real time so the fade ignores Time.timeScale. It scales from the stored intensity
 		// down over 1 s; at 0.25 s the lights are at 75 %.
-		float curTime=Time.realtimeSinceStartup;
+		float startTime=Time.realtimeSinceStartup;
 		
 		do{
-			float lastTime=Time.realtimeSinceStartup;
+			float nowTime=Time.realtimeSinceStartup;
 			
-			float rate=1- ((lastTime-curTime)/maxTime);
+			float rate=1- ((nowTime-startTime)/maxTime);
 			for(int i=0;i<stageLights.Length;i++)
 			{
 				stageLights[i].intensity=stageLightsLuminance[i]*rate;
@@ -1575,12 +1575,12 @@ public class GameManager : MonoBehaviour {
 	}
 	public virtual IEnumerator TurnOnStageLights(){
 		float maxTime=1f;
-		float curTime=Time.realtimeSinceStartup;
+		float startTime=Time.realtimeSinceStartup;
 		
 		do{
-			float lastTime=Time.realtimeSinceStartup;
+			float nowTime=Time.realtimeSinceStartup;
 			
-			float rate= (lastTime-curTime)/maxTime;
+			float rate= (nowTime-startTime)/maxTime;
 			// Clamped at 1 so the lights end at exactly their stored intensity and the loop stops.
 			if(rate>1)
 				rate=1;
