@@ -60,11 +60,11 @@ public class GameManager : MonoBehaviour {
 		GenerateGameModeLogic();
 		
 		// Make the mark in the middle of the screen.
-		fightMarkObjs[(int)FightMark.WellDone].guiTexture.texture=(Texture)ResMgr.LoadRes("ML/Training/TrainingWellDone");
+		fightMarkObjs[(int)FightMark.WellDone].guiTexture.texture=ResMgr.LoadRes("ML/Training/TrainingWellDone");
 		// The pixel inset x is set to minus half the texture width so the mark is centred on its
 		// anchor. A 256 px wide texture gives x = -128 and width = 256.
 		Rect inset=fightMarkObjs[(int)FightMark.WellDone].guiTexture.pixelInset;
-		inset.x=0-fightMarkObjs[(int)FightMark.WellDone].guiTexture.texture.width/2;
+		inset.x=-fightMarkObjs[(int)FightMark.WellDone].guiTexture.texture.width/2;
 		fightMarkObjs[(int)FightMark.WellDone].guiTexture.pixelInset=inset;
 		inset=fightMarkObjs[(int)FightMark.WellDone].guiTexture.pixelInset;
 		inset.width=fightMarkObjs[(int)FightMark.WellDone].guiTexture.texture.width;
