@@ -671,8 +671,8 @@ public class GameManager : MonoBehaviour {
 				opID=(int)opList[i];
 				// Ids above 8 are undead variants. They map back to the base character with opID-9
 				// and use the "_Undead" art.
-				undead=opID>8;
-				id=(CharacterID)(undead?opID-8-1:opID);
+				undead=opID>(int)CharacterID.Count;
+				id=(CharacterID)(undead?opID-(int)CharacterID.Count-1:opID);
 				Color c=GUI.color;
 				c.a=(i!=progress)?0.3f:1;
 				GUI.color=c;
