@@ -192,12 +192,12 @@ public class AISystem:ControlSystem
 		//if opponent is attacking
 		if(op.GetState() == CharacterState.CS_Attack && controlledCharacter.GetState() == CharacterState.CS_Idle)
 		{
-			float dcs = Random.Range(0, 1.0f);
-			if(aiLevel == GameDifficulty.Easy && dcs < 0.15f)
+			float rate = Random.Range(0, 1.0f);
+			if(aiLevel == GameDifficulty.Easy && rate < 0.15f)
 				curActionPattern.SetCurCommand(AICommand.AIC_Defense);
-			else if(aiLevel == GameDifficulty.Normal && dcs < 0.35f)
+			else if(aiLevel == GameDifficulty.Normal && rate < 0.35f)
 				curActionPattern.SetCurCommand(AICommand.AIC_Defense);
-			else if(aiLevel == GameDifficulty.Hard && dcs < 0.50f)
+			else if(aiLevel == GameDifficulty.Hard && rate < 0.50f)
 			{
 				GenerateCommand();
 			}
@@ -209,28 +209,28 @@ public class AISystem:ControlSystem
 		//if I am defending
 		if(controlledCharacter.GetState() == CharacterState.CS_Defense)
 		{
-			float dcs =  Random.Range(0, 1.0f);
+			float rate =  Random.Range(0, 1.0f);
 			if(op.GetState() != CharacterState.CS_Attack)
 			{
 				// With the opponent not attacking, Easy drops guard 30%, attacks 60% and holds
 				// 10%.
 				if(aiLevel == GameDifficulty.Easy)
 				{
-					if(dcs < 0.3f)
+					if(rate < 0.3f)
 						curActionPattern.SetCurCommand(AICommand.AIC_StopDefense);
-					else if(dcs < 0.9f)
+					else if(rate < 0.9f)
 						curActionPattern.DoCommand(AICommand.AIC_NormalAttack);
 				}
 				else if(aiLevel == GameDifficulty.Normal)
 				{
-					if(dcs < 0.5f)
+					if(rate < 0.5f)
 					{
 						GenerateCommand();
 					}
 				}
 				else if(aiLevel == GameDifficulty.Hard)
 				{
-					if(dcs < 0.6f)
+					if(rate < 0.6f)
 					{
 						GenerateCommand();
 					}
@@ -240,9 +240,9 @@ public class AISystem:ControlSystem
 			{
 				// While the opponent attacks, Easy drops guard 3% and Normal 1%; Hard never drops
 				// guard here.
-				if(aiLevel == GameDifficulty.Easy && dcs < 0.03f)
+				if(aiLevel == GameDifficulty.Easy && rate < 0.03f)
 					curActionPattern.SetCurCommand(AICommand.AIC_StopDefense);
-				else if(aiLevel == GameDifficulty.Normal && dcs < 0.01f)
+				else if(aiLevel == GameDifficulty.Normal && rate < 0.01f)
 					curActionPattern.SetCurCommand(AICommand.AIC_StopDefense);
 			}
 		}

@@ -93,7 +93,7 @@ public class ActionPattern
 			return;
 
 		// Unused here; subclasses draw their own random value.
-		float dcs =  Random.Range(0, 1.0f);
+		float rate =  Random.Range(0, 1.0f);
 		
 		CharacterState me = character.GetState();
 		

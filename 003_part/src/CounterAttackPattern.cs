@@ -11,7 +11,7 @@ public class CounterAttackPattern : ActionPattern {
 	public override void GenerateCommandOnIdle()
 	{
 		CharacterState opState = opponent.GetState();
-		float dcs = Random.Range(0, 1.0f);
+		float rate = Random.Range(0, 1.0f);
 
 		// Near and not threatened: 75% attack, 5% side move, 20% nothing.
 		if(curDisState == DistanceState.Near)
@@ -20,11 +20,11 @@ public class CounterAttackPattern : ActionPattern {
 			{
 				DoCommand(AICommand.AIC_Defense);
 			}
-			else if(dcs < 0.75f)
+			else if(rate < 0.75f)
 			{
 				DoCommand(AICommand.AIC_NormalAttack);
 			}
-			else if(dcs < 0.8f)
+			else if(rate < 0.8f)
 			{
 				DoCommand(AICommand.AIC_SideMove);
 			}
@@ -35,18 +35,18 @@ public class CounterAttackPattern : ActionPattern {
 			{
 				DoCommand(AICommand.AIC_Defense);
 			}
-			else if(dcs < 0.05f)
+			else if(rate < 0.05f)
 			{
 				DoCommand(AICommand.AIC_NormalAttack);
 			}
-			else if(dcs < 0.8f)
+			else if(rate < 0.8f)
 			{
 				DoCommand(AICommand.AIC_MF);
 			}
 		}
 		else if(curDisState == DistanceState.Far)
 		{
-			if(dcs < 0.7f)
+			if(rate < 0.7f)
 			{
 			    DoCommand(AICommand.AIC_MF);
 			}
@@ -59,7 +59,7 @@ public class CounterAttackPattern : ActionPattern {
 	{
 		int power = character.GetPowerState();
 		CharacterState opState = opponent.GetState();
-		float dcs = Random.Range(0, 1.0f);
+		float rate = Random.Range(0, 1.0f);
 		
 		if(curDisState == DistanceState.Near)
 		{
@@ -67,7 +67,7 @@ public class CounterAttackPattern : ActionPattern {
 			// attack.
 			if(opponent.IsJustFinishAttack())
 			{
-				if(power == 2 && dcs < 0.7f)
+				if(power == 2 && rate < 0.7f)
 				{
 				    DoCommand(AICommand.AIC_PU2);
 				}
@@ -76,7 +76,7 @@ public class CounterAttackPattern : ActionPattern {
 				    DoCommand(AICommand.AIC_NormalAttack);
 				}
 			}
-			else if(opState != CharacterState.CS_Attack && dcs < 0.2f)
+			else if(opState != CharacterState.CS_Attack && rate < 0.2f)
 			{
 			    DoCommand(AICommand.AIC_StopDefense);
 			}
@@ -87,10 +87,10 @@ public class CounterAttackPattern : ActionPattern {
 			if(opState == CharacterState.CS_Attack)
 			{
 			}
-			else if(opponent.IsJustFinishAttack() && dcs < 0.8f)
+			else if(opponent.IsJustFinishAttack() && rate < 0.8f)
 			{
-				// Reached only with dcs under 0.8, so PU2 here is 40% and a normal attack 40%.
-				if(power == 2 && dcs < 0.4f)
+				// Reached only with rate under 0.8, so PU2 here is 40% and a normal attack 40%.
+				if(power == 2 && rate < 0.4f)
 				{
 				    DoCommand(AICommand.AIC_PU2);
 				}
@@ -102,7 +102,7 @@ public class CounterAttackPattern : ActionPattern {
 		}
 		else if(curDisState == DistanceState.Far)
 		{
-			if(dcs < 0.9f)
+			if(rate < 0.9f)
 			{
 			    DoCommand(AICommand.AIC_StopDefense);
 			}
@@ -112,18 +112,18 @@ public class CounterAttackPattern : ActionPattern {
 	public override void GenerateCommandOnMF()
 	{
 		CharacterState opState = opponent.GetState();
-		float dcs = Random.Range(0, 1.0f);
+		float rate = Random.Range(0, 1.0f);
 		
 		if(curDisState == DistanceState.Near)
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.8f)
+				if(rate < 0.8f)
 				{
 				    DoCommand(AICommand.AIC_Defense);
 				}
 			}
-			else if(dcs < 0.8f)
+			else if(rate < 0.8f)
 			{
 			    DoCommand(AICommand.AIC_NormalAttack);
 			}
@@ -132,12 +132,12 @@ public class CounterAttackPattern : ActionPattern {
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.5f)
+				if(rate < 0.5f)
 				{
 				    DoCommand(AICommand.AIC_StopMove);
 				}
 			}
-			else if(dcs < 0.9f)
+			else if(rate < 0.9f)
 			{
 			    DoCommand(AICommand.AIC_StopMove);
 			}
@@ -151,18 +151,18 @@ public class CounterAttackPattern : ActionPattern {
 	public override void GenerateCommandOnMB()
 	{
 		CharacterState opState = opponent.GetState();
-		float dcs = Random.Range(0, 1.0f);
+		float rate = Random.Range(0, 1.0f);
 		
 		if(curDisState == DistanceState.Near)
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.7f)
+				if(rate < 0.7f)
 				{
 				    DoCommand(AICommand.AIC_StopMove);
 				}
 			}
-			else if(dcs < 0.75f)
+			else if(rate < 0.75f)
 			{
 			    DoCommand(AICommand.AIC_StopMove);
 			}
@@ -171,12 +171,12 @@ public class CounterAttackPattern : ActionPattern {
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.45f)
+				if(rate < 0.45f)
 				{
 				    DoCommand(AICommand.AIC_StopMove);
 				}
 			}
-			else if(dcs < 0.5f)
+			else if(rate < 0.5f)
 			{
 			    DoCommand(AICommand.AIC_StopMove);
 			}

@@ -12,31 +12,31 @@ public class CrasyPattern : ActionPattern {
 	public override void GenerateCommandOnIdle()
 	{
 		CharacterState opState = opponent.GetState();
-		float dcs = Random.Range(0, 1.0f);
+		float rate = Random.Range(0, 1.0f);
 		int power = character.GetPowerState();
 		if(curDisState == DistanceState.Near)
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.7f)
+				if(rate < 0.7f)
 					DoCommand(AICommand.AIC_Defense);
 				else
 					DoCommand(AICommand.AIC_NormalAttack);
 			}
 			else
 			{
-				if(dcs < 0.85f)
+				if(rate < 0.85f)
 				{
-					// Inside the 85% band, PU2 needs power 2 and dcs under 0.6, PU1 needs power 1
-					// and dcs under 0.3.
-					if(power == 2 && dcs < 0.6f)
+					// Inside the 85% band, PU2 needs power 2 and rate under 0.6, PU1 needs power 1
+					// and rate under 0.3.
+					if(power == 2 && rate < 0.6f)
 						DoCommand(AICommand.AIC_PU2);
-					else if(power == 1 && dcs < 0.3f)
+					else if(power == 1 && rate < 0.3f)
 						DoCommand(AICommand.AIC_PU1);
 					else
 						DoCommand(AICommand.AIC_NormalAttack);
 				}
-				else if(dcs < 0.9f)
+				else if(rate < 0.9f)
 				{
 					DoCommand(AICommand.AIC_MB);
 				}
@@ -46,35 +46,35 @@ public class CrasyPattern : ActionPattern {
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.1f)
+				if(rate < 0.1f)
 					DoCommand(AICommand.AIC_Defense);
-				else if(dcs < 0.15f)
+				else if(rate < 0.15f)
 					DoCommand(AICommand.AIC_SideMove);
-				else if(dcs < 0.6f)
+				else if(rate < 0.6f)
 					DoCommand(AICommand.AIC_MF);
-				else if(dcs < 0.8f)
+				else if(rate < 0.8f)
 				{
-					// dcs is at least 0.6 in this band, so PU1 is never chosen and this always
+					// rate is at least 0.6 in this band, so PU1 is never chosen and this always
 					// attacks.
-					if(power == 1 && dcs < 0.3f)
+					if(power == 1 && rate < 0.3f)
 						DoCommand(AICommand.AIC_PU1);
 					else
 						DoCommand(AICommand.AIC_NormalAttack);
 				}
-				else if(dcs < 0.82f)
+				else if(rate < 0.82f)
 					DoCommand(AICommand.AIC_MB);
 			}
 			else
 			{
-				if(dcs < 0.05f)
+				if(rate < 0.05f)
 					DoCommand(AICommand.AIC_NormalAttack);
-				else if(dcs < 0.8f)
+				else if(rate < 0.8f)
 					DoCommand(AICommand.AIC_MF);
 			}
 		}
 		else if(curDisState == DistanceState.Far)
 		{
-			if(dcs < 0.75f)
+			if(rate < 0.75f)
 				DoCommand(AICommand.AIC_MF);
 		}
 	}
@@ -82,7 +82,7 @@ public class CrasyPattern : ActionPattern {
 	public override void GenerateCommandOnMF ()
 	{
 		CharacterState opState = opponent.GetState();
-		float dcs = Random.Range(0, 1.0f);
+		float rate = Random.Range(0, 1.0f);
 		
 		if(curDisState == DistanceState.Near)
 		{
@@ -90,12 +90,12 @@ public class CrasyPattern : ActionPattern {
 			// time.
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.4f)
+				if(rate < 0.4f)
 					DoCommand(AICommand.AIC_StopMove);
-				else if(dcs < 0.8f)
+				else if(rate < 0.8f)
 					DoCommand(AICommand.AIC_StopMove);
 			}
-			else if(dcs < 0.8f)
+			else if(rate < 0.8f)
 			{
 				DoCommand(AICommand.AIC_StopMove);
 			}
@@ -105,21 +105,21 @@ public class CrasyPattern : ActionPattern {
 			if(opState == CharacterState.CS_Attack)
 			{
 				// Thresholds add up to a single 70% StopMove.
-				if(dcs < 0.05f)
+				if(rate < 0.05f)
 					DoCommand(AICommand.AIC_StopMove);
-				else if(dcs < 0.15f)
+				else if(rate < 0.15f)
 					DoCommand(AICommand.AIC_StopMove);
-				else if(dcs < 0.7f)
+				else if(rate < 0.7f)
 					DoCommand(AICommand.AIC_StopMove);
 			}
-			else if(dcs < 0.9f)
+			else if(rate < 0.9f)
 			{
 				DoCommand(AICommand.AIC_StopMove);
 			}
 		}
 		else if(curDisState == DistanceState.Far)
 		{
-			if(dcs < 0.5f)
+			if(rate < 0.5f)
 				DoCommand(AICommand.AIC_MF);
 		}
 	}
@@ -133,31 +133,31 @@ public class CrasyPattern : ActionPattern {
 	public override void GenerateCommandOnDefense()
 	{
 		CharacterState opState = opponent.GetState();
-		float dcs = Random.Range(0, 1.0f);
+		float rate = Random.Range(0, 1.0f);
 		int power = character.GetPowerState();
 		
 		if(curDisState == DistanceState.Near)
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.2f)
+				if(rate < 0.2f)
 				{
 					DoCommand(AICommand.AIC_NormalAttack);
 				}
-				else if(dcs < 0.22f)
+				else if(rate < 0.22f)
 				{
 					DoCommand(AICommand.AIC_StopDefense);
 				}
 			}
 			else if(opState == CharacterState.CS_Idle)
 			{
-				if(power == 2 && dcs < 0.7f)
+				if(power == 2 && rate < 0.7f)
 					DoCommand(AICommand.AIC_PU2);
-				else if(power == 1 && dcs < 0.7f)
+				else if(power == 1 && rate < 0.7f)
 					DoCommand(AICommand.AIC_PU1);
 				// Not an else: a power command set just above is kept, since DoCommand is refused
 				// once a command is pending.
-				if(dcs < 0.9f)
+				if(rate < 0.9f)
 				{
 					DoCommand(AICommand.AIC_NormalAttack);
 				}
@@ -167,23 +167,23 @@ public class CrasyPattern : ActionPattern {
 		{
 			if(opState == CharacterState.CS_Attack)
 			{
-				if(dcs < 0.1f)
+				if(rate < 0.1f)
 				{
 					DoCommand(AICommand.AIC_StopDefense);
 				}
 			}
-			else if(power == 1 && dcs < 0.5f)
+			else if(power == 1 && rate < 0.5f)
 			{
 				DoCommand(AICommand.AIC_PU1);
 			}
-			else if(dcs < 0.8f)
+			else if(rate < 0.8f)
 			{
 				DoCommand(AICommand.AIC_NormalAttack);
 			}
 		}
 		else if(curDisState == DistanceState.Far)
 		{
-			if(dcs < 0.9f)
+			if(rate < 0.9f)
 			{
 				DoCommand(AICommand.AIC_StopDefense);
 			}
