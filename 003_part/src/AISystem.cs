@@ -33,9 +33,9 @@ public class AISystem:ControlSystem
 		actionPatterns.Add(new CounterAttackPattern());
 		actionPatterns.Add(new CrasyPattern());
 		
-		foreach(ActionPattern aptmp in actionPatterns)
+		foreach(ActionPattern pattern in actionPatterns)
 		{
-			aptmp.Init(c, this);
+			pattern.Init(c, this);
 		}
 		
 		// Indexes by character id, so the configs table needs an entry for every id or this
