@@ -69,7 +69,7 @@ public class AIConfig
 public class AIConfigs : MonoBehaviour
 {
 	//PRank,KRank,SKRank,SmashRank,DodgeRank,
-	public static AIConfig[] configs = new AIConfig[8]{
+	public static AIConfig[] configs = new AIConfig[(int)CharacterID.Count]{
 	//No1
 	new AIConfig(new ActionPatternType[]{
 	ActionPatternType.APT_PositiveAttack,

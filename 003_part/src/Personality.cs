@@ -18,7 +18,7 @@ public class Personality
 	/// <summary>
 	/// Eight entries, one per character; only the last differs in pPro.
 	/// </summary>
-	public static AttackPro[] attackPro = new AttackPro[8] {	new AttackPro(43, 86), new AttackPro(43, 86),
+	public static AttackPro[] attackPro = new AttackPro[(int)CharacterID.Count] {	new AttackPro(43, 86), new AttackPro(43, 86),
 																new AttackPro(43, 86), new AttackPro(43, 86),
 																new AttackPro(43, 86), new AttackPro(43, 86),
 																new AttackPro(43, 86), new AttackPro(60, 86)};
