@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class AttackPro {
@@ -44,10 +43,10 @@ public class Personality
 		ch = aiSys.GetControlledCh();
 		op = ch.GetOpponent();
 		curCharacterID = ch.GetCharacterID();
-		Debug.Log(RuntimeServices.op_Addition("aiSys:", aiSys));
-		Debug.Log(RuntimeServices.op_Addition("ch:", ch));
-		Debug.Log(RuntimeServices.op_Addition("op:", op));
-		Debug.Log(RuntimeServices.op_Addition("curCharacterID:", curCharacterID));
+		Debug.Log("aiSys:" + aiSys);
+		Debug.Log("ch:" + ch);
+		Debug.Log("op:" + op);
+		Debug.Log("curCharacterID:" + curCharacterID);
 	}
 	/// <summary>
 	/// Refreshes the current pattern each tick before the per-character update can rewrite its
