@@ -93,8 +93,8 @@ public class ActionCommandSystem : ControlSystem
 		GameKey dirKeyState = InputManager.Instance().GetDirectionKeyState();
 		CharacterState preState;
 		preState = default(CharacterState);
-		bool isTranligned;
-		isTranligned = default(bool);
+		bool actionStarted;
+		actionStarted = default(bool);
 		// The SSK button overrides whatever action key was read this tick.
 		if (InputManager.Instance().IsSSKButtonPressed())
 		{
@@ -180,15 +180,15 @@ public class ActionCommandSystem : ControlSystem
 		{
 			// Remembered so that leaving StopDefense cancels its pending return to Idle.
 			preState = controlledCharacter.GetState();
-			isTranligned = false;
+			actionStarted = false;
 			if (InputManager.Instance().IsKeyPressed(GameKey.GK_G) || InputManager.Instance().IsKeyHeld(GameKey.GK_G))
 			{
-				isTranligned = true;
+				actionStarted = true;
 				controlledCharacter.DoDefenseStart();
 			}
 			else if (actionKeyState != GameKey.GK_None)
 			{
-				isTranligned = true;
+				actionStarted = true;
 				UpdateAttackAction(actionKeyState);
 			}
 			else
@@ -196,42 +196,42 @@ public class ActionCommandSystem : ControlSystem
 				// No early return: a direction key below can override the run started here.
 				if (Input.GetKey(KeyCode.X))
 				{
-					isTranligned = true;
+					actionStarted = true;
 					controlledCharacter.DoRun();
 				}
 				if (dirKeyState != GameKey.GK_None)
 				{
 					if (dirKeyState == GameKey.GK_Up)
 					{
-						isTranligned = true;
+						actionStarted = true;
 						controlledCharacter.DoMoveUp();
 					}
 					else if (dirKeyState == GameKey.GK_Down)
 					{
-						isTranligned = true;
+						actionStarted = true;
 						controlledCharacter.DoMoveDown();
 					}
 					else if (dirKeyState == controlledCharacter.GetFaceDir())
 					{
 						if (InputManager.Instance().IsDirKeyDoublePushed())
 						{
-							isTranligned = true;
+							actionStarted = true;
 							controlledCharacter.DoRun();
 						}
 						else
 						{
-							isTranligned = true;
+							actionStarted = true;
 							controlledCharacter.DoMoveForward();
 						}
 					}
 					else
 					{
-						isTranligned = true;
+						actionStarted = true;
 						controlledCharacter.DoMoveBackward();
 					}
 				}
 			}
-			if (isTranligned && preState == CharacterState.CS_StopDefense)
+			if (actionStarted && preState == CharacterState.CS_StopDefense)
 			{
 				// Without this, the timer would force Idle over the action just started.
 				TimerManager.Instance().CancleInvoke(controlledCharacter.gameObject, "DoIdle");
