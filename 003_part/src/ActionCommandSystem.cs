@@ -302,8 +302,7 @@ public class ActionCommandSystem : ControlSystem
 			{
 				doSmash = true;
 			}
-			GameKey gameKey = attckkey;
-			switch (gameKey)
+			switch (attckkey)
 			{
 				case GameKey.GK_P:
 					isAtk = true;
