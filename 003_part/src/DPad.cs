@@ -98,7 +98,7 @@ public class DPad : MonoBehaviour
 		// needs four entries.
 		HideAllHighlightMark();
 		
-		if ((int)curJoyStickState >= 0 && (int)curJoyStickState <= 3)
+		if ((int)curJoyStickState >= (int)GameKey.GK_Left && (int)curJoyStickState <= (int)GameKey.GK_Down)
 		{	//if Up down right left
 			Debug.Log(curJoyStickState);
 			highlightMark[(int)curJoyStickState].active = true;

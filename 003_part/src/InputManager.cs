@@ -14,11 +14,11 @@ public class InputManager : MonoBehaviour
 	/// All three buffers have 10 slots and every lookup casts a GameKey to an index, so each
 	/// GameKey value used here must be below 10.
 	/// </summary>
-	protected bool[] keyBuffer = new bool[10];
+	protected bool[] keyBuffer = new bool[(int)GameKey.GK_Count];
 
-	protected bool[] oldkeyBuffer = new bool[10];
+	protected bool[] oldkeyBuffer = new bool[(int)GameKey.GK_Count];
 
-	protected bool[] keyTapBuffer = new bool[10];
+	protected bool[] keyTapBuffer = new bool[(int)GameKey.GK_Count];
 
 	protected bool isKeyBufferUpdated;
 
@@ -552,7 +552,7 @@ public class InputManager : MonoBehaviour
 	
 	public virtual void ResetKeyBuffer()
 	{
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < (int)GameKey.GK_Count; i++)
 		{
 			keyBuffer[i] = false;
 			oldkeyBuffer[i] = false;
@@ -562,7 +562,7 @@ public class InputManager : MonoBehaviour
 	
 	public virtual void StoreOldKeyBuffer()
 	{
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < (int)GameKey.GK_Count; i++)
 		{
 			oldkeyBuffer[i] = keyBuffer[i];
 			keyBuffer[i] = false;
@@ -615,7 +615,7 @@ public class InputManager : MonoBehaviour
 		{
 			// Only the first four GameKey values, the directions, are scanned, and the lowest
 			// pressed index wins.
-			for (int i = 0; i <= 3; i++)
+			for (int i = 0; i <= (int)GameKey.GK_Down; i++)
 			{
 				if (IsKeyDown((GameKey) i))
 				{

@@ -86,22 +86,22 @@ public class PhysicalJoyStick {
 		if (v.sqrMagnitude > stickActionMinSqrR) {
 			// check right sector;
 			if (v.x > 0 && v.y < v.x && v.y > -v.x) {
-				keyBuffer[1] = true;
+				keyBuffer[(int)GameKey.GK_Right] = true;
 				curJoyStickState = GameKey.GK_Right;
 			}
 			// check down sector
 			else if (v.y < 0 && v.x <= -v.y && v.x >= v.y) {
-				keyBuffer[3] = true;
+				keyBuffer[(int)GameKey.GK_Down] = true;
 				curJoyStickState = GameKey.GK_Down;
 			}
 			// check left sector
 			else if (v.x < 0 && v.y < -v.x && v.y > v.x) {
-				keyBuffer[0] = true;
+				keyBuffer[(int)GameKey.GK_Left] = true;
 				curJoyStickState = GameKey.GK_Left;
 			}
 			// check up sector
 			else if (v.y > 0 && v.x <= v.y && v.x >= -v.y) {
-				keyBuffer[2] = true;
+				keyBuffer[(int)GameKey.GK_Up] = true;
 				curJoyStickState = GameKey.GK_Up;
 			}
 
