@@ -142,9 +142,8 @@ public class InputManager : MonoBehaviour
 			sskPos.x = 0.27f;
 			sskButton.transform.localPosition = sskPos;
 
-			float x1 = actionButton.transform.localPosition.x + 0.1f;
 			Vector3 actionPos = actionButton.transform.localPosition;
-			actionPos.x = x1;
+			actionPos.x = actionButton.transform.localPosition.x + 0.1f;
 			actionButton.transform.localPosition = actionPos;
 
 
@@ -253,9 +252,7 @@ public class InputManager : MonoBehaviour
 		{
 			// The map index follows the GameKey order, so the Add calls in Init must stay in that
 			// order. Calling this before Init leaves the map empty.
-			KeyPadButtonID id = (KeyPadButtonID) keyPadCodeMap[(int) key];
-			
-			return KeyPadManager.Instance().GetKeyDown(id);
+			return KeyPadManager.Instance().GetKeyDown((KeyPadButtonID) keyPadCodeMap[(int) key]);
 		}
 	}
 	
@@ -288,9 +285,7 @@ public class InputManager : MonoBehaviour
 			}
 			
 			
-			KeyPadButtonID id = (KeyPadButtonID) keyPadCodeMap[(int) key];
-			
-			return KeyPadManager.Instance().GetKeyUp(id);
+			return KeyPadManager.Instance().GetKeyUp((KeyPadButtonID) keyPadCodeMap[(int) key]);
 		}
 	}
 	
@@ -381,9 +376,7 @@ public class InputManager : MonoBehaviour
 		}
 		else
 		{
-			KeyPadButtonID id = (KeyPadButtonID) keyPadCodeMap[(int) key];
-
-			return KeyPadManager.Instance().GetKey(id);
+			return KeyPadManager.Instance().GetKey((KeyPadButtonID) keyPadCodeMap[(int) key]);
 		}
 	}
 	
@@ -398,9 +391,7 @@ public class InputManager : MonoBehaviour
 		}
 		else
 		{
-			KeyPadButtonID id = (KeyPadButtonID) keyPadCodeMap[(int) key];
-
-			return KeyPadManager.Instance().GetKey(id);
+			return KeyPadManager.Instance().GetKey((KeyPadButtonID) keyPadCodeMap[(int) key]);
 		}
 	}
 	
