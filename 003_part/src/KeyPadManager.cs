@@ -99,8 +99,7 @@ public class KeyPadManager : MonoBehaviour
         {
             // Polls the Android Configuration navigationHidden field on every frame. Only the NO
             // value, meaning the navigation keys are exposed, counts as ready.
-            int current = (int)this.currentConfig.Get<int>("navigationHidden");
-            if (current == NAVIGATIONHIDDEN_NO)
+            if (this.currentConfig.Get<int>("navigationHidden") == NAVIGATIONHIDDEN_NO)
             {
                 this.keypadIsReady = true;
             }
@@ -117,8 +116,7 @@ public class KeyPadManager : MonoBehaviour
 
     public virtual bool GetKeyDown(GameButtonID gamekey)
     {
-        KeyPadButtonID keycode = (KeyPadButtonID)this.gameKeyMap[(int)gamekey];
-        return this.GetKeyDown(keycode);
+        return this.GetKeyDown((KeyPadButtonID)this.gameKeyMap[(int)gamekey]);
     }
 
     public static bool IsXperia()
@@ -130,8 +128,7 @@ public class KeyPadManager : MonoBehaviour
     {
         if (Application.isEditor)
         {
-            KeyCode real = (KeyCode)this.realCodeMap[(int)keycode];
-            return Input.GetKeyDown(real);
+            return Input.GetKeyDown((KeyCode)this.realCodeMap[(int)keycode]);
         }
         else
         {
@@ -139,8 +136,7 @@ public class KeyPadManager : MonoBehaviour
             // strings, so the cast must match what Awake stored.
             if ((int)keycode <= 7)
             {
-                KeyCode real = (KeyCode)this.realCodeMap[(int)keycode];
-                return Input.GetKeyDown(real);
+                return Input.GetKeyDown((KeyCode)this.realCodeMap[(int)keycode]);
             }
             else
             {
@@ -155,15 +151,13 @@ public class KeyPadManager : MonoBehaviour
     {
         if (Application.isEditor)
         {
-            KeyCode real = (KeyCode)this.realCodeMap[(int)keycode];
-            return Input.GetKeyUp(real);
+            return Input.GetKeyUp((KeyCode)this.realCodeMap[(int)keycode]);
         }
         else
         {
             if ((int)keycode <= 7)
             {
-                KeyCode real = (KeyCode)this.realCodeMap[(int)keycode];
-                return Input.GetKeyUp(real);
+                return Input.GetKeyUp((KeyCode)this.realCodeMap[(int)keycode]);
             }
             else
             {
@@ -178,15 +172,13 @@ public class KeyPadManager : MonoBehaviour
     {
         if (Application.isEditor)
         {
-            KeyCode real = (KeyCode)this.realCodeMap[(int)keycode];
-            return Input.GetKey(real);
+            return Input.GetKey((KeyCode)this.realCodeMap[(int)keycode]);
         }
         else
         {
             if ((int)keycode <= 7)
             {
-                KeyCode real = (KeyCode)this.realCodeMap[(int)keycode];
-                return Input.GetKey(real);
+                return Input.GetKey((KeyCode)this.realCodeMap[(int)keycode]);
             }
             else
             {
