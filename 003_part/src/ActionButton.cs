@@ -82,9 +82,9 @@ public class ActionButton : MonoBehaviour
 		
 		buttonPressStartTime = 0;
 		
-		Color tmpColor = guiTexture.color;
-		tmpColor.a = 0.5f;
-		guiTexture.color = tmpColor;
+		Color color = guiTexture.color;
+		color.a = 0.5f;
+		guiTexture.color = color;
 	}
 
 	/// <summary>
@@ -160,9 +160,9 @@ public class ActionButton : MonoBehaviour
 			// Alpha bounces between 0 and 0.5, taking half a second each way.
 			float alpha = Mathf.PingPong( Time.time, 0.5f );
 			//color.a not a variable can be write directly......
-			Color tmpColor = guiTexture.color;
-			tmpColor.a = alpha;
-			guiTexture.color = tmpColor;
+			Color color = guiTexture.color;
+			color.a = alpha;
+			guiTexture.color = color;
 		}
 	}
 
@@ -174,9 +174,9 @@ public class ActionButton : MonoBehaviour
 		if( activeTex )
 		{
 			guiTexture.texture = activeTex;
-			Color tmpColor = guiTexture.color;
-			tmpColor.a = 0.1f;
-			guiTexture.color = tmpColor;
+			Color color = guiTexture.color;
+			color.a = 0.1f;
+			guiTexture.color = color;
 		}
 		
 		//set the drag flag
@@ -194,9 +194,9 @@ public class ActionButton : MonoBehaviour
 		if( normalTex )
 		{
 			guiTexture.texture = normalTex;
-			Color tmpColor = guiTexture.color;
-			tmpColor.a = 0.5f;
-			guiTexture.color = tmpColor;
+			Color color = guiTexture.color;
+			color.a = 0.5f;
+			guiTexture.color = color;
 		}
 
 		buttonPressStartTime = Time.time;
@@ -276,9 +276,9 @@ public class ActionButton : MonoBehaviour
 	public virtual void StopFlash()
 	{
 		inFlash = false;
-		Color tmpColor = guiTexture.color;
-		tmpColor.a = 0.5f;
-		guiTexture.color = tmpColor;
+		Color color = guiTexture.color;
+		color.a = 0.5f;
+		guiTexture.color = color;
 	}
 	
 	public virtual void Main(){}

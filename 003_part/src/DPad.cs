@@ -108,13 +108,13 @@ public class DPad : MonoBehaviour
 			float alpha = Mathf.PingPong(Time.time, 0.5f);
 			//color.a not a variable can be write directly......
 			
-			Color tmpColor = frameObj.guiTexture.color;
-			tmpColor.a = alpha;
-			frameObj.guiTexture.color = tmpColor;
+			Color color = frameObj.guiTexture.color;
+			color.a = alpha;
+			frameObj.guiTexture.color = color;
 			
-			tmpColor = stickObj.guiTexture.color;
-			tmpColor.a = alpha;
-			stickObj.guiTexture.color = tmpColor;
+			color = stickObj.guiTexture.color;
+			color.a = alpha;
+			stickObj.guiTexture.color = color;
 		}
 	}
 
@@ -137,48 +137,48 @@ public class DPad : MonoBehaviour
 			Vector2 pos = (fingerTouchPos - stickOrigin) * touchZoneMaxR / fingerToOriginDist;
 			//updateposition
 			//move X and Y to origin position
-			Rect tmpRect = stickObj.guiTexture.pixelInset;
+			Rect inset = stickObj.guiTexture.pixelInset;
 			// pixelInset x counts from the screen centre, hence the half-width terms.
-			tmpRect.x = pos.x + stickOrigin.x
+			inset.x = pos.x + stickOrigin.x
 					- stickObj.guiTexture.texture.width/2
 					- Screen.width/2;
-			stickObj.guiTexture.pixelInset = tmpRect;
+			stickObj.guiTexture.pixelInset = inset;
 			
-			tmpRect = stickObj.guiTexture.pixelInset;
-			tmpRect.y = pos.y + stickOrigin.y
+			inset = stickObj.guiTexture.pixelInset;
+			inset.y = pos.y + stickOrigin.y
 					- stickObj.guiTexture.texture.height/2;
-			stickObj.guiTexture.pixelInset = tmpRect;
+			stickObj.guiTexture.pixelInset = inset;
 		}
 		else
 		{
 			//updateposition
 			//move X and Y to origin position
-			Rect tmpRect = stickObj.guiTexture.pixelInset;
-			tmpRect.x = fingerTouchPos.x
+			Rect inset = stickObj.guiTexture.pixelInset;
+			inset.x = fingerTouchPos.x
 					- stickObj.guiTexture.texture.width/2
 					- Screen.width/2;
-			stickObj.guiTexture.pixelInset = tmpRect;
+			stickObj.guiTexture.pixelInset = inset;
 			
-			tmpRect = stickObj.guiTexture.pixelInset;
-			tmpRect.y = fingerTouchPos.y
+			inset = stickObj.guiTexture.pixelInset;
+			inset.y = fingerTouchPos.y
 					- stickObj.guiTexture.texture.height/2;
-			stickObj.guiTexture.pixelInset = tmpRect;
+			stickObj.guiTexture.pixelInset = inset;
 		}
 	}
 	
 	public virtual void ResetStickPos()
 	{
-		Rect tmpRect;
-		tmpRect = stickObj.guiTexture.pixelInset;
-		tmpRect.x = stickOrigin.x
+		Rect inset;
+		inset = stickObj.guiTexture.pixelInset;
+		inset.x = stickOrigin.x
 				- stickObj.guiTexture.texture.width/2
 				- Screen.width/2;
-		stickObj.guiTexture.pixelInset = tmpRect;
+		stickObj.guiTexture.pixelInset = inset;
 
-		tmpRect = stickObj.guiTexture.pixelInset;
-		tmpRect.y = stickOrigin.y
+		inset = stickObj.guiTexture.pixelInset;
+		inset.y = stickOrigin.y
 				- stickObj.guiTexture.texture.height/2;
-		stickObj.guiTexture.pixelInset = tmpRect;	
+		stickObj.guiTexture.pixelInset = inset;	
 	}
 	
 	public virtual void HeldStick(int fingerid)
@@ -286,14 +286,14 @@ public class DPad : MonoBehaviour
 	{
 		inFlash = false;
 		
-        Color tmpColor = frameObj.guiTexture.color;
+        Color color = frameObj.guiTexture.color;
 		// Flashing ends at full opacity, whereas action buttons return to 0.5.
-		tmpColor.a = 1;
-		frameObj.guiTexture.color = tmpColor;
+		color.a = 1;
+		frameObj.guiTexture.color = color;
  
-	    tmpColor = stickObj.guiTexture.color;
-		tmpColor.a = 1;
-	    stickObj.guiTexture.color = tmpColor;
+	    color = stickObj.guiTexture.color;
+		color.a = 1;
+	    stickObj.guiTexture.color = color;
 	}
 	
 	public virtual void Main(){}
