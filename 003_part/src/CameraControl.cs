@@ -52,8 +52,7 @@ public class CameraControl : MonoBehaviour {
 
 	public virtual void Awake(){
 		instance = this;
-		GameObject g = new GameObject("Helper");
-		helper = g.transform;
+		helper = new GameObject("Helper").transform;
 	}
 	
 	// Use this for initialization
@@ -152,9 +151,8 @@ public class CameraControl : MonoBehaviour {
 		zoomStartState = zoomEndState = curCameraDis;
 		// The enum value is used as an index into cameraDis, so Near gives 27.
 		cameraDisWithForcus = cameraDis[(int)curCameraDis];
-		float eulerx = overlookingAngle;
 		Vector3 t = transform.eulerAngles;
-		t.x = eulerx;
+		t.x = overlookingAngle;
 		transform.eulerAngles = t;
 		transform.position = cameraForcusPos;
 		transform.position = transform.position - transform.forward * cameraDisWithForcus;
@@ -193,17 +191,15 @@ public class CameraControl : MonoBehaviour {
 	public virtual void ForcusOn(Vector3 pos, float eulery, float dis){
 		cameraForcusPos = pos;
 		cameraDisWithForcus = dis;
-		float eulery2 = eulery;
 		Vector3 t = transform.eulerAngles;
-		t.y = eulery2;
+		t.y = eulery;
 		transform.eulerAngles = t;
 		transform.position = cameraForcusPos;
 		
 		// The camera is raised 4 units above the focus point before it is pulled back along its
 		// forward direction.
-		float y = transform.position.y + 4;
 		Vector3 t2 = transform.position;
-		t2.y = y;
+		t2.y = transform.position.y + 4;
 		transform.position = t2;
 		transform.position = transform.position - transform.forward * cameraDisWithForcus;
 	}
@@ -304,8 +300,7 @@ public class CameraControl : MonoBehaviour {
 		if( IsNeedZoom() && zoomStartState==zoomEndState )
 			StartZoom(curCameraDis, targetDis);
 		float dis = UpdateCameraZoom();
-		Vector3 targetPos = cameraForcusPos - transform.forward * dis;
-		transform.position = targetPos;
+		transform.position = cameraForcusPos - transform.forward * dis;
 		UpdateAngleWithBL();
 	}
 	
@@ -408,22 +403,19 @@ public class CameraControl : MonoBehaviour {
 				cameraForcusPos = GameManager.instance.GetPlayer(pid).forcusPoint.position;
 				cameraDisWithForcus = 10;
 				transform.position = cameraForcusPos;
-				float y = transform.position.y + 4.5f;
 				Vector3 t = transform.position;
-				t.y = y;
+				t.y = transform.position.y + 4.5f;
 				transform.position = t;
 				//prevent enemy be clapped
 				if (GameManager.instance.GetPlayer(pid).GetCharacterID() == CharacterID.No2 ||
 					GameManager.instance.GetPlayer(pid).GetCharacterID() == CharacterID.No5){
-					float yAngle = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 80;
 					Vector3 r = transform.eulerAngles;
-					r.y = yAngle;
+					r.y = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 80;
 					transform.eulerAngles = r;
 					
 				}else{
-					float yAngle = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 115;
 					Vector3 r = transform.eulerAngles;
-					r.y = yAngle;
+					r.y = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 115;
 					transform.eulerAngles = r;
 				}
 				// if died, didn't rotate to transform.forward 
@@ -431,24 +423,21 @@ public class CameraControl : MonoBehaviour {
 				// set endAngle to classic
 				if(GameManager.instance.GetPlayer(pid).GetCharacterID() == CharacterID.No4){
 					endAngle = 90f;
-					float yAngle = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 110;
 					Vector3 t = transform.eulerAngles;
-					t.y = yAngle;
+					t.y = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 110;
 					transform.eulerAngles = t;
 				}
 				else{ 
 					endAngle = maxEndRotateAngle;
-					float yAngle = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 90;
 					Vector3 t = transform.eulerAngles;
-					t.y = yAngle;
+					t.y = GameManager.instance.GetPlayer(pid).transform.eulerAngles.y + 90;
 					transform.eulerAngles = t;
 				}
 				cameraForcusPos = GameManager.instance.GetPlayer(pid).forcusPoint.position;
 				cameraDisWithForcus = 7.5f;
 				transform.position = cameraForcusPos;
-				float y = transform.position.y + 5.5f;
 				Vector3 t2 = transform.position;
-				t2.y = y;
+				t2.y = transform.position.y + 5.5f;
 				transform.position = t2;
 				// end of set endAngle to classic
 			}
@@ -459,17 +448,14 @@ public class CameraControl : MonoBehaviour {
 			cameraForcusPos = GameManager.instance.GetPlayer(PlayerID.PID_P1).forcusPoint.position;
 			cameraDisWithForcus = 12;
 			transform.position = cameraForcusPos;
-			float y = transform.position.y + 2;
 			Vector3 t = transform.position;
-			t.y = y;
+			t.y = transform.position.y + 2;
 			transform.position = t;
-			float yAngle = GameManager.instance.GetPlayer(PlayerID.PID_P1).transform.eulerAngles.y + 180;
 			Vector3 r = transform.eulerAngles;
-			r.y = yAngle;
+			r.y = GameManager.instance.GetPlayer(PlayerID.PID_P1).transform.eulerAngles.y + 180;
 			transform.eulerAngles = r;
-			float xAngle =	60;
 			Vector3 r2 = transform.eulerAngles;
-			r2.x = xAngle;
+			r2.x = 60;
 			transform.eulerAngles = r2;
 		}
 		// All cases pull the camera back along its own forward direction, then shift it sideways
