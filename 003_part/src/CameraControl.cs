@@ -77,10 +77,10 @@ public class CameraControl : MonoBehaviour {
 		cameraForcusPos = (character1Forcus.position + character2Forcus.position) / 2;
 		cameraForcusPos.y = cameraInitY;
 		cameraDisWithForcus = cameraDis[1];
-		Vector3 tmp = character2Forcus.position - character1Forcus.position;
-		tmp.y = 0;
-		tmp = tmp.normalized;
-		helper.position = tmp;
+		Vector3 direction = character2Forcus.position - character1Forcus.position;
+		direction.y = 0;
+		direction = direction.normalized;
+		helper.position = direction;
 		// Turning the flattened fighter-to-fighter direction by 90 degrees puts the camera beside
 		// the battle line rather than behind a fighter.
 		helper.RotateAround(Vector3.zero, Vector3.up, -90);
@@ -131,10 +131,10 @@ public class CameraControl : MonoBehaviour {
 
 		// An idle fighter is placed by its static focus point, so idle motion does not shake the
 		// camera.
-		Vector3 o = ch1.GetState() != CharacterState.CS_Idle ? character1Forcus.position : ch1.GetStaticForcusPos();
-		Vector3 o2 = ch2.GetState() != CharacterState.CS_Idle ? character2Forcus.position : ch2.GetStaticForcusPos();
+		Vector3 posA = ch1.GetState() != CharacterState.CS_Idle ? character1Forcus.position : ch1.GetStaticForcusPos();
+		Vector3 posB = ch2.GetState() != CharacterState.CS_Idle ? character2Forcus.position : ch2.GetStaticForcusPos();
 		
-		Debug.DrawLine(o, o2, Color.yellow);
+		Debug.DrawLine(posA, posB, Color.yellow);
 		Debug.DrawLine(transform.position, cameraForcusPos, Color.yellow);
 		
 		UpdateRotateByPlayer();
