@@ -76,7 +76,7 @@ public class CameraControl : MonoBehaviour {
 		// battlefield centre.
 		cameraForcusPos = (character1Forcus.position + character2Forcus.position) / 2;
 		cameraForcusPos.y = cameraInitY;
-		cameraDisWithForcus = cameraDis[1];
+		cameraDisWithForcus = cameraDis[(int)CameraDisState.Near];
 		Vector3 direction = character2Forcus.position - character1Forcus.position;
 		direction.y = 0;
 		direction = direction.normalized;
@@ -236,11 +236,11 @@ public class CameraControl : MonoBehaviour {
 		CameraDisState ans;
 		// Each bound is inclusive: a distance of exactly 23 is Close, and anything above 32 is
 		// Far.
-		if( dis <= cameraDis[0] )
+		if( dis <= cameraDis[(int)CameraDisState.Close] )
 			ans = CameraDisState.Close;
-		else if( dis <= cameraDis[1] )
+		else if( dis <= cameraDis[(int)CameraDisState.Near] )
 			ans = CameraDisState.Near;
-		else if( dis<= cameraDis[2])
+		else if( dis<= cameraDis[(int)CameraDisState.Mid])
 			ans = CameraDisState.Mid;
 		else
 			ans = CameraDisState.Far;
@@ -317,23 +317,23 @@ public class CameraControl : MonoBehaviour {
 		switch (curCameraDis)
 		{
 		case CameraDisState.Close:
-			if( cameraDisWithForcus > cameraDis[0] + (cameraDis[1] - cameraDis[0])/4 )
+			if( cameraDisWithForcus > cameraDis[(int)CameraDisState.Close] + (cameraDis[(int)CameraDisState.Near] - cameraDis[(int)CameraDisState.Close])/4 )
 				needZoom = true;
 			break;
 		case CameraDisState.Near:
-			if( cameraDisWithForcus > cameraDis[1] + (cameraDis[2] - cameraDis[1])/4 )
+			if( cameraDisWithForcus > cameraDis[(int)CameraDisState.Near] + (cameraDis[(int)CameraDisState.Mid] - cameraDis[(int)CameraDisState.Near])/4 )
 				needZoom = true;
-			else if( cameraDisWithForcus < cameraDis[0] - (cameraDis[1] - cameraDis[0])/4 )
+			else if( cameraDisWithForcus < cameraDis[(int)CameraDisState.Close] - (cameraDis[(int)CameraDisState.Near] - cameraDis[(int)CameraDisState.Close])/4 )
 				needZoom = true;
 			break;
 		case CameraDisState.Mid:
-			if( cameraDisWithForcus > cameraDis[3] + (cameraDis[3] - cameraDis[2])/4 )
+			if( cameraDisWithForcus > cameraDis[(int)CameraDisState.Far] + (cameraDis[(int)CameraDisState.Far] - cameraDis[(int)CameraDisState.Mid])/4 )
 				needZoom = true;
-			else if( cameraDisWithForcus < cameraDis[1] - (cameraDis[2] - cameraDis[1])/4 )
+			else if( cameraDisWithForcus < cameraDis[(int)CameraDisState.Near] - (cameraDis[(int)CameraDisState.Mid] - cameraDis[(int)CameraDisState.Near])/4 )
 				needZoom = true;
 			break;
 		case CameraDisState.Far:
-			if( cameraDisWithForcus < cameraDis[3] - (cameraDis[3] - cameraDis[2])/4 )
+			if( cameraDisWithForcus < cameraDis[(int)CameraDisState.Far] - (cameraDis[(int)CameraDisState.Far] - cameraDis[(int)CameraDisState.Mid])/4 )
 				needZoom = true;
 			break;
 		default:
