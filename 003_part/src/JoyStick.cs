@@ -117,18 +117,14 @@ public class JoyStick : MonoBehaviour
 		if (inFlash)
 		{
 			// PingPong moves the alpha between 0 and 0.5 and back, repeating once every second.
-			float t = Mathf.PingPong(Time.time, 0.5f);
-			
 			Color frameColor = frameObj.guiTexture.color;
-			frameColor.a = t;
+			frameColor.a = Mathf.PingPong(Time.time, 0.5f);
 			frameObj.guiTexture.color = frameColor;
 			
 			if (stickObj)
 			{
-				float t2 = Mathf.PingPong(Time.time, 0.5f);
-			
 				Color stickColor = stickObj.guiTexture.color;
-				stickColor.a = t2;
+				stickColor.a = Mathf.PingPong(Time.time, 0.5f);
 				stickObj.guiTexture.color = stickColor;
 			}
 		}
