@@ -676,8 +676,7 @@ public class PauseMenu:MonoBehaviour{
 	
 	public virtual void HidePauseMenu(){
 		this.enabled=false;
-		InputManager instance=InputManager.Instance();
-		instance.ControlTypeSwitched();
+		InputManager.Instance().ControlTypeSwitched();
 		
 		Input.multiTouchEnabled=true;
 	}
@@ -802,7 +801,7 @@ public class PauseMenu:MonoBehaviour{
 			// The level can move past either end during the frame, for example to 21 or -1, and
 			// this clamp brings it back before it becomes a volume.
 			musicLevel=Mathf.Clamp(musicLevel,0,20);
-			musicVolume=(musicLevel+0)/20.0f;
+			musicVolume=musicLevel/20.0f;
 // volumn-----END
 		}else if(curSelectID==3){
 // volumn-----BEGIN		
@@ -827,8 +826,8 @@ public class PauseMenu:MonoBehaviour{
 			}
 			
 			effectLevel=Mathf.Clamp(effectLevel,0,20);
-			effectVolume=(effectLevel+0)/20.0f;
-			Debug.Log("Effect:"+(effectLevel+0)/20.0f);
+			effectVolume=effectLevel/20.0f;
+			Debug.Log("Effect:"+effectLevel/20.0f);
 // volumn-----END
 		}else if(curSelectID==4){
 			if(KeyPadManager.Instance().GetKeyDown(GameButtonID.Confirm)){
@@ -954,7 +953,7 @@ public class PauseMenu:MonoBehaviour{
 		LoadVolumeValueTex();
 		
 		ctLabel=ResMgr.LoadRes("ML/Settings/SettingsControl");
-		ctSettingTex=new Texture2D[2];
+		ctSettingTex=new Texture2D[(int)ControlType.Count];
 		ctSettingTex[0]=ResMgr.LoadRes("ML/Settings/SettingsControl_Joystick");
 		ctSettingTex[1]=ResMgr.LoadRes("ML/Settings/SettingsControl_D-Pad");
 		
@@ -1047,7 +1046,7 @@ public class PauseMenu:MonoBehaviour{
 			ShowSoundLevel(new Vector2(settingLabelPos.x+100,labelRect.y-17),musicLevel);
 		else{
 			musicLevel=ShowSoundAdjust(new Vector2(settingLabelPos.x+100,labelRect.y-17),musicLevel);
-			musicVolume=(musicLevel+0)/20.0f;
+			musicVolume=musicLevel/20.0f;
 		}
 		
 		//effect
@@ -1061,7 +1060,7 @@ public class PauseMenu:MonoBehaviour{
 			ShowSoundLevel(new Vector2(settingLabelPos.x+100,labelRect.y-17),effectLevel);
 		else{
 			effectLevel=ShowSoundAdjust(new Vector2(settingLabelPos.x+100,labelRect.y-17),effectLevel);
-			effectVolume=(effectLevel+0)/20.0f;
+			effectVolume=effectLevel/20.0f;
 		}
 		
 		labelRect.x=(Screen.width-backButtonTex.width)/2;
