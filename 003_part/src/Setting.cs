@@ -203,8 +203,8 @@ public class Setting : MonoBehaviour{
         pos.height = difficultyLabel.height;
         GUI.Label(pos, difficultyLabel, customStyle);
         
-        GUI.Label(new Rect( diffSettingX - difficultySetting[(int)difficulty].width/2, pos.y + 12,
-            difficultySetting[(int)difficulty].width, difficultySetting[difficulty].height), 
+        GUI.Label(new Rect( diffSettingX - difficultySetting[difficulty].width/2, pos.y + 12,
+            difficultySetting[difficulty].width, difficultySetting[difficulty].height), 
             difficultySetting[difficulty],
             customStyle);
 
@@ -240,7 +240,7 @@ public class Setting : MonoBehaviour{
         pos.height = rumbleLabel.height;
         GUI.Label(pos, rumbleLabel, customStyle);
         // Index 0 is the off texture and index 1 is the on texture.
-        Texture2D rbDisplay = !isRumbleOn ?  rumbleSettingTex[(int)0] : rumbleSettingTex[(int)1];
+        Texture2D rbDisplay = !isRumbleOn ?  rumbleSettingTex[0] : rumbleSettingTex[1];
         if (GUI.Button(new Rect(diffSettingX - rbDisplay.width/2, pos.y - 22, rbDisplay.width, rbDisplay.height), rbDisplay, customStyle))
         {
             UISoundMgr.Instance().PlayButtonClicked();
@@ -291,7 +291,7 @@ public class Setting : MonoBehaviour{
 		
 
         pos.x =settingLabelPos.x - musicLabel.width;	
-		pos.y += labelSpace - 0;
+		pos.y += labelSpace;
         pos.width = musicLabel.width;
         pos.height = musicLabel.height;
         GUI.Label(pos, musicLabel, customStyle);
@@ -420,13 +420,13 @@ public class Setting : MonoBehaviour{
 
 		// We should use an empty style to hidden the unity default style! The default style is too bad 
 		// And we have to resume the skin to custom one
-		GUISkin tmp = GUI.skin;
+		GUISkin oldSkin = GUI.skin;
 		// The slider returns a float, and the int cast truncates it toward zero, so the result
 		// stays in 0..20.
 		int retVal = (int)GUI.HorizontalSlider(new Rect(pos.x, pos.y, volumeBG.width, volumeBG.height), curVal, 0, 20, customSkin.horizontalScrollbar, customSkin.horizontalScrollbar);
 		// Restore the skin that was saved above, so later GUI calls use the same skin as before
 		// the slider.
-		GUI.skin = tmp;
+		GUI.skin = oldSkin;
 		return retVal;
 	}
 	
@@ -633,7 +633,7 @@ public class Setting : MonoBehaviour{
 		UISoundMgr.Instance().PlayButtonClicked();
         // There are only two control types, so this toggles between values 0 and 1. Both the left
         // and right arrows call it, and the result matches the two slots of ctSettingTex.
-        curControlType = (ControlType)((int)(curControlType + 1) % 2);
+        curControlType = (ControlType)((int)(curControlType + 1) % (int)ControlType.Count);
 	}
 	
 	public virtual void PreLan()
@@ -643,7 +643,7 @@ public class Setting : MonoBehaviour{
         if (curML < 0)
         {
 			// Five languages wrap around, matching the five entries of lansTex.
-			curML = 5 - 1;
+			curML = (int)MLType.Count - 1;
         }
         // The profile must hold the new language before anything is reloaded: UpdateSetting makes
         // MyGUI reload its resources, and then this screen's own textures are reloaded.
@@ -655,7 +655,7 @@ public class Setting : MonoBehaviour{
 	{
 		UISoundMgr.Instance().PlayButtonClicked();
         curML++;
-        if (curML >= 5)
+        if (curML >= (int)MLType.Count)
         {
 			curML = 0;
         }
@@ -800,7 +800,7 @@ public class Setting : MonoBehaviour{
         difficultySetting[2] = ResMgr.LoadRes("ML/Settings/Settings_DifficultyHard");
 
         // There are two slots, indexed by the ControlType values JoyStick and DPad.
-        ctSettingTex = new Texture2D[2];
+        ctSettingTex = new Texture2D[(int)ControlType.Count];
         ctSettingTex[(int)ControlType.JoyStick] = ResMgr.LoadRes("ML/Settings/SettingsControl_Joystick");
         ctSettingTex[(int)ControlType.DPad] = ResMgr.LoadRes("ML/Settings/SettingsControl_D-Pad");
 
@@ -810,7 +810,7 @@ public class Setting : MonoBehaviour{
         lansTitle = ResMgr.LoadRes("ML/Settings/SettingsLanguage");
 		
         // There are five entries, and curML indexes this array, so it must stay within 0..4.
-        lansTex = new Texture2D[5];
+        lansTex = new Texture2D[(int)MLType.Count];
         lansTex[0] = ResMgr.LoadRes("ML/Settings/SettingsLanguageEnglish");
         lansTex[1] = ResMgr.LoadRes("ML/Settings/SettingsLanguageFrench");
         lansTex[2] = ResMgr.LoadRes("ML/Settings/SettingsLanguageGerman");
