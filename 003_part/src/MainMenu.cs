@@ -121,9 +121,9 @@ public class MainMenu : MonoBehaviour
                 {
                     confirmSelector.UpdateInput();
                     int confirmResult = confirmSelector.confirmResult;
-                    // Only 2 quits and 0 closes the dialog; any other value keeps it open.
-                    if (confirmResult == 2) Application.Quit();
-                    else if (confirmResult == 0) showQuitConfirm = false;
+                    // Only Yes quits and No closes the dialog; any other value keeps it open.
+                    if (confirmResult == (int)ConfirmResult.eYes) Application.Quit();
+                    else if (confirmResult == (int)ConfirmResult.eNo) showQuitConfirm = false;
                 }
                 else
                 {
@@ -215,7 +215,7 @@ public class MainMenu : MonoBehaviour
         // Items 0-4 are the five slide-in entries; item i starts moving motionMaxTime*i after the
         // motion begins and takes motionMaxTime, so the last one (i=4) finishes at
         // 5*motionMaxTime, which is the threshold Update waits for.
-        for (int i = 0; i < 5; i = checked(i + 1))
+        for (int i = 0; i < (int)MenuItemType.MIT_Count; i = i + 1)
         {
             Rect itemPos = new Rect(0, itemStartY + itemYSpace * i, menuItemsTex[i].width, menuItemsTex[i].height);
 
@@ -357,25 +357,25 @@ public class MainMenu : MonoBehaviour
 
     public virtual void LoadMLTex()
     {
-        menuItemsTex[0] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_ArcadeButton");
-        menuItemsHighlightTex[0] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_ArcadeButton_Highlighted");
-        menuItemsTex[1] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_VSButton");
-        menuItemsHighlightTex[1] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_VSButton_Highlighted");
-        menuItemsTex[2] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_SurvivalButton");
-        menuItemsHighlightTex[2] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_SurvivalButton_Highlighted");
-        menuItemsTex[3] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_SparringButton");
-        menuItemsHighlightTex[3] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_SparringButton_Highlighted");
-        menuItemsTex[4] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_SettingsButton");
-        menuItemsHighlightTex[4] = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_SettingsButton_Highlighted");
+        menuItemsTex[0] = ResMgr.LoadRes("ML/Main Menu/MainMenu_ArcadeButton");
+        menuItemsHighlightTex[0] = ResMgr.LoadRes("ML/Main Menu/MainMenu_ArcadeButton_Highlighted");
+        menuItemsTex[1] = ResMgr.LoadRes("ML/Main Menu/MainMenu_VSButton");
+        menuItemsHighlightTex[1] = ResMgr.LoadRes("ML/Main Menu/MainMenu_VSButton_Highlighted");
+        menuItemsTex[2] = ResMgr.LoadRes("ML/Main Menu/MainMenu_SurvivalButton");
+        menuItemsHighlightTex[2] = ResMgr.LoadRes("ML/Main Menu/MainMenu_SurvivalButton_Highlighted");
+        menuItemsTex[3] = ResMgr.LoadRes("ML/Main Menu/MainMenu_SparringButton");
+        menuItemsHighlightTex[3] = ResMgr.LoadRes("ML/Main Menu/MainMenu_SparringButton_Highlighted");
+        menuItemsTex[4] = ResMgr.LoadRes("ML/Main Menu/MainMenu_SettingsButton");
+        menuItemsHighlightTex[4] = ResMgr.LoadRes("ML/Main Menu/MainMenu_SettingsButton_Highlighted");
 
-        confirmQuestionTex = (Texture2D)ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_Question");
-        confirmYesTex = (Texture2D)ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_Yes");
-        confirmNoTex = (Texture2D)ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_No");
-        confirmYesTexActive = (Texture2D)ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_Yes_Highlighted");
-        confirmNoTexActive = (Texture2D)ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_No_Highlighted");
+        confirmQuestionTex = ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_Question");
+        confirmYesTex = ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_Yes");
+        confirmNoTex = ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_No");
+        confirmYesTexActive = ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_Yes_Highlighted");
+        confirmNoTexActive = ResMgr.LoadRes("ML/Fighting UI/Pause Menu/ConfirmQuit_No_Highlighted");
 
 		// load new button "What's New"
-		newNT = (Texture2D)ResMgr.LoadRes("ML/Main Menu/MainMenu_WhatsNew");
+		newNT = ResMgr.LoadRes("ML/Main Menu/MainMenu_WhatsNew");
     }
 
     public virtual void ShowQuitConfirm()
