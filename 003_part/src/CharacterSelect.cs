@@ -120,9 +120,9 @@ public class CharacterSelect : MonoBehaviour
 		headerPos2.x = (Screen.width - headerPos2.width) / 2;
 		headerPos2.y = 10;
 		UISoundMgr.Instance().enabled = true;
-		if (characterPortrait.Length != 8)
+		if (characterPortrait.Length != (int)CharacterID.Count)
 		{
-			Debug.Log((object)"The characters' portrait is incomplete!");
+			Debug.Log("The characters' portrait is incomplete!");
 		}
 		// Arcade and Survival let only one player pick. Every other mode lets two players pick in
 		// turn.
@@ -157,7 +157,7 @@ public class CharacterSelect : MonoBehaviour
 	{
 		if (KeyPadManager.IsKeyPadReady())
 		{
-			int CHARACTER_COUNT = 8;
+			int CHARACTER_COUNT = (int)CharacterID.Count;
 			if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Cancle))
 			{
 				UISoundMgr.Instance().PlayButtonClicked();
@@ -204,9 +204,9 @@ public class CharacterSelect : MonoBehaviour
 
 	public virtual void RefillSmallPortraits()
 	{
-		smallPortraits = new Texture2D[8];
-		smallPortraitsActive = new Texture2D[8];
-		for (int i = 0; i < 8; i++)
+		smallPortraits = new Texture2D[(int)CharacterID.Count];
+		smallPortraitsActive = new Texture2D[(int)CharacterID.Count];
+		for (int i = 0; i < (int)CharacterID.Count; i++)
 		{
 			if (Profile.Instance().IsCharacterLock(characterIDMap[i]))
 			{
@@ -266,19 +266,19 @@ public class CharacterSelect : MonoBehaviour
 			Texture fightPTex = null;
 			if (onlySelectOne)
 			{
-				string pName = RuntimeServices.op_Addition("CharacterSelect_", characterIDMap[((int)(p1ChID))]);
+				string pName = "CharacterSelect_" + characterIDMap[((int)(p1ChID))];
 				if (p1IsZombie)
 				{
-					pName = RuntimeServices.op_Addition(pName, "_Undead");
+					pName = pName + "_Undead";
 				}
 				// Only the fighter in slot No4 uses its right-facing art in one-player mode.
 				if (characterIDMap[((int)(p1ChID))] == CharacterID.No4)
 				{
-					pName = RuntimeServices.op_Addition(pName, "_Right");
+					pName = pName + "_Right";
 				}
 				else
 				{
-					pName = RuntimeServices.op_Addition(pName, "_Left");
+					pName = pName + "_Left";
 				}
 				object portraitObj = (Loader.Load(pName));
 				if (!(portraitObj is global::UnityEngine.Texture))
@@ -302,7 +302,7 @@ public class CharacterSelect : MonoBehaviour
 				{
 					if (p1IsZombie)
 					{
-						object portraitObj = (Loader.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("CharacterSelect_", characterIDMap[((int)(p1ChID))]), "_Undead_Left")));
+						object portraitObj = (Loader.Load("CharacterSelect_" + characterIDMap[((int)(p1ChID))] + "_Undead_Left"));
 						if (!(portraitObj is global::UnityEngine.Texture))
 						{
 							portraitObj = RuntimeServices.Coerce(portraitObj, typeof(UnityEngine.Texture));
@@ -311,7 +311,7 @@ public class CharacterSelect : MonoBehaviour
 					}
 					else
 					{
-						object portraitObj = (Loader.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("CharacterSelect_", characterIDMap[((int)(p1ChID))]), "_Left")));
+						object portraitObj = (Loader.Load("CharacterSelect_" + characterIDMap[((int)(p1ChID))] + "_Left"));
 						if (!(portraitObj is global::UnityEngine.Texture))
 						{
 							portraitObj = RuntimeServices.Coerce(portraitObj, typeof(UnityEngine.Texture));
@@ -327,7 +327,7 @@ public class CharacterSelect : MonoBehaviour
 				{
 					if (p2IsZombie)
 					{
-						object portraitObj = (Loader.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("CharacterSelect_", characterIDMap[((int)(p2ChID))]), "_Undead_Right")));
+						object portraitObj = (Loader.Load("CharacterSelect_" + characterIDMap[((int)(p2ChID))] + "_Undead_Right"));
 						if (!(portraitObj is Texture))
 						{
 							portraitObj = RuntimeServices.Coerce(portraitObj, typeof(UnityEngine.Texture));
@@ -336,7 +336,7 @@ public class CharacterSelect : MonoBehaviour
 					}
 					else
 					{
-						object portraitObj = (Loader.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("CharacterSelect_", characterIDMap[((int)(p2ChID))]), "_Right")));
+						object portraitObj = (Loader.Load("CharacterSelect_" + characterIDMap[((int)(p2ChID))] + "_Right"));
 						if (!(portraitObj is Texture))
 						{
 							portraitObj = RuntimeServices.Coerce(portraitObj, typeof(UnityEngine.Texture));
@@ -360,7 +360,7 @@ public class CharacterSelect : MonoBehaviour
 
 	public virtual void DisplaySmallPortrait()
 	{
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < (int)CharacterID.Count; i++)
 		{
 			Rect pos = default(Rect);
 			// Column is i % 4 and row is i / 4. For example, slot 6 is at column 2, row 1.
@@ -447,7 +447,7 @@ public class CharacterSelect : MonoBehaviour
 			}
 			else
 			{
-				Global.instance.SetStageID((StageID)UnityEngine.Random.Range(0, 4));
+				Global.instance.SetStageID((StageID)UnityEngine.Random.Range(0, (int)StageID.Count));
 				enterFight = true;
 				Utility.SetButtonTex(customStyle, null, null);
 				yield return new WaitForSeconds(0.75f);
@@ -564,30 +564,29 @@ public class CharacterSelect : MonoBehaviour
 
 	public virtual void LoadMLRes()
 	{
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < (int)CharacterID.Count; i++)
 		{
 			// Intro cards are loaded by ChName order into the same slot indexes as
 			// characterPortrait.
-			ChName chname = (ChName)(0 + i);
-			characterPortrait[i].intro = (Texture2D)ResMgr.LoadRes(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ML/Character Select/Character Infos/", chname), "_Info"));
+			characterPortrait[i].intro = ResMgr.LoadRes("ML/Character Select/Character Infos/" + (ChName)i + "_Info");
 		}
-		emptyIntro = (Texture2D)ResMgr.LoadRes("ML/Character Select/Character Infos/NoSelection_Info");
-		confirmButton1Tex = (Texture)ResMgr.LoadRes("ML/Character Select/CharacterSelect1_ConfirmButton");
-		confirmButton1TexActive = (Texture)ResMgr.LoadRes("ML/Character Select/CharacterSelect1_ConfirmButton_Highlighted");
-		confirmButton2Tex = (Texture)ResMgr.LoadRes("ML/Character Select/CharacterSelect2_ConfirmButton");
-		confirmButton2TexActive = (Texture)ResMgr.LoadRes("ML/Character Select/CharacterSelect2_ConfirmButton_Highlighted");
-		normalButtonTex = (Texture)ResMgr.LoadRes("ML/Character Select/CharacterSelect_NormalButton");
-		zombieButtonTex = (Texture)ResMgr.LoadRes("ML/Character Select/CharacterSelect_UndeadButton");
-		header1 = (Texture2D)ResMgr.LoadRes("ML/Character Select/CharacterSelect1_Header");
-		header2 = (Texture2D)ResMgr.LoadRes("ML/Character Select/CharacterSelect2_Header");
-		bg1 = (Texture2D)ResMgr.LoadRes("ML/Character Select/CharacterSelect1Back");
-		bg2 = (Texture2D)ResMgr.LoadRes("ML/Character Select/CharacterSelect2Back");
+		emptyIntro = ResMgr.LoadRes("ML/Character Select/Character Infos/NoSelection_Info");
+		confirmButton1Tex = ResMgr.LoadRes("ML/Character Select/CharacterSelect1_ConfirmButton");
+		confirmButton1TexActive = ResMgr.LoadRes("ML/Character Select/CharacterSelect1_ConfirmButton_Highlighted");
+		confirmButton2Tex = ResMgr.LoadRes("ML/Character Select/CharacterSelect2_ConfirmButton");
+		confirmButton2TexActive = ResMgr.LoadRes("ML/Character Select/CharacterSelect2_ConfirmButton_Highlighted");
+		normalButtonTex = ResMgr.LoadRes("ML/Character Select/CharacterSelect_NormalButton");
+		zombieButtonTex = ResMgr.LoadRes("ML/Character Select/CharacterSelect_UndeadButton");
+		header1 = ResMgr.LoadRes("ML/Character Select/CharacterSelect1_Header");
+		header2 = ResMgr.LoadRes("ML/Character Select/CharacterSelect2_Header");
+		bg1 = ResMgr.LoadRes("ML/Character Select/CharacterSelect1Back");
+		bg2 = ResMgr.LoadRes("ML/Character Select/CharacterSelect2Back");
 		bgsObj1.texture = bg1;
 		// Centres each background on its GUITexture. For example, an 800 px wide image gets x =
 		// -400.
-		bgsObj1.pixelInset = new Rect((0 - bg1.width) / 2, (0 - bg1.height) / 2, bg1.width, bg1.height);
+		bgsObj1.pixelInset = new Rect(-bg1.width / 2, -bg1.height / 2, bg1.width, bg1.height);
 		bgsObj2.texture = bg2;
-		bgsObj2.pixelInset = new Rect((0 - bg2.width) / 2, (0 - bg2.height) / 2, bg2.width, bg2.height);
+		bgsObj2.pixelInset = new Rect(-bg2.width / 2, -bg2.height / 2, bg2.width, bg2.height);
 	}
 
 	public virtual void DrawHeader()
