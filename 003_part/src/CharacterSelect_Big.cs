@@ -61,11 +61,10 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
     protected bool inSlide;
     public virtual new void LoadMLRes() {
         int i = 0;
-        while (i < 8) {
+        while (i < (int)CharacterID.Count) {
             // ChName values 0 to 7 are assumed to match the slot order. Info asset names are built
             // from the enum name.
-            ChName curCh = ((ChName)(0 + i));
-            characterPortrait[i].intro = ResMgr.LoadRes(("ML/Character Select/Character Infos/" + curCh + "_Info"));
+            characterPortrait[i].intro = ResMgr.LoadRes(("ML/Character Select/Character Infos/" + (ChName)i + "_Info"));
             ++i;
         }
         emptyIntro = ResMgr.LoadRes("ML/Character Select/Character Infos/NoSelection_Info");
@@ -95,7 +94,7 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
         UISoundMgr.Instance().enabled = true;
         LoadCharacterButtons();
         RefillSmallPortraits();
-        if (characterPortrait.Length != 8) UnityEngine.Debug.Log("The characters' portrait is incomplete!");
+        if (characterPortrait.Length != (int)CharacterID.Count) UnityEngine.Debug.Log("The characters' portrait is incomplete!");
         // Arcade and Survival select only player 1. Every other mode selects two players in turn.
         if (Global.instance.GetCurMode() == GameMode.GM_Arcade || Global.instance.GetCurMode() == GameMode.GM_Survival) onlySelectOne = true; else onlySelectOne = false;
         portraitT = "_1024x600";
@@ -142,26 +141,23 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
     public virtual new void LoadCharacterButtons() {
         string portraitTexT = "_1024x600";
         int i = 0;
-        while (i < 8) {
+        while (i < (int)CharacterID.Count) {
             int curBigCharacterID = ((int)(characterIDMapBig[i]));
-            CharacterSelectInfo curInfo = characterPortrait[i];
             // Asset paths use the mapped character's portraitPath. Only the 1024x600 variants are
             // loaded.
-            curInfo.lockedSmallPortrait = (UnityEngine.Texture2D)Loader.Load((string.Empty + AllChData.alldata[curBigCharacterID].portraitPath + "ButtonLocked" + portraitTexT));
-            CharacterSelectInfo curInfo1 = characterPortrait[i];
-            curInfo1.unlockedSmallPortrait = (UnityEngine.Texture2D)Loader.Load((string.Empty + AllChData.alldata[curBigCharacterID].portraitPath + "Button" + portraitTexT));
-            CharacterSelectInfo curInfo2 = characterPortrait[i];
-            curInfo2.unlockedSmallPortraitActive = (UnityEngine.Texture2D)Loader.Load((string.Empty + AllChData.alldata[curBigCharacterID].portraitPath + "Button_Highlighted" + portraitTexT));
+            characterPortrait[i].lockedSmallPortrait = (UnityEngine.Texture2D)Loader.Load((string.Empty + AllChData.alldata[curBigCharacterID].portraitPath + "ButtonLocked" + portraitTexT));
+            characterPortrait[i].unlockedSmallPortrait = (UnityEngine.Texture2D)Loader.Load((string.Empty + AllChData.alldata[curBigCharacterID].portraitPath + "Button" + portraitTexT));
+            characterPortrait[i].unlockedSmallPortraitActive = (UnityEngine.Texture2D)Loader.Load((string.Empty + AllChData.alldata[curBigCharacterID].portraitPath + "Button_Highlighted" + portraitTexT));
             ++i;
         }
     }
     public virtual new void RefillSmallPortraits() {
-        smallPortraits = new UnityEngine.Texture2D[8];
-        smallPortraitsActive = new UnityEngine.Texture2D[8];
+        smallPortraits = new UnityEngine.Texture2D[(int)CharacterID.Count];
+        smallPortraitsActive = new UnityEngine.Texture2D[(int)CharacterID.Count];
         int i = 0;
         // Locked slots use the locked texture for both states, so hovering or pressing shows no
         // highlight.
-        for (; i < 8; ++i) if (Profile.Instance().IsCharacterLock(characterIDMapBig[i])) {
+        for (; i < (int)CharacterID.Count; ++i) if (Profile.Instance().IsCharacterLock(characterIDMapBig[i])) {
             smallPortraits[i] = characterPortrait[i].lockedSmallPortrait;
             smallPortraitsActive[i] = characterPortrait[i].lockedSmallPortrait;
         } else {
@@ -257,7 +253,7 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
     }
     public virtual new void DisplaySmallPortrait() {
         int i = 0;
-        for (; i < 8; ++i) {
+        for (; i < (int)CharacterID.Count; ++i) {
             UnityEngine.Rect pos = default(UnityEngine.Rect);
             pos.x = smallPortraitStartPos.x;
             pos.y = (smallPortraitStartPos.y + i * smallPortraitSpaceY);
@@ -294,15 +290,13 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
         }
     }
     public virtual new System.Collections.IEnumerator DisplayConfirmButton() {
-        bool showconfirmtoShow = !KeyPadManager.IsKeyPadReady();
+        bool showconfirm = !KeyPadManager.IsKeyPadReady();
         // Confirm buttons pulse with alpha between 0.25 and 0.5. For example, PingPong(Time.time,
         // 0.25) at 0.4 s gives 0.1, so alpha is 0.35.
-        float tempAlpha = 0.25f + UnityEngine.Mathf.PingPong(UnityEngine.Time.time, 0.25f);
-        UnityEngine.Color tempColor = UnityEngine.GUI.color;
-        float[] tempcomp = {tempColor.a};
-        tempcomp[0] = tempAlpha;
-        tempColor.a = tempcomp[0];
-        UnityEngine.GUI.color = tempColor;
+        float blinkAlpha = 0.25f + UnityEngine.Mathf.PingPong(UnityEngine.Time.time, 0.25f);
+        UnityEngine.Color blinkColor = UnityEngine.GUI.color;
+        blinkColor.a = blinkAlpha;
+        UnityEngine.GUI.color = blinkColor;
         UnityEngine.Rect pos = default(UnityEngine.Rect);
         if (Global.instance.GetCurMode() == GameMode.GM_Arcade || Global.instance.GetCurMode() == GameMode.GM_Survival) pos = confirmPos0; else {
             pos = confirmPos1;
@@ -312,13 +306,13 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
         Utility.SetButtonTex(customStyle, confirmButtonTex, confirmButtonTexActive);
         // In one-player modes the button is drawn at confirmPos0, not pos. The pad confirm only
         // counts once a character is highlighted, since p1ChID is the Count sentinel until then.
-        if (onlySelectOne && curSelectedCharacter != -1) if ((showconfirmtoShow && UnityEngine.GUI.Button(confirmPos0, confirmButtonTex, customStyle)) || padconfirmpressed) if (!enterFight) {
+        if (onlySelectOne && curSelectedCharacter != -1) if ((showconfirm && UnityEngine.GUI.Button(confirmPos0, confirmButtonTex, customStyle)) || padconfirmpressed) if (!enterFight) {
             UISoundMgr.Instance().PlayButtonClicked();
-            Global.instance.SetP1ID(((CharacterID)(characterIDMapBig[((int)(p1ChID))])), p1IsZombie);
+            Global.instance.SetP1ID(characterIDMapBig[((int)(p1ChID))], p1IsZombie);
             if (Global.instance.GetCurMode() == GameMode.GM_Survival) {
                 UnityEngine.Application.LoadLevel("StageSelect_Big");
             } else {
-                Global.instance.SetStageID(((StageID)(UnityEngine.Random.Range(0, 4))));
+                Global.instance.SetStageID(((StageID)(UnityEngine.Random.Range(0, (int)StageID.Count))));
                 enterFight = true;
                 // enterFight blocks the back, portrait, zombie and confirm buttons during this
                 // 0.75 second wait. Without it, repeated frames could confirm again or leave the
@@ -328,7 +322,7 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
             }
         }
         if (!onlySelectOne) {
-            if (state == SelectState.SeleP1 && curSelectedCharacter != -1) if ((showconfirmtoShow && UnityEngine.GUI.Button(pos, confirmButtonTex, customStyle)) || padconfirmpressed) if (!enterFight) {
+            if (state == SelectState.SeleP1 && curSelectedCharacter != -1) if ((showconfirm && UnityEngine.GUI.Button(pos, confirmButtonTex, customStyle)) || padconfirmpressed) if (!enterFight) {
                 UISoundMgr.Instance().PlayButtonClicked();
                 // Clearing the selection forces player 2 to pick again before the second confirm
                 // is accepted. The zombie buttons also hide until a new pick is made.
@@ -337,25 +331,23 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
             }
             // This runs in the same call as the SeleP1 block above. curSelectedCharacter was just
             // reset to -1 there, so one press cannot confirm both players at once.
-            if (state == SelectState.SeleP2 && curSelectedCharacter != -1) if ((showconfirmtoShow && UnityEngine.GUI.Button(pos, confirmButtonTex, customStyle)) || padconfirmpressed) if (!enterFight) {
+            if (state == SelectState.SeleP2 && curSelectedCharacter != -1) if ((showconfirm && UnityEngine.GUI.Button(pos, confirmButtonTex, customStyle)) || padconfirmpressed) if (!enterFight) {
                 UISoundMgr.Instance().PlayButtonClicked();
                 // p2ChID only reaches this point after SeleP1 was confirmed with a selection, so
                 // both IDs index characterIDMapBig here. Indexing with CharacterID.Count would
                 // throw.
-                Global.instance.SetP1ID(((CharacterID)(characterIDMapBig[((int)(p1ChID))])), p1IsZombie);
-                Global.instance.SetP2ID(((CharacterID)(characterIDMapBig[((int)(p2ChID))])), p2IsZombie);
+                Global.instance.SetP1ID(characterIDMapBig[((int)(p1ChID))], p1IsZombie);
+                Global.instance.SetP2ID(characterIDMapBig[((int)(p2ChID))], p2IsZombie);
                 UnityEngine.Application.LoadLevel("StageSelect_Big");
             }
         }
         Utility.SetButtonTex(customStyle, null, null);
         // GUI.color alpha is set back to a fixed 0.5 rather than the value read at the start, so
         // anything drawn after this in OnGUI uses 0.5.
-        float tempAlpha2 = 0.5f;
-        UnityEngine.Color tempColor2 = UnityEngine.GUI.color;
-        float[] tempcomp2 = {tempColor2.a};
-        tempcomp2[0] = tempAlpha2;
-        tempColor2.a = tempcomp2[0];
-        UnityEngine.GUI.color = tempColor2;
+        float restoreAlpha = 0.5f;
+        UnityEngine.Color restoreColor = UnityEngine.GUI.color;
+        restoreColor.a = restoreAlpha;
+        UnityEngine.GUI.color = restoreColor;
     }
     public virtual new void ChooseBG() {
         bgsObj1.guiTexture.enabled = onlySelectOne;
@@ -387,7 +379,7 @@ public class CharacterSelect_Big : UnityEngine.MonoBehaviour {
     }
     public virtual new void Update() {
         if (KeyPadManager.IsKeyPadReady()) {
-            int arrayLen = 8;
+            int arrayLen = (int)CharacterID.Count;
             if (KeyPadManager.Instance().GetKeyDown(GameButtonID.Cancle)) {
                 UISoundMgr.Instance().PlayButtonClicked();
                 UnityEngine.Application.LoadLevel("MainMenu");
