@@ -37,8 +37,8 @@ public class StageSelect : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		sceneTex = new Texture2D[4];
-		for (int i = 0; i < 4; i = checked(i + 1))
+		sceneTex = new Texture2D[(int)StageID.Count];
+		for (int i = 0; i < (int)StageID.Count; i = i + 1)
 		{
 			sceneTex[i] = ResMgr.LoadRes("StageSelect_Stage" + i);
 		}
@@ -52,17 +52,17 @@ public class StageSelect : MonoBehaviour
 		fadeStartTime = Time.time;
 		// Arrows sit 250 pixels either side of centre, e.g. width 1024 puts the next arrow at x =
 		// 762 and the previous one at 262 minus its own width.
-		preButtonPos.x = (float)checked(Screen.width / 2 - 250 - preButtonTex.width);
+		preButtonPos.x = (float)(Screen.width / 2 - 250 - preButtonTex.width);
 		preButtonPos.width = preButtonTex.width;
 		preButtonPos.height = preButtonTex.height;
-		nextButtonPos.x = (float)checked(Screen.width / 2 + 250);
+		nextButtonPos.x = (float)(Screen.width / 2 + 250);
 		nextButtonPos.width = nextButtonTex.width;
 		nextButtonPos.height = nextButtonTex.height;
 		backButtonPos.width = backButtonTex.width;
 		backButtonPos.height = backButtonTex.height;
 		// Depends on stageNameTex being assigned in the inspector before Awake.
 		UpdateStageNamePos();
-		stageNameBarPos.x = checked(Screen.width - stageNameBarTex.width) / 2;
+		stageNameBarPos.x = (Screen.width - stageNameBarTex.width) / 2;
 		stageNameBarPos.width = stageNameBarTex.width;
 		stageNameBarPos.height = stageNameBarTex.height;
 		// Called last, after the arrow rectangles are set, because the selector is built from
@@ -77,9 +77,9 @@ public class StageSelect : MonoBehaviour
 	
 	public virtual void UpdateStageNamePos()
 	{
-		stageNamePos.x = checked(Screen.width - stageNameTex[(int)curStageID].width) / 2;
+		stageNamePos.x = (Screen.width - stageNameTex[(int)curStageID].width) / 2;
 		// Bottom-aligns the stage name at y = 403, e.g. a 40 high texture is drawn from y = 363.
-		stageNamePos.y = (float)checked(403 - stageNameTex[(int)curStageID].height);
+		stageNamePos.y = (float)(403 - stageNameTex[(int)curStageID].height);
 		stageNamePos.width = stageNameTex[(int)curStageID].width;
 		stageNamePos.height = stageNameTex[(int)curStageID].height;
 	}
@@ -87,7 +87,7 @@ public class StageSelect : MonoBehaviour
 	public virtual void NextStage()
 	{
 		// Wraps from the last stage (3) back to S1; PreStage wraps the other way.
-		if ((int)curStageID == 3)
+		if (curStageID == StageID.S4)
 		{
 			curStageID = StageID.S1;
 		}
@@ -103,7 +103,7 @@ public class StageSelect : MonoBehaviour
 	{
 		if (curStageID == StageID.S1)
 		{
-			curStageID = (StageID)3;
+			curStageID = StageID.S4;
 		}
 		else
 		{
@@ -195,9 +195,9 @@ public class StageSelect : MonoBehaviour
 		MyGUI.Instance().ClearElements();
 		// The selector calls PreStage and NextStage by name, so renaming them breaks keypad
 		// navigation.
-		arrowSelector = new MyArrowSelector(((Component)this).gameObject, preButtonPos, new Texture2D[]{preButtonTex, preButtonTexActive}, "PreStage", nextButtonPos, new Texture2D[]{nextButtonTex, nextButtonTexActive}, "NextStage");
+		arrowSelector = new MyArrowSelector(this.gameObject, preButtonPos, new Texture2D[]{preButtonTex, preButtonTexActive}, "PreStage", nextButtonPos, new Texture2D[]{nextButtonTex, nextButtonTexActive}, "NextStage");
 		MyGUI.Instance().AddElement(arrowSelector);
-		((MyGUIElement)arrowSelector).Hide();
+		arrowSelector.Hide();
 	}
 	
 	public virtual void Update()

@@ -38,8 +38,8 @@ public class StageSelect_Big : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		sceneTex = new Texture2D[4];
-		for (int i = 0; i < 4; i = checked(i + 1))
+		sceneTex = new Texture2D[(int)StageID.Count];
+		for (int i = 0; i < (int)StageID.Count; i = i + 1)
 		{
 			sceneTex[i] = ResMgr.LoadRes("StageSelect_Stage" + i);
 		}
@@ -53,16 +53,16 @@ public class StageSelect_Big : MonoBehaviour
 		confirmButtonPos.height = confirmButtonTex.height;
 		confirmButtonPos.x = ((float)Screen.width - confirmButtonPos.width) / 2f;
 		fadeStartTime = Time.time;
-		preButtonPos.x = (float)checked(Screen.width / 2 - 250 - preButtonTex.width);
+		preButtonPos.x = (float)(Screen.width / 2 - 250 - preButtonTex.width);
 		preButtonPos.width = preButtonTex.width;
 		preButtonPos.height = preButtonTex.height;
-		nextButtonPos.x = (float)checked(Screen.width / 2 + 250);
+		nextButtonPos.x = (float)(Screen.width / 2 + 250);
 		nextButtonPos.width = nextButtonTex.width;
 		nextButtonPos.height = nextButtonTex.height;
 		backButtonPos.width = backButtonTex.width;
 		backButtonPos.height = backButtonTex.height;
 		UpdateStageNamePos();
-		stageNameBarPos.x = checked(Screen.width - stageNameBarTex.width) / 2;
+		stageNameBarPos.x = (Screen.width - stageNameBarTex.width) / 2;
 		stageNameBarPos.width = stageNameBarTex.width;
 		stageNameBarPos.height = stageNameBarTex.height;
 		// Set after the first UpdateStageNamePos call, so that call used the inspector value and
@@ -76,7 +76,7 @@ public class StageSelect_Big : MonoBehaviour
 		sceneBGObj.texture = sceneTex[curStageID];
 		Rect bgInset = sceneBGObj.pixelInset;
 		// Centres the background vertically, e.g. a 768 high texture gets y = -384.
-		bgInset.y = checked(0 - sceneBGObj.texture.height) / 2;
+		bgInset.y = -sceneBGObj.texture.height / 2;
 		sceneBGObj.pixelInset = bgInset;
 		bgInset = sceneBGObj.pixelInset;
 		bgInset.width = sceneBGObj.texture.width;
@@ -97,7 +97,7 @@ public class StageSelect_Big : MonoBehaviour
 			bgInset = sceneBGObj.pixelInset;
 			// Aligns the right edge to the screen, e.g. a 1600 wide texture on a 1024 screen gives
 			// x = -576.
-			bgInset.x = checked(Screen.width - sceneBGObj.texture.width);
+			bgInset.x = Screen.width - sceneBGObj.texture.width;
 			sceneBGObj.pixelInset = bgInset;
 		}
 		// Starts a slide immediately and restarts it every slideInterval seconds, snapping back to
@@ -107,7 +107,7 @@ public class StageSelect_Big : MonoBehaviour
 	
 	public virtual void UpdateStageNamePos()
 	{
-		stageNamePos.y = (float)checked(stageNameBottom - stageNameTex[curStageID].height);
+		stageNamePos.y = (float)(stageNameBottom - stageNameTex[curStageID].height);
 		stageNamePos.width = stageNameTex[curStageID].width;
 		stageNamePos.height = stageNameTex[curStageID].height;
 		// Must come after width is set, since x is centred from it.
@@ -116,13 +116,13 @@ public class StageSelect_Big : MonoBehaviour
 	
 	public virtual void NextStage()
 	{
-		curStageID = (curStageID == 3) ? 0 : checked(curStageID + 1);
+		curStageID = (curStageID == 3) ? 0 : curStageID + 1;
 		StageChanged();
 	}
 	
 	public virtual void PreStage()
 	{
-		curStageID = (curStageID == 0) ? 3 : checked(curStageID - 1);
+		curStageID = (curStageID == 0) ? 3 : curStageID - 1;
 		StageChanged();
 	}
 	
@@ -137,7 +137,7 @@ public class StageSelect_Big : MonoBehaviour
 		}
 		else
 		{
-			bgInset.x = checked(Screen.width - sceneBGObj.texture.width);
+			bgInset.x = Screen.width - sceneBGObj.texture.width;
 		}
 		sceneBGObj.pixelInset = bgInset;
 		// Resets the slide timer so the new stage starts its pan from the beginning instead of
@@ -215,14 +215,14 @@ public class StageSelect_Big : MonoBehaviour
 		{
 			// The pan covers the full overflow in slideInterval (5) seconds; Lerp clamps at the
 			// end until the next restart.
-			float slideX = Mathf.Lerp(0f, (float)checked(Screen.width - sceneBGObj.texture.width), (Time.time - slideStartTime) / slideInterval);
+			float slideX = Mathf.Lerp(0f, (float)(Screen.width - sceneBGObj.texture.width), (Time.time - slideStartTime) / slideInterval);
 			Rect bgInset = sceneBGObj.pixelInset;
 			bgInset.x = slideX;
 			sceneBGObj.pixelInset = bgInset;
 		}
 		else
 		{
-			float slideX = Mathf.Lerp((float)checked(Screen.width - sceneBGObj.texture.width), 0f, (Time.time - slideStartTime) / slideInterval);
+			float slideX = Mathf.Lerp((float)(Screen.width - sceneBGObj.texture.width), 0f, (Time.time - slideStartTime) / slideInterval);
 			Rect bgInset = sceneBGObj.pixelInset;
 			bgInset.x = slideX;
 			sceneBGObj.pixelInset = bgInset;
@@ -239,9 +239,9 @@ public class StageSelect_Big : MonoBehaviour
 	public virtual void InitBtnGroup()
 	{
 		MyGUI.Instance().ClearElements();
-		arrowSelector = new MyArrowSelector(((Component)this).gameObject, preButtonPos, new Texture2D[]{preButtonTex, preButtonTexActive}, "PreStage", nextButtonPos, new Texture2D[]{nextButtonTex, nextButtonTexActive}, "NextStage");
+		arrowSelector = new MyArrowSelector(this.gameObject, preButtonPos, new Texture2D[]{preButtonTex, preButtonTexActive}, "PreStage", nextButtonPos, new Texture2D[]{nextButtonTex, nextButtonTexActive}, "NextStage");
 		MyGUI.Instance().AddElement(arrowSelector);
-		((MyGUIElement)arrowSelector).Hide();
+		arrowSelector.Hide();
 	}
 	
 	public virtual void Update()
