@@ -35,16 +35,16 @@ public class SurvivalCPSelect : MonoBehaviour
     {
         MyGUI.Instance().ClearElements();
 
-        titleTex = ResMgr.LoadRes("ML/Survival/Survival_Checkpoints_Header") as Texture2D;
+        titleTex = ResMgr.LoadRes("ML/Survival/Survival_Checkpoints_Header");
         
-        cpSelectionTexs = new Texture2D[3];
-        for (int i = 0; i < 3; ++i)
-            cpSelectionTexs[i] = ResMgr.LoadRes("Tex/SurvivalCP/Survival_Checkpoints_Option" + i) as Texture2D;
+        cpSelectionTexs = new Texture2D[(int)SurvivalCPType.Count];
+        for (int i = 0; i < (int)SurvivalCPType.Count; ++i)
+            cpSelectionTexs[i] = ResMgr.LoadRes("Tex/SurvivalCP/Survival_Checkpoints_Option" + i);
 
         // The portrait path depends on player one's ID and whether it is a zombie, e.g. a "_Z"
         // suffix for a zombie.
-        chTex = ResMgr.LoadRes("Tex/SurvivalCP/" + Global.instance.GetP1ID() + (Global.instance.IsP1Zombie() ? "_Z" : "_N")) as Texture2D;
-        selectorTex = ResMgr.LoadRes("Tex/SurvivalCP/Survival_Checkpoints_HighlightedLine_XperiaPlay") as Texture2D;
+        chTex = ResMgr.LoadRes("Tex/SurvivalCP/" + Global.instance.GetP1ID() + (Global.instance.IsP1Zombie() ? "_Z" : "_N"));
+        selectorTex = ResMgr.LoadRes("Tex/SurvivalCP/Survival_Checkpoints_HighlightedLine_XperiaPlay");
         
 
         if (Global.IsBigScreen())
@@ -87,7 +87,7 @@ public class SurvivalCPSelect : MonoBehaviour
         // selector lines up with each option.
         Vector2 btnPos = new Vector2(Screen.width / 2, cpPos.y + 20);
 
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)SurvivalCPType.Count; ++i)
         {
             // Button IDs 0 to 2 are the values passed back to StartGame as the checkpoint index.
             myBtnGroup.AddBtn(i, null, null, btnPos, gameObject, "StartGame");
@@ -128,7 +128,7 @@ public class SurvivalCPSelect : MonoBehaviour
         // Stays -1 unless a row was clicked this frame; the first row hit wins.
         int selectedCP = -1;
         
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < (int)SurvivalCPType.Count; ++i)
         {
             // draw option faded
             GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, 0.5f);
