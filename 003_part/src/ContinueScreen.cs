@@ -66,7 +66,7 @@ public class ContinueScreen : UnityEngine.MonoBehaviour
 		detailPos.width = (float)(UnityEngine.Screen.width);
 
 		// Mode 0 is arcade; every other value is treated as survival.
-		if ( Profile.Instance().GetLastGameMode() == 0 )
+		if ( Profile.Instance().GetLastGameMode() == (int)GameMode.GM_Arcade )
 			modeTex = arcadeTex;
 		else
 			modeTex = survivalTex;
@@ -84,7 +84,7 @@ public class ContinueScreen : UnityEngine.MonoBehaviour
 		// shown as the win count as stored.
 		int round = Profile.Instance().GetGameProgress();
 
-		if ( Profile.Instance().GetLastGameMode() == 0 )
+		if ( Profile.Instance().GetLastGameMode() == (int)GameMode.GM_Arcade )
 			detailStr += " Arcade - Round " + (round+2);
 		else
 			detailStr += " Survival - " + round + " Wins";
@@ -198,15 +198,14 @@ public class ContinueScreen : UnityEngine.MonoBehaviour
 		if( KeyPadManager.IsKeyPadReady() )
 		{
 			int result = confirmSelector.confirmResult;
-			// Selector result 2 means yes and 0 means no. Any other value leaves the screen
-			// waiting.
-			if( result == 2 )
+			// Any result but yes or no leaves the screen waiting.
+			if( result == (int)ConfirmResult.eYes )
 			{
 				StartCoroutine_Auto(ContinueGame());
 				enabled = false;
 				Profile.Instance().inContinue = false;
 			}
-			else if( result == 0 )
+			else if( result == (int)ConfirmResult.eNo )
 			{
 				StartCoroutine_Auto(ContinueMainmenu());
 				enabled = false;
