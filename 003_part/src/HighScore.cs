@@ -173,10 +173,10 @@ public class HighScore : MonoBehaviour
         // Exactly 8 portraits per set are copied, so the pack's arrays must hold at least 8
         // entries each.
         characterPortrait = new Texture2D[8];
-        for (int index = 0; index < 8; index = checked(index + 1))
+        for (int index = 0; index < 8; index = index + 1)
             characterPortrait[index] = highScoreResPack.characterPortrait[index];
         characterUndeadPortrait = new Texture2D[8];
-        for (int index = 0; index < 8; index = checked(index + 1))
+        for (int index = 0; index < 8; index = index + 1)
             characterUndeadPortrait[index] =
                 highScoreResPack.characterUndeadPortrait[index];
     }
@@ -201,7 +201,7 @@ public class HighScore : MonoBehaviour
         string msg = null;
         // Animated waiting dots: one step every 5 frames since the wait began, cycling 0..6 dots.
         // At 40 frames, 40/5 = 8 steps and 8 % 7 = 1 dot.
-        int waitSteps = checked(Time.frameCount - startWaitingFrame)/5;
+        int waitSteps = (Time.frameCount - startWaitingFrame)/5;
         int dotCount = waitSteps%7;
         var pos = new Rect(320f, 200f, 430f, 250f);
         pos.y = 250f;
@@ -346,7 +346,7 @@ public class HighScore : MonoBehaviour
     public virtual void ShowScores()
     {
         // Only the first curScoreInPage rows are valid; the rest hold data from earlier pages.
-        for (int index = 0; index < curScoreInPage; index = checked(index + 1))
+        for (int index = 0; index < curScoreInPage; index = index + 1)
             ShowScore(index, scoreData[index]);
     }
 
@@ -385,7 +385,7 @@ public class HighScore : MonoBehaviour
         else
             GUI.Label(
                 new Rect(vector.x + 25f, vector.y - 15f, 83f, 36f),
-                characterUndeadPortrait[checked((int) characterid - 8)],
+                characterUndeadPortrait[(int) characterid - 8],
                 customStyle);
         GUI.Label(new Rect(vector.x + 140f, vector.y - 4f, 270f, 30f), name, customStyle);
         textAnchor = customStyle.alignment;
@@ -437,7 +437,7 @@ public class HighScore : MonoBehaviour
         // Rounds the player's rank down to the first rank of its 8-row page. Rank 19 gives
         // (18/8)*8+1 = 17, so ranks 17..24 load. While playerRank is still -1 this gives
         // (-2/8)*8+1 = 1, the top page.
-        int num = checked((playerRank - 1)/maxScorePerPage*maxScorePerPage + 1);
+        int num = (playerRank - 1)/maxScorePerPage*maxScorePerPage + 1;
         ScoreloopManager.instance.pi_loadRangeForRank(num);
         Debug.Log("Find me from " + num);
         StartDL();
@@ -470,7 +470,7 @@ public class HighScore : MonoBehaviour
     public virtual void GetHSRecords()
     {
         curScoreInPage = 0;
-        for (int index = 0; index < maxScorePerPage; index = checked(index + 1))
+        for (int index = 0; index < maxScorePerPage; index = index + 1)
         {
             // A rank of -1 marks the end of the downloaded range; rows after it are left stale in
             // scoreData and are hidden only because curScoreInPage stops counting here.
@@ -486,7 +486,7 @@ public class HighScore : MonoBehaviour
             scoreData[index].characterID = (CharacterID) ((ScoreloopManager.instance.pi_getRole(index) >= 0) ? ScoreloopManager.instance.pi_getRole(index) : UnityEngine.Random.Range(0, 8));
             scoreData[index].score = ScoreloopManager.instance.pi_getScore(index);
             Debug.Log(scoreData[index]);
-            curScoreInPage = checked(curScoreInPage + 1);
+            curScoreInPage = curScoreInPage + 1;
         }
         state = HighScoreState.Idle;
     }

@@ -52,7 +52,7 @@ public class LanguageSelect : MonoBehaviour
 		selector.selector = buttonLine;
 		selector.selectorSize = new Vector2(Screen.width, buttonLine.height);
 		Vector2 position = flagStartPos;
-		for (int index = 0; index < 5; index = checked(index + 1))
+		for (int index = 0; index < 5; index = index + 1)
 		{
 			// The flag index doubles as the MLType value passed to SelectLanguage, so this order
 			// must match the MLType enum.
@@ -78,7 +78,7 @@ public class LanguageSelect : MonoBehaviour
 		{
 			Vector2 position = flagStartPos;
 			int selected = -1;
-			for (int index = 0; index < 5; index = checked(index + 1))
+			for (int index = 0; index < 5; index = index + 1)
 			{
 				if (GUI.Button(new Rect(position.x, position.y, 
 						lanFlags[index].width, lanFlags[index].height), lanFlags[index], 

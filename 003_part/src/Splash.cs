@@ -145,7 +145,7 @@ public class Splash : MonoBehaviour
 		inset = touchTex.pixelInset;
 		// Centres the prompt horizontally, e.g. a 1024 wide screen and a 400 wide texture give x =
 		// 312.
-		inset.x = checked(Screen.width - promptTex.width) / 2;
+		inset.x = (Screen.width - promptTex.width) / 2;
 		touchTex.pixelInset = inset;
 		Color touchColor = touchTex.color;
 		// PingPong over 0.5 makes alpha rise 0 to 0.5 and back, one cycle per second.
