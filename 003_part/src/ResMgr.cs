@@ -16,7 +16,7 @@ public class ResMgr
         // Only the last path segment is kept, so folders in the argument are ignored.
         path = split[split.Length - 1];
         // Rebuilt on every call so that a language change applies immediately.
-        pre0 = RuntimeServices.op_Addition("_", Profile.Instance().GetMLType());
+        pre0 = "_" + Profile.Instance().GetMLType();
         // The resolution suffix is computed once and cached for the whole run. Unknown resolutions
         // fall back to 1024x600.
         if (pre1 == string.Empty)
@@ -43,7 +43,7 @@ public class ResMgr
 
         }
 
-        object resObj = Loader.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(path, pre1), pre0));
+        object resObj = Loader.Load(path + pre1 + pre0);
         Texture2D tex;
         if (RuntimeServices.ToBool(resObj))
         {
@@ -57,7 +57,7 @@ public class ResMgr
         }
         else
         {
-            resObj = Loader.Load(RuntimeServices.op_Addition(path, pre0));
+            resObj = Loader.Load(path + pre0);
             if (RuntimeServices.ToBool(resObj))
             {
                 object tempCast2 = resObj;
@@ -70,7 +70,7 @@ public class ResMgr
             }
             else
             {
-                resObj = Loader.Load(RuntimeServices.op_Addition(path, pre1));
+                resObj = Loader.Load(path + pre1);
                 if (RuntimeServices.ToBool(resObj))
                 {
                     object tempCast3 = resObj;
@@ -105,7 +105,7 @@ public class ResMgr
     {
         // The same lookup order as LoadRes, but through Resources.Load with the full path kept,
         // and the result is returned untyped.
-        pre0 = RuntimeServices.op_Addition("_", Profile.Instance().GetMLType());
+        pre0 = "_" + Profile.Instance().GetMLType();
         if (pre1 == string.Empty)
         {
             ResolutionType rt = Global.GetResType();
@@ -130,7 +130,7 @@ public class ResMgr
 
         }
 
-        Object res = Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(path, pre1), pre0));
+        Object res = Resources.Load(path + pre1 + pre0);
         Object resObj;
         if (res)
         {
@@ -138,14 +138,14 @@ public class ResMgr
         }
         else
         {
-            res = Resources.Load(RuntimeServices.op_Addition(path, pre0));
+            res = Resources.Load(path + pre0);
             if (res)
             {
                 resObj = res;
             }
             else
             {
-                res = Resources.Load(RuntimeServices.op_Addition(path, pre1));
+                res = Resources.Load(path + pre1);
                 if (res)
                 {
                     resObj = res;
