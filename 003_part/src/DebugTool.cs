@@ -8,7 +8,7 @@ public class DebugTool : MonoBehaviour {
 	/// </summary>
 	static public void CreateMark(Transform tran, string name) {
 		GameObject go;
-		go = (GameObject)GameObject.CreatePrimitive(PrimitiveType.Sphere);
+		go = GameObject.CreatePrimitive(PrimitiveType.Sphere);
 		go.layer = 10;
 		go.name = name;
 		go.transform.position = tran.position;

@@ -12,12 +12,12 @@ public class WhatsNew : MonoBehaviour
 	
 	public void Awake()
 	{
-		pageTex = ResMgr.LoadRes("ML/WhatsNew/WhatsNew") as Texture2D;
+		pageTex = ResMgr.LoadRes("ML/WhatsNew/WhatsNew");
 
-		nextNT = ResMgr.LoadRes("ML/WhatsNew/WhatsNew_Button") as Texture2D;
+		nextNT = ResMgr.LoadRes("ML/WhatsNew/WhatsNew_Button");
 		// The normal and active states share one texture, so the button does not change when
 		// pressed.
-		nextAT = ResMgr.LoadRes("ML/WhatsNew/WhatsNew_Button") as Texture2D;
+		nextAT = ResMgr.LoadRes("ML/WhatsNew/WhatsNew_Button");
 		
 		nextPos = new Vector2(Screen.width - nextAT.width - 20, Screen.height - nextAT.height - 20);
 	}
@@ -43,7 +43,7 @@ public class WhatsNew : MonoBehaviour
 			{
 				// Page textures are loaded by enum name, so each NewFeaturePage member must have a
 				// texture of the same name.
-				pageTex = ResMgr.LoadRes("ML/WhatsNew/" + (NewFeaturePage)pageID) as Texture2D;
+				pageTex = ResMgr.LoadRes("ML/WhatsNew/" + (NewFeaturePage)pageID);
 			}
 		}
 		
