@@ -68,10 +68,8 @@ public class About : MonoBehaviour
 	public virtual void Awake()
 	{
 		// Both credit images must exist before Start, which reads creditsTex's colour.
-		var photo1 = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_0");
-		this.creditsTex.texture = photo1;
-		var photo2 = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_1");
-		this.creditsTex2.texture = photo2;
+		this.creditsTex.texture = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_0");
+		this.creditsTex2.texture = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_1");
 		this.goTex = ResMgr.LoadRes("AboutUs_SignUpNow");
 		this.curCreditsY = this.initCredisY;
 		
@@ -101,8 +99,7 @@ public class About : MonoBehaviour
 		this.startFadeTime = Time.time;
 		var tempColor = this.creditsTex.color;
 		// Starts the first credits image fully transparent so the fade in Update starts from zero.
-		var a = 0;
-		tempColor.a = a;
+		tempColor.a = 0;
 		this.creditsTex.color = tempColor;
 		return;
 	}

@@ -66,10 +66,8 @@ public class About_Big : MonoBehaviour
 	public virtual void Awake()
 	{
 		// load texture
-		var photo1 = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_0");
-		this.creditsTex.texture = photo1;
-		var photo2 = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_1");
-		this.creditsTex2.texture = photo2;
+		this.creditsTex.texture = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_0");
+		this.creditsTex2.texture = (Texture2D)ResMgr.LoadInnerRes("Tex/Credits_1");
 		this.goTex = ResMgr.LoadRes("AboutUs_SignUpNow");
 		this.backGUITexture.texture = ResMgr.LoadRes("AboutUs_Back");
 		this.baFrontGUITexture.texture = ResMgr.LoadRes("AboutUs_BackFront");
@@ -93,8 +91,7 @@ public class About_Big : MonoBehaviour
 	{
 		this.startFadeTime = Time.time;
 		var tempColor = this.creditsTex.color;
-		var a = 0;
-		tempColor.a = a;
+		tempColor.a = 0;
 		this.creditsTex.color = tempColor;
 		return;
 	}
@@ -195,8 +192,7 @@ public class About_Big : MonoBehaviour
 		// util buttons	
 		Utility.SetButtonTex(this.customStyle, null, null);
 		Utility.SetButtonTex(this.customStyle, this.backButtonTex, this.backButtonTexActive);
-		var btn = GUI.Button(this.backButtonPos, string.Empty, this.customStyle);
-		if (btn)
+		if (GUI.Button(this.backButtonPos, string.Empty, this.customStyle))
 		{
 			UISoundMgr.Instance().PlayButtonClicked();
 			// Back first returns from the other page to credits and only leaves for the main menu

@@ -102,8 +102,7 @@ public class Loader : MonoBehaviour
 		
 		// A nonzero value means an earlier run already got the bundle. In that case the file is
 		// loaded straight from the cache and no question is shown.
-		int state = Profile.Instance().IsDownloadOK();
-		if(state != 0)
+		if(Profile.Instance().IsDownloadOK() != 0)
 		{
 			Debug.Log("Load local bundle");
 			//if we don't need  to download we can load right awawy
@@ -222,8 +221,7 @@ public class Loader : MonoBehaviour
 		
 		// downloadFinished is set only when the saved profile already marks the download as done.
 		// A fresh download therefore ends through DownloadSucceed and not through this flag.
-		int state = Profile.Instance().IsDownloadOK();
-		if(state != 0)
+		if(Profile.Instance().IsDownloadOK() != 0)
 		{
 			downloadFinished = true;
 		}
