@@ -496,11 +496,11 @@ public class FightEndMenu : UnityEngine.MonoBehaviour
 				// end menu.
 				confirmSelector.UpdateInput();
 				int result = confirmSelector.confirmResult;
-				if( result == 2 )
+				if( result == (int)ConfirmResult.eYes )
 				{
 					GameManager.instance.HandleEndMenuButton(EndMenuItemType. EM_Quit);
 				}
-				else if( result == 0 )
+				else if( result == (int)ConfirmResult.eNo )
 				{
 					isShowConfirm = false;
 				}

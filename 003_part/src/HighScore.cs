@@ -172,11 +172,11 @@ public class HighScore : MonoBehaviour
         highlightLineTex = highScoreResPack.highlightLineTex;
         // Exactly 8 portraits per set are copied, so the pack's arrays must hold at least 8
         // entries each.
-        characterPortrait = new Texture2D[8];
-        for (int index = 0; index < 8; index = index + 1)
+        characterPortrait = new Texture2D[(int) CharacterID.Count];
+        for (int index = 0; index < (int) CharacterID.Count; index = index + 1)
             characterPortrait[index] = highScoreResPack.characterPortrait[index];
-        characterUndeadPortrait = new Texture2D[8];
-        for (int index = 0; index < 8; index = index + 1)
+        characterUndeadPortrait = new Texture2D[(int) CharacterID.Count];
+        for (int index = 0; index < (int) CharacterID.Count; index = index + 1)
             characterUndeadPortrait[index] =
                 highScoreResPack.characterUndeadPortrait[index];
     }
@@ -378,14 +378,14 @@ public class HighScore : MonoBehaviour
         customStyle.alignment = textAnchor;
         // IDs below 8 index the normal portraits; higher IDs are shifted down by 8 into the undead
         // set, so a stored role must stay within 0..15 to hit a loaded texture.
-        if ((int) characterid < 8)
+        if ((int) characterid < (int) CharacterID.Count)
             GUI.Label(
                 new Rect(vector.x + 25f, vector.y - 15f, 83f, 36f),
                 characterPortrait[(int) characterid], customStyle);
         else
             GUI.Label(
                 new Rect(vector.x + 25f, vector.y - 15f, 83f, 36f),
-                characterUndeadPortrait[(int) characterid - 8],
+                characterUndeadPortrait[(int) characterid - (int) CharacterID.Count],
                 customStyle);
         GUI.Label(new Rect(vector.x + 140f, vector.y - 4f, 270f, 30f), name, customStyle);
         textAnchor = customStyle.alignment;
@@ -460,7 +460,7 @@ public class HighScore : MonoBehaviour
             // Undead roles are stored as the base character ID plus 8, matching the portrait split
             // in ShowScore where IDs 0..7 use characterPortrait and 8 and up use
             // characterUndeadPortrait.
-            if (Global.instance.IsP1Zombie()) roleId += 8;
+            if (Global.instance.IsP1Zombie()) roleId += (int) CharacterID.Count;
         }
         ScoreloopManager.instance.pi_submitScore(winCount, roleId);
         state = HighScoreState.Upload;
@@ -483,7 +483,7 @@ public class HighScore : MonoBehaviour
             scoreData[index].name = ScoreloopManager.instance.pi_getDisplayName(index);
             // A negative role from the server falls back to a random base portrait 0..7, so the
             // same row may show a different face after each download.
-            scoreData[index].characterID = (CharacterID) ((ScoreloopManager.instance.pi_getRole(index) >= 0) ? ScoreloopManager.instance.pi_getRole(index) : UnityEngine.Random.Range(0, 8));
+            scoreData[index].characterID = (CharacterID) ((ScoreloopManager.instance.pi_getRole(index) >= 0) ? ScoreloopManager.instance.pi_getRole(index) : UnityEngine.Random.Range(0, (int) CharacterID.Count));
             scoreData[index].score = ScoreloopManager.instance.pi_getScore(index);
             Debug.Log(scoreData[index]);
             curScoreInPage = curScoreInPage + 1;
@@ -498,25 +498,25 @@ public class HighScore : MonoBehaviour
             case HighScoreState.Download:
                 // Status 2 and 3 index PIStatus as finished and error; any other status keeps the
                 // current waiting state and its dot animation.
-                if (ScoreloopManager.instance.pi_getStatus() == 2)
+                if (ScoreloopManager.instance.pi_getStatus() == (int) PIStatusType.kFinishedStatus)
                 {
                     state = HighScoreState.Idle;
                     playerName = ScoreloopManager.instance.pi_getPlayerName();
                     GetHSRecords();
                 }
-                else if (ScoreloopManager.instance.pi_getStatus() == 3)
+                else if (ScoreloopManager.instance.pi_getStatus() == (int) PIStatusType.kErrorStatus)
                 {
                     state = HighScoreState.Error;
                     errorType = ErrorType.kDLError;
                 }
                 break;
             case HighScoreState.Upload:
-                if (ScoreloopManager.instance.pi_getStatus() == 3)
+                if (ScoreloopManager.instance.pi_getStatus() == (int) PIStatusType.kErrorStatus)
                 {
                     state = HighScoreState.Error;
                     errorType = ErrorType.kULError;
                 }
-                else if (ScoreloopManager.instance.pi_getStatus() == 2)
+                else if (ScoreloopManager.instance.pi_getStatus() == (int) PIStatusType.kFinishedStatus)
                 {
                     // The rank is read before FindMe so the jump lands on the page holding the
                     // freshly uploaded score.
@@ -532,7 +532,7 @@ public class HighScore : MonoBehaviour
                 }
                 break;
             case HighScoreState.UpdateName:
-                if (ScoreloopManager.instance.pi_getStatus() == 3)
+                if (ScoreloopManager.instance.pi_getStatus() == (int) PIStatusType.kErrorStatus)
                 {
                     state = HighScoreState.Error;
                     errorType = ErrorType.kUpdateError;
@@ -551,7 +551,7 @@ public class HighScore : MonoBehaviour
                     // the generic update error.
                     updateDupName = !(Utility.FindSubStr(globalErrorDescription, "taken") == -1);
                 }
-                else if (ScoreloopManager.instance.pi_getStatus() == 2)
+                else if (ScoreloopManager.instance.pi_getStatus() == (int) PIStatusType.kFinishedStatus)
                 {
                     FindMe();
                     state = HighScoreState.Download;

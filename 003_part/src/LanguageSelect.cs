@@ -5,7 +5,7 @@ using System;
 public class LanguageSelect : MonoBehaviour
 {
 	protected Texture2D chooseHeader;
-    protected Texture2D[] lanFlags = new Texture2D[5];
+    protected Texture2D[] lanFlags = new Texture2D[(int)MLType.Count];
 	public GUIStyle customStyle;
 	public Vector2 headerPos;
 	public Vector2 flagStartPos;
@@ -52,7 +52,7 @@ public class LanguageSelect : MonoBehaviour
 		selector.selector = buttonLine;
 		selector.selectorSize = new Vector2(Screen.width, buttonLine.height);
 		Vector2 position = flagStartPos;
-		for (int index = 0; index < 5; index = index + 1)
+		for (int index = 0; index < (int)MLType.Count; index = index + 1)
 		{
 			// The flag index doubles as the MLType value passed to SelectLanguage, so this order
 			// must match the MLType enum.
@@ -78,7 +78,7 @@ public class LanguageSelect : MonoBehaviour
 		{
 			Vector2 position = flagStartPos;
 			int selected = -1;
-			for (int index = 0; index < 5; index = index + 1)
+			for (int index = 0; index < (int)MLType.Count; index = index + 1)
 			{
 				if (GUI.Button(new Rect(position.x, position.y, 
 						lanFlags[index].width, lanFlags[index].height), lanFlags[index], 
