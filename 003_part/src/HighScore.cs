@@ -155,10 +155,10 @@ public class HighScore : MonoBehaviour
 
     public virtual void LoadResFromPack()
     {
-        GameObject gameObject =
+        GameObject packObject =
             (GameObject) Resources.Load("UIResPack/HighScoreResPack");
         HighScoreResPack highScoreResPack =
-            (HighScoreResPack) gameObject.GetComponent(typeof (HighScoreResPack));
+            (HighScoreResPack) packObject.GetComponent(typeof (HighScoreResPack));
         prePageTex = highScoreResPack.prePageTex;
         nextPageTex = highScoreResPack.nextPageTex;
         changeNameTex = highScoreResPack.changeNameTex;
@@ -350,14 +350,14 @@ public class HighScore : MonoBehaviour
             ShowScore(index, scoreData[index]);
     }
 
-    public virtual void ShowScore(int pos, HighScoreData score)
+    public virtual void ShowScore(int row, HighScoreData score)
     {
-        ShowScore(pos, score.ranking, score.characterID, score.name, score.score);
+        ShowScore(row, score.ranking, score.characterID, score.name, score.score);
     }
 
-    public virtual void ShowScore(int pos, int ranking, CharacterID characterid, string name, int score)
+    public virtual void ShowScore(int row, int ranking, CharacterID characterid, string name, int score)
     {
-        var vector = new Vector2(scoreStartPos.x, scoreStartPos.y + (pos*scorePosInterval));
+        var rowPos = new Vector2(scoreStartPos.x, scoreStartPos.y + (row*scorePosInterval));
         // Rows are matched to the player by display name, so another entry with the same name is
         // highlighted too and also feeds its score into the local best.
         if (name == playerName)
@@ -366,34 +366,34 @@ public class HighScore : MonoBehaviour
             // score.
             Profile.Instance().UpdateLocalBestScore(score);
             GUI.Label(
-                new Rect(vector.x + 14f, vector.y - 17f, highlightLineTex.width,
+                new Rect(rowPos.x + 14f, rowPos.y - 17f, highlightLineTex.width,
                     highlightLineTex.height), highlightLineTex, customStyle);
         }
         // customStyle is shared by all labels, so its alignment is saved and restored around each
         // right-aligned cell.
         var textAnchor = customStyle.alignment;
         customStyle.alignment = TextAnchor.UpperRight;
-        GUI.Label(new Rect(vector.x - 240f, vector.y - 4f, 250f, 30f),
+        GUI.Label(new Rect(rowPos.x - 240f, rowPos.y - 4f, 250f, 30f),
             string.Empty + ranking, customStyle);
         customStyle.alignment = textAnchor;
         // IDs below 8 index the normal portraits; higher IDs are shifted down by 8 into the undead
         // set, so a stored role must stay within 0..15 to hit a loaded texture.
         if ((int) characterid < (int) CharacterID.Count)
             GUI.Label(
-                new Rect(vector.x + 25f, vector.y - 15f, 83f, 36f),
+                new Rect(rowPos.x + 25f, rowPos.y - 15f, 83f, 36f),
                 characterPortrait[(int) characterid], customStyle);
         else
             GUI.Label(
-                new Rect(vector.x + 25f, vector.y - 15f, 83f, 36f),
+                new Rect(rowPos.x + 25f, rowPos.y - 15f, 83f, 36f),
                 characterUndeadPortrait[(int) characterid - (int) CharacterID.Count],
                 customStyle);
-        GUI.Label(new Rect(vector.x + 140f, vector.y - 4f, 270f, 30f), name, customStyle);
+        GUI.Label(new Rect(rowPos.x + 140f, rowPos.y - 4f, 270f, 30f), name, customStyle);
         textAnchor = customStyle.alignment;
         customStyle.alignment = TextAnchor.UpperRight;
-        GUI.Label(new Rect(vector.x + 360f, vector.y - 4f, 150f, 30f),
+        GUI.Label(new Rect(rowPos.x + 360f, rowPos.y - 4f, 150f, 30f),
             string.Empty + score + " wins", customStyle);
         customStyle.alignment = textAnchor;
-        GUI.Label(new Rect(vector.x + 12f, vector.y + 22f, 501f, 7f), lineTex, customStyle);
+        GUI.Label(new Rect(rowPos.x + 12f, rowPos.y + 22f, 501f, 7f), lineTex, customStyle);
     }
 
     public virtual void NextPage()
@@ -437,9 +437,9 @@ public class HighScore : MonoBehaviour
         // Rounds the player's rank down to the first rank of its 8-row page. Rank 19 gives
         // (18/8)*8+1 = 17, so ranks 17..24 load. While playerRank is still -1 this gives
         // (-2/8)*8+1 = 1, the top page.
-        int num = (playerRank - 1)/maxScorePerPage*maxScorePerPage + 1;
-        ScoreloopManager.instance.pi_loadRangeForRank(num);
-        Debug.Log("Find me from " + num);
+        int firstRank = (playerRank - 1)/maxScorePerPage*maxScorePerPage + 1;
+        ScoreloopManager.instance.pi_loadRangeForRank(firstRank);
+        Debug.Log("Find me from " + firstRank);
         StartDL();
     }
 
