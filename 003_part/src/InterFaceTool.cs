@@ -50,7 +50,7 @@ public class SimpleButtonGroup
 	{
 		// Only the first clicked button in a frame is pressed, and only after the loop, so the
 		// shared style is reset before any message is sent.
-		int pos = -1;
+		int clickedIndex = -1;
 		Vector2 p;
 		Texture2D nt=null, at=null, t;
 		
@@ -82,14 +82,14 @@ public class SimpleButtonGroup
 				Utility.SetButtonTex(customStyle, nt, at);
 				if (GUI.Button(new Rect(p.x, p.y, nt.width, nt.height), string.Empty, customStyle))
 				{
-					if( pos == -1 )
-						pos = i;
+					if( clickedIndex == -1 )
+						clickedIndex = i;
 				}
 			}
 			// The style is shared by every button, so its textures are cleared after drawing.
 			Utility.SetButtonTex(customStyle, null, null);
-			if (pos != -1)
-				PressButton(pos);
+			if (clickedIndex != -1)
+				PressButton(clickedIndex);
 		}
 	}
 	
@@ -152,9 +152,9 @@ public class SimpleGUI {
 
     public static bool Button(Vector2 p, Texture2D nt, Texture2D at){
 		Utility.SetButtonTex(customStyle, nt, at);
-		bool b = GUI.Button(new Rect(p.x, p.y, nt.width, nt.height), string.Empty, customStyle);
+		bool clicked = GUI.Button(new Rect(p.x, p.y, nt.width, nt.height), string.Empty, customStyle);
 		Utility.SetButtonTex(customStyle, null, null );
-		return b;
+		return clicked;
 	}
 
 	public virtual void Main(){}
