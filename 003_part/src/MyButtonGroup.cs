@@ -102,11 +102,11 @@ public class MyButtonGroup : MyGUIElement
     {
         if (KeyPadManager.IsKeyPadReady())
         {
-            MyButton[] tempArray1 = this.myBtns;
-            int tempArrayLength1 = tempArray1.Length;
-            for (int tempIteratorVar1 = 0; tempIteratorVar1 < tempArrayLength1; tempIteratorVar1++)
+            MyButton[] buttons = this.myBtns;
+            int buttonCount = buttons.Length;
+            for (int i = 0; i < buttonCount; i++)
             {
-                tempArray1[tempIteratorVar1].Draw();
+                buttons[i].Draw();
             }
 
             if (this.selectedID != -1 && this.selector)

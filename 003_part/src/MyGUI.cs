@@ -63,10 +63,10 @@ public class MyGUI : MonoBehaviour
             this.LoadMLRes();
         }
 
-        IEnumerator tempEnum1 = UnityRuntimeServices.GetEnumerator(this.myElements);
-        while (tempEnum1.MoveNext())
+        IEnumerator elements = UnityRuntimeServices.GetEnumerator(this.myElements);
+        while (elements.MoveNext())
         {
-            MyGUIElement e = (MyGUIElement)tempEnum1.Current;
+            MyGUIElement e = (MyGUIElement)elements.Current;
             if (!e.enabled)
             {
                 continue;
@@ -79,10 +79,10 @@ public class MyGUI : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        IEnumerator tempEnum1 = UnityRuntimeServices.GetEnumerator(this.myElements);
-        while (tempEnum1.MoveNext())
+        IEnumerator elements = UnityRuntimeServices.GetEnumerator(this.myElements);
+        while (elements.MoveNext())
         {
-            MyGUIElement e = (MyGUIElement)tempEnum1.Current;
+            MyGUIElement e = (MyGUIElement)elements.Current;
             if (e.hidden)
             {
                 continue;
