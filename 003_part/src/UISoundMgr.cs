@@ -27,10 +27,10 @@ public class UISoundMgr : MonoBehaviour
 		// With no UISoundMgr woken, one is made with silent sources, so callers always get one.
 		if(!instance)	// occur when a scene is separately run
 		{
-			GameObject os = new GameObject("UISoundMgr");
-			instance = (UISoundMgr)os.AddComponent(typeof(UISoundMgr));
-			instance.uiBGM = (AudioSource)os.AddComponent(typeof(AudioSource));
-			instance.uiClick = (AudioSource)os.AddComponent(typeof(AudioSource));
+			GameObject go = new GameObject("UISoundMgr");
+			instance = (UISoundMgr)go.AddComponent(typeof(UISoundMgr));
+			instance.uiBGM = (AudioSource)go.AddComponent(typeof(AudioSource));
+			instance.uiClick = (AudioSource)go.AddComponent(typeof(AudioSource));
 		}
 		
 		return instance;
