@@ -178,9 +178,9 @@ public class About : MonoBehaviour
 		{
 			// Fades alpha from 0 to 0.5 over startFadeInterval seconds; after 0.5 s of 1 s alpha
 			// is 0.25.
-			var temp = Mathf.Lerp(0, 0.5f, (Time.time - startFadeTime) / startFadeInterval);
+			var alpha = Mathf.Lerp(0, 0.5f, (Time.time - startFadeTime) / startFadeInterval);
 			var targetColor = this.creditsTex.color;
-			targetColor.a = temp;
+			targetColor.a = alpha;
 			this.creditsTex.color = targetColor;
 			if (Time.time - startFadeTime >= startFadeInterval)
 			{

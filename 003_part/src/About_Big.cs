@@ -166,9 +166,9 @@ public class About_Big : MonoBehaviour
 		{
 			if (this.inStartFade)
 			{
-				var temp = Mathf.Lerp(0, 0.5f, (Time.time - startFadeTime) / startFadeInterval);
+				var alpha = Mathf.Lerp(0, 0.5f, (Time.time - startFadeTime) / startFadeInterval);
 				var targetColor = this.creditsTex.color;
-				targetColor.a = temp;
+				targetColor.a = alpha;
 				this.creditsTex.color = targetColor;
 				if (Time.time - startFadeTime >= startFadeInterval)
 				{

@@ -42,9 +42,9 @@ public class LogoScreen : MonoBehaviour
 			// Alpha rises from 0 to 1 over 2.2 seconds. It holds for one second and then fades out
 			// over the next 2.2 seconds, but the step ends 2 seconds after full opacity, at about
 			// alpha 0.55.
-			float a = Mathf.Lerp(0, 1, (Time.time - showRenvizaTime)/showRenvizaInterval);
+			float alpha = Mathf.Lerp(0, 1, (Time.time - showRenvizaTime)/showRenvizaInterval);
 			Color color = koreanLogo.color;
-			color.a = a;
+			color.a = alpha;
 			koreanLogo.color = color;
 			
 			if(Time.time - showRenvizaTime - showRenvizaInterval >= 2)
@@ -57,9 +57,9 @@ public class LogoScreen : MonoBehaviour
 			}
 			else if(Time.time - showRenvizaTime - showRenvizaInterval >= 1)
 			{
-				float b = Mathf.Lerp(1, 0, (Time.time - showRenvizaTime - showRenvizaInterval - 1)/showRenvizaInterval);
+				float fadeOutAlpha = Mathf.Lerp(1, 0, (Time.time - showRenvizaTime - showRenvizaInterval - 1)/showRenvizaInterval);
 				Color color2 = koreanLogo.color;
-				color2.a = b;
+				color2.a = fadeOutAlpha;
 				koreanLogo.color = color2;
 			}
 		}
@@ -79,9 +79,9 @@ public class LogoScreen : MonoBehaviour
 		{
 			if(hasQuaravoLogo)
 			{
-				float a = Mathf.Lerp(0, 1, (Time.time - showRenvizaTime)/showRenvizaInterval);
+				float alpha = Mathf.Lerp(0, 1, (Time.time - showRenvizaTime)/showRenvizaInterval);
 				Color color = renvizaLogo.color;
-				color.a = a;
+				color.a = alpha;
 				renvizaLogo.color = color;
 			
 				if(Time.time - showRenvizaTime - showRenvizaInterval >= 1)

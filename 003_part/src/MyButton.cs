@@ -85,16 +85,16 @@ public class MyButton
     {
         if (this.curtex)
         {
-            float a = 1;
+            float alpha = 1;
             Color color = GUI.color;
-            color.a = a;
+            color.a = alpha;
             GUI.color = color;
             if (this.state == MyButtonState.Disabled)
             {
                 // Disabled buttons are drawn at quarter opacity.
-                float val = 0.25f;
+                float disabledAlpha = 0.25f;
                 Color disabledColor = GUI.color;
-                disabledColor.a = val;
+                disabledColor.a = disabledAlpha;
                 GUI.color = disabledColor;
             }
 
