@@ -52,17 +52,5 @@ namespace Boo.Lang.Runtime
             }
             throw new InvalidCastException("Cannot coerce " + value.GetType().FullName + " to " + toType.FullName + ".");
         }
-
-        public static string op_Addition(string lhs, object rhs)
-        {
-            // Like C#'s string +: null appends nothing; an enum appends its name ("_" + MLType.EN
-            // gives "_EN").
-            return lhs + (rhs == null ? string.Empty : rhs.ToString());
-        }
-
-        public static string op_Addition(string lhs, string rhs)
-        {
-            return lhs + rhs;
-        }
     }
 }
