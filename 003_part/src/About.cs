@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// UnityScript for About.js
-/// </summary>
 [System.Serializable]
 public class About : MonoBehaviour
 {

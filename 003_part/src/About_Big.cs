@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// UnityScript for About_Big.js
-/// </summary>
 [System.Serializable]
 public class About_Big : MonoBehaviour
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// UnityScript for CharacterSelectInfo.js
-/// </summary>
 [System.Serializable]
 public class CharacterSelectInfo
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// UnityScript for Timer.js
-/// </summary>
 [System.Serializable]
 public class Timer : MonoBehaviour
 {

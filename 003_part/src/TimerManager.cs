@@ -1,9 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// UnityScript for TimerManager.js
-/// </summary>
 [System.Serializable]
 public class TimerManager : MonoBehaviour
 {
